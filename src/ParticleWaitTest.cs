@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections;
+using PathologicalGames;
+
+public class ParticleWaitTest : MonoBehaviour
+{
+	public string particlesPoolName;
+	public ParticleSystem particleSystemPrefab;
+	public float spawnInterval = 0.25f;
+	
+	IEnumerator Start()
+	{
+		SpawnPool particlesPool = PoolManager.Pools[particlesPoolName];
+		ParticleSystem prefab = particleSystemPrefab;
+		Vector3 prefabXform = particleSystemPrefab.transform.position;
+		Quaternion prefabRot = particleSystemPrefab.transform.rotation;
+		
+		while (true)
+		{
+			yield return new WaitForSeconds(spawnInterval);
+			ParticleSystem emitter = particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			// Polls every 3 seconds until the emitter and its child systems have finished.
+			while (emitter.IsAlive(true))
+			{
+				yield return new WaitForSeconds(3);
+			}
+			
+			ParticleSystem inst = particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			// The despawn comes after a 2 second delay, and the wait below matches it before the
+			// next spawn.
+			particlesPool.Despawn(inst.transform, 2);
+			yield return new WaitForSeconds(2);
+			particlesPool.Spawn(prefab, prefabXform, prefabRot);
+		}
+	}
+}
