@@ -1,0 +1,139 @@
+// Stand-in for the Unity engine's smaller parts, all plain state with no output: Renderer and
+// Material (color, float properties), ParticleSystem (plays for its duration), GUI (draws nothing,
+// Button answers false), TextAsset, TextMesh, Texture/Texture2D, Resources (finds nothing),
+// and the Android Java bridge, which answers as a normal phone (UI mode "normal", not television).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Material : Object
+	{
+		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+		public Color color = Color.white;
+		public Material() { }
+		public Material(Material source) { color = source.color; foreach (var kv in source.floats) floats[kv.Key] = kv.Value; name = source.name; }
+		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
+		public float GetFloat(string propertyName) { return floats.TryGetValue(propertyName, out float v) ? v : 0f; }
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public int sortingOrder;
+		public string sortingLayerName = "Default";
+		public Material sharedMaterial = new Material();
+		bool ownMaterial;
+		// As in the engine, reading `material` gives this renderer its own copy of the shared material.
+		public Material material
+		{
+			get { if (!ownMaterial && sharedMaterial != null) { sharedMaterial = new Material(sharedMaterial); ownMaterial = true; } return sharedMaterial; }
+			set { sharedMaterial = value; ownMaterial = true; }
+		}
+	}
+
+	public class ParticleSystem : Component, ITicking
+	{
+		public float duration = 1f;
+		public bool loop;
+		public bool playOnAwake;
+		bool playing, autoPlayed;
+		float time;
+
+		public bool isPlaying { get { return playing; } }
+		public bool isStopped { get { return !playing; } }
+		public void Play() { Play(true); }
+		public void Play(bool withChildren) { playing = true; time = 0f; }
+		public void Stop() { Stop(true); }
+		public void Stop(bool withChildren) { playing = false; }
+		public void Pause() { playing = false; }
+		public void Clear() { }
+		public bool IsAlive() { return IsAlive(true); }
+		public bool IsAlive(bool withChildren) { return playing; }
+
+		void ITicking.Tick(float deltaTime)
+		{
+			if (!autoPlayed) { autoPlayed = true; if (playOnAwake) Play(); }
+			if (!playing) return;
+			time += deltaTime;
+			if (time >= duration && !loop) playing = false;
+		}
+	}
+
+	public static class GUI
+	{
+		public static Color color { get; set; } = Color.white;
+		public static void Label(Rect position, string text) { }
+		public static bool Button(Rect position, string text) { return false; }
+		public static string TextField(Rect position, string text) { return text; }
+		public static string TextField(Rect position, string text, int maxLength) { return text != null && text.Length > maxLength ? text.Substring(0, maxLength) : text; }
+	}
+
+	public class TextAsset : Object
+	{
+		readonly string content;
+		public TextAsset() : this("") { }
+		public TextAsset(string text) { content = text ?? ""; }
+		public string text { get { return content; } }
+		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
+		public override string ToString() { return content; }
+	}
+
+	public class TextMesh : Component
+	{
+		public string text = "";
+		public Color color = Color.white;
+	}
+
+	public class Texture : Object
+	{
+		public int width, height;
+	}
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+	}
+
+	public enum CursorMode { Auto, ForceSoftware }
+
+	public static class Resources
+	{
+		public static Object Load(string path) { return null; }
+		public static T Load<T>(string path) where T : Object { return null; }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { progressValue = 1f, doneFlag = true }; }
+	}
+
+	// The Android Java bridge answers as a normal phone: objects come back as further stand-in objects
+	// named after what was asked, the UI mode constants and getCurrentModeType have their Android
+	// values (normal = 1, television = 4); any other call gives the type's default value.
+	public class AndroidJavaObject : IDisposable
+	{
+		static readonly Dictionary<string, int> ints = new Dictionary<string, int>
+		{
+			{ "UI_MODE_TYPE_NORMAL", 1 }, { "UI_MODE_TYPE_DESK", 2 }, { "UI_MODE_TYPE_CAR", 3 }, { "UI_MODE_TYPE_TELEVISION", 4 },
+			{ "getCurrentModeType", 1 },
+		};
+		readonly string javaName;
+		public AndroidJavaObject(string className, params object[] args) { javaName = className; }
+
+		static T Answer<T>(string name)
+		{
+			if (typeof(T) == typeof(int) && ints.TryGetValue(name, out int v)) return (T)(object)v;
+			if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T))) return (T)(object)new AndroidJavaObject(name);
+			if (typeof(T) == typeof(string)) return (T)(object)"";
+			return default(T);
+		}
+		public T Call<T>(string methodName, params object[] args) { return Answer<T>(methodName); }
+		public void Call(string methodName, params object[] args) { }
+		public T Get<T>(string fieldName) { return Answer<T>(fieldName); }
+		public T GetStatic<T>(string fieldName) { return Answer<T>(fieldName); }
+		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(methodName); }
+		public void CallStatic(string methodName, params object[] args) { }
+		public void Dispose() { }
+		public override string ToString() { return javaName; }
+	}
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}
