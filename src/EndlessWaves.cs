@@ -193,7 +193,7 @@ public class EndlessWaves : MonoBehaviour
 			{
 				calledEndRound = true;
 				pauseIsOn = true;
-				uiScript.fsmManager.changeState<State_GUI_endless_outOfTime>();
+				uiScript.fsmManager.changeState<State_GUI_endless_showingWinEndScreen_outOfTime>();
 			}
 
 			if(currentWaveTimer <= waveEndNotificationTime && currentWaveTimer > 0 && !bonusBarIsActive)

@@ -142,6 +142,7 @@ public class GameManager : MonoBehaviour
         float startTimeSecs = hoursElapsed;
 
         startedGameTime = Time.timeSinceLevelLoad;
+        loadSettings((int)currentActivatedSaveSlot);
 
         if (demoMode)
         {
@@ -1045,7 +1046,7 @@ public class GameManager : MonoBehaviour
         }
 
         // get best time
-        if (LevelManager.Instance.currentLevelTimeLeft < allLevelAchievements[currentLevelNumber].BestTime)
+        if (LevelManager.Instance.currentLevelTimeLeft > allLevelAchievements[currentLevelNumber].BestTime)
         {
             allLevelAchievements[currentLevelNumber].BestTime = LevelManager.Instance.currentLevelTimeLeft;
         }
@@ -1426,6 +1427,7 @@ public class GameManager : MonoBehaviour
     public enum harrySuits { none, suit_01_speed, suit_02_shield, suit_03_combo };
     public enum levelDifficulties { easy, medium, hard };
     public enum players { singlePlayer, twoPlayer };
+    public enum punishPower { none, stunOtherPlayer };
     public enum upgradeables
     {
         none,

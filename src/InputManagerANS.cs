@@ -615,7 +615,7 @@ public class InputManagerANS : MonoBehaviour
 	bool canReleasePowerup ()
 	{
 		bool shouldReleasePowerup = true;
-		if (GameManager.Instance.currentGameMode == GameManager.gameMode.career && UIManager.Instance.fsmManager.currentState.GetType () != typeof(State_GUI_updateGUI)) {
+		if (GameManager.Instance.currentGameMode == GameManager.gameMode.arcade && UIManager.Instance.fsmManager.currentState.GetType () != typeof(State_GUI_updateGUI)) {
 			shouldReleasePowerup = false;
 		}
 		if (GameManager.Instance.currentGameMode == GameManager.gameMode.endless && UIManager.Instance.fsmManager.currentState.GetType () != typeof(State_GUI_endless_updateGUI)) {

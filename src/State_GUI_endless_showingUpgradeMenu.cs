@@ -46,7 +46,7 @@ public class State_GUI_endless_showingUpgradeMenu : FSM_GameState
 		// count slide into view.
 		this.uiScript.upgradeMenuPlayer1.gameObject.SetActive(true);
 		this.uiScript.upgradeMenuPlayer2.gameObject.SetActive(true);
-		if (GameManager.Instance.currentPlayers == GameManager.players.onePlayer)
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
 		{
 			this.uiScript.moveMenu(this.uiScript.upgradeMenuPlayer1.gameObject, new Vector3(0f, 0f, this.uiScript.upgradeMenuPlayer1.transform.localPosition.z), 0.3f, iTween.EaseType.easeInOutQuart, string.Empty, base.gameObject);
 		}
@@ -73,7 +73,7 @@ public class State_GUI_endless_showingUpgradeMenu : FSM_GameState
 		this.uiScript.levelTimeHasFinished = false;
 		this.uiScript.uiControllerManager.gameObject.SetActive(false);
 		Time.timeScale = 1f;
-		if (GameManager.Instance.currentPlayers == GameManager.players.onePlayer)
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
 		{
 			GameObject gameObject = this.uiScript.upgradeMenuPlayer1.gameObject;
 			// Slides the panel 1500 units down, out of view, keeping its x and z.

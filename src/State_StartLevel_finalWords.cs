@@ -115,6 +115,7 @@ public class State_StartLevel_finalWords : State_StartLevel_dialogueBase
 		if(!GameManager.Instance.demoMode){
 			GameManager.Instance.hasPlayedTutorial = true;
 			GameManager.Instance.saveSettings((int)GameManager.Instance.currentActivatedSaveSlot);
+			GameManager.Instance.CompletedTutorial();
 		}
 		yield return new WaitForSeconds(0.3f);
 		moveScientistToPosB();

@@ -66,7 +66,7 @@ public class State_mainGUI_showEndlessMenu : FSM_GameState {
 		this.updateDifficultyGroup();
 
 		Localize locTxt = this.baseScript.endlessMenuPlayerInfoText.GetComponent<Localize>();
-		if (GameManager.Instance.currentPlayers == GameManager.numberOfPlayers.single) {
+		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 			locTxt.SetTerm("MainGUI_UpgradeMenu/GameTypeEndlessInfo", null);
 		} else {
 			locTxt.SetTerm("MainGUI_UpgradeMenu/GameTypeMultiplayerInfo", null);

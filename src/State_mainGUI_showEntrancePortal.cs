@@ -88,6 +88,7 @@ public class State_mainGUI_showEntrancePortal : FSM_GameState {
         baseScript.twitterButton.OnRelease += callTwitterWebsite;
         baseScript.languageBtn.OnRelease += showCustomLanguageMenu;
         baseScript.googlePlayOnOffButton.OnRelease += swapGooglPlayButtonState;
+        baseScript.exitButton.OnRelease += showExitMenu;
         
 		// The portal halves are re-enabled and closed on every activation because leaving through
 		// the enter button moves them 1300 units off-screen.
@@ -140,6 +141,7 @@ public class State_mainGUI_showEntrancePortal : FSM_GameState {
         baseScript.twitterButton.OnRelease -= callTwitterWebsite;
         baseScript.languageBtn.OnRelease -= showCustomLanguageMenu;
         baseScript.googlePlayOnOffButton.OnRelease -= swapGooglPlayButtonState;
+        baseScript.exitButton.OnRelease -= showExitMenu;
 	}
 
 	private void setGooglePlayButtonState() {
@@ -266,6 +268,12 @@ public class State_mainGUI_showEntrancePortal : FSM_GameState {
         UIControllerManager.Instance.setFocusTo(baseScript.languageBtn.gameObject);
         SoundManager.Instance.playSoundUI(baseScript.selectButtonSFX);
         baseScript.fsmScript.changeState<State_mainGUI_showLanguageMenu>();
+    }
+
+    private void showExitMenu() {
+        UIControllerManager.Instance.setFocusTo(baseScript.exitButton.gameObject);
+        SoundManager.Instance.playSoundUI(baseScript.selectButtonSFX);
+        baseScript.fsmScript.changeState<State_mainGUI_showExitMenu>();
     }
 	
 	public void closeMainPortal() {

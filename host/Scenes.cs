@@ -1,0 +1,421 @@
+// The game's scenes, built as the engine would load them: GameObjects with the game's components,
+// their inspector values in the plainest working form, and the clip data whose events the game needs.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
+using InControl;
+using PathologicalGames;
+
+namespace Host
+{
+	public static class Scenes
+	{
+		public const string Boot = "mainMenu";
+
+		static Dictionary<string, GameObject> prefabs;
+		static List<GameObject> roots;
+
+		// Sets the engine's scene builder and the clip data (Engine.Reset clears both; call after it).
+		public static void Install()
+		{
+			Engine.SceneBuilder = Build;
+			Clip("landingAnimation", 3f, "callHarry");
+			Clip("introAnimation", 6f, "callFadeInLogo", "callFadeOutLogo", "callDestroyANS", "callDestroyTBB", "callBBFadeIn", "callBBFadeOut", "callComicAnim");
+		}
+
+		// A clip whose events are spread evenly, the last one at its end.
+		static void Clip(string name, float length, params string[] events)
+		{
+			ClipInfo info = new ClipInfo { length = length };
+			for (int i = 0; i < events.Length; i++) info.events.Add(new KeyValuePair<float, string>(length * (i + 1) / events.Length, events[i]));
+			Engine.Clips[name] = info;
+		}
+
+		public static bool Build(string name)
+		{
+			prefabs = new Dictionary<string, GameObject>();
+			roots = new List<GameObject>();
+			int number;
+			if (name == Boot) BuildMenu();
+			else if (name == "loadingUI") BuildLoading();
+			else if (name == "credits") BuildCredits();
+			else if (name == "level_00") BuildTutorial();
+			else if (name.StartsWith("level_") && int.TryParse(name.Substring(6), out number) && number >= 1 && number <= 30) BuildArcade(number);
+			else if (name.StartsWith("map_") && int.TryParse(name.Substring(4), out number) && number >= 1 && number <= 5) BuildEndless(number);
+			else return false;
+			Fill.Scene(roots, prefabs);
+			return true;
+		}
+
+		// ---------------------------------------------------------------- building blocks
+
+		static GameObject Obj(string name, Transform parent = null, float x = 0f, float y = 0f, string tag = null, bool active = true)
+		{
+			GameObject go = new GameObject(name);
+			if (parent != null) go.transform.SetParent(parent, false); else roots.Add(go);
+			go.transform.localPosition = new Vector3(x, y, 0f);
+			if (tag != null) go.tag = tag;
+			if (!active) go.SetActive(false);
+			return go;
+		}
+
+		static T Make<T>(string name, Transform parent = null) where T : Component { return Obj(name, parent).AddComponent<T>(); }
+
+		// A state machine on a child of `owner` with one child a state, by class name; `start` is entered in its Start.
+		static FSM_StateManager Fsm(string name, Transform owner, string start, params string[] states)
+		{
+			FSM_StateManager fsm = Make<FSM_StateManager>(name, owner);
+			fsm.startState = start;
+			foreach (string state in states)
+			{
+				Type type = typeof(GameManager).Assembly.GetType(state);
+				if (type == null) { Debug.LogWarning("HOST~ no state class " + state); continue; }
+				Obj(state, fsm.transform).AddComponent(type);
+			}
+			return fsm;
+		}
+
+		static BoxCollider Box(GameObject go, float w, float h)
+		{
+			BoxCollider box = go.AddComponent<BoxCollider>();
+			box.size = new Vector3(w, h, 100f);
+			box.isTrigger = true;
+			return box;
+		}
+
+		// An inactive holder of templates that Instantiate and the pools copy.
+		static GameObject Prefab(string name, params Type[] components)
+		{
+			if (!prefabs.TryGetValue("__holder", out GameObject holder)) prefabs["__holder"] = holder = Obj("prefabs", null, 0, 0, null, false);
+			GameObject go = Obj(name, holder.transform);
+			foreach (Type t in components) go.AddComponent(t);
+			prefabs[name] = go;
+			return go;
+		}
+
+		static TextAsset Data(string file)
+		{
+			return new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", file)));
+		}
+
+		static void Camera(bool follow)
+		{
+			GameObject cam = Obj("Main Camera", null, 0, 0, "MainCamera");
+			cam.AddComponent<Camera>();
+			cam.AddComponent<tk2dCamera>();
+			if (follow) { cam.AddComponent<CameraBehaviour>(); cam.AddComponent<CameraShake>(); }
+			Obj("middleCenterUIAnchor");
+		}
+
+		// ---------------------------------------------------------------- the managers the boot scene keeps
+
+		static void Managers()
+		{
+			if (GameManager.Instance != null) return;
+			GameManager gm = Make<GameManager>("_GameManager");
+			gm.currentMapNumber = 1;
+			gm.currentLevelDifficulty = GameManager.levelDifficulties.medium;
+			gm.yellowTextColor = new Color(1f, 0.85f, 0f);
+			gm.blueTextColor = new Color(0.2f, 0.6f, 1f);
+			gm.greyTextColor = new Color(0.5f, 0.5f, 0.5f);
+			string[] keyNames = { "left", "right", "fire", "powerup", "punish", "dash" };
+			KeyCode[,] keys = {
+				{ KeyCode.A, KeyCode.A, KeyCode.LeftArrow }, { KeyCode.D, KeyCode.D, KeyCode.RightArrow },
+				{ KeyCode.RightShift, KeyCode.LeftShift, KeyCode.LeftControl }, { KeyCode.Space, KeyCode.W, KeyCode.UpArrow },
+				{ KeyCode.E, KeyCode.Q, KeyCode.Keypad1 }, { KeyCode.Slash, KeyCode.RightControl, KeyCode.Keypad0 } };
+			gm.customCtrls = new CustomControls[6];
+			for (int i = 0; i < 6; i++)
+				gm.customCtrls[i] = new CustomControls { keyName = keyNames[i], key = keys[i, 0], KeyPlayerOne = keys[i, 1], keyPlayerTwo = keys[i, 2] };
+
+			// Index = level number 0..30 (0 the tutorial), map number 0..5 (0 no map), endless map - 1.
+			gm.allLevelSettings = new LevelSettings[31];
+			gm.allLevelAchievements = new LevelAchievements[31];
+			for (int i = 0; i <= 30; i++)
+			{
+				gm.allLevelSettings[i] = new LevelSettings { starScores = new ObscuredInt[] { 100, 300, 600 }, starCoins = new ObscuredInt[] { 10, 20, 30 } };
+				gm.allLevelAchievements[i] = new LevelAchievements();
+			}
+			gm.allMapSettings = new MapSettings[6];
+			gm.allMapUnlocks = new MapUnlocks[6];
+			for (int i = 0; i <= 5; i++)
+			{
+				gm.allMapSettings[i] = new MapSettings { mapName = i == 0 ? "none" : "MAP " + i.ToString("00") };
+				gm.allMapUnlocks[i] = new MapUnlocks { isUnlockedMedium = i <= 1 };
+			}
+			gm.allEndlessAchievements = Enumerable.Range(0, 5).Select(i => new EndlessAchievements()).ToArray();
+
+			// Weapons and powerups: settings and unlocks pair by index; the first of each is owned.
+			GameManager.upgradeables[] weapons = { GameManager.upgradeables.machineGun, GameManager.upgradeables.railGun, GameManager.upgradeables.rocketLauncher, GameManager.upgradeables.gatlingGun, GameManager.upgradeables.lightningGun };
+			GameManager.upgradeables[] powerups = { GameManager.upgradeables.speedPowerup, GameManager.upgradeables.freezePowerup, GameManager.upgradeables.rocketsPowerup };
+			gm.allWeaponSettings = weapons.Select((w, i) => new WeaponSettings { elementName = w.ToString(), unlocksAtLevel = i * 5, maxLevels = 3, prices = new ObscuredInt[] { 100, 200, 300 } }).ToArray();
+			gm.allWeaponUnlocks = weapons.Select((w, i) => new WeaponUnlocks { elementName = w.ToString(), upgradeType = w, currentLevel = i == 0 ? 1 : 0 }).ToArray();
+			gm.allPowerupSettings = powerups.Select((p, i) => new PowerupSettings { elementName = p.ToString(), unlocksAtLevel = i * 8, maxLevels = 3, prices = new ObscuredInt[] { 100, 200, 300 } }).ToArray();
+			gm.allPowerupUnlocks = powerups.Select((p, i) => new PowerupUnlocks { elementName = p.ToString(), upgradeType = p, currentLevel = i == 0 ? 1 : 0 }).ToArray();
+			// Armor i is suit i + 1 (speed, shield, combo).
+			gm.allArmorSettings = new[] { 500, 1000, 1500 }.Select(p => new ArmorSettings { price = p }).ToArray();
+			gm.allArmorUnlocks = new[] { new ArmorUnlocks(), new ArmorUnlocks(), new ArmorUnlocks() };
+			gm.allFriends = new List<string>();
+
+			Make<SettingsManager>("_SettingsManager");
+			Make<SoundManager>("_SoundManager");
+			Make<SteamStats>("_SteamStats");
+			Make<UIControllerManager>("_UIControllerManager");
+			GameObject controls = Obj("_NoodleControlsManager");
+			controls.AddComponent<TouchManager>();
+			controls.AddComponent<InControlManager>();
+			controls.AddComponent<NoodleControlsManager>();
+			Make<NewsInitializer>("_NewsInitializer");
+			Make<_GameCenterManager>("_GameCenterManager");
+			Make<FlurryInitializer>("_FlurryInitializer");
+		}
+
+		static void Notifications()
+		{
+			NotificationManager nm = Make<NotificationManager>("_NotificationManager");
+			nm.notificationTextObj = Make<tk2dTextMesh>("notificationTextObj", nm.transform).gameObject;
+			nm.countDownTexts = new[] { "READY", "GO!" };
+		}
+
+		static void MessageMenuPrefabs()
+		{
+			Prefab("messageMenuPrefab", typeof(MessageMenu));
+			Prefab("messageMenuDemoPrefab", typeof(MessageMenuDemo));
+		}
+
+		// ---------------------------------------------------------------- mainMenu (boot)
+
+		static void BuildMenu()
+		{
+			Managers();
+			Camera(false);
+			Notifications();
+			Make<TutorialLoadingScreen>("TutorialLoadingScreen");
+			MessageMenuPrefabs();
+			Prefab("performanceMenuPrefab", typeof(PerformanceMenu));
+			Prefab("endlessLeaderboardPrefab", typeof(LeaderBoardScores_endless));
+
+			MainMenuBehaviour menu = Make<MainMenuBehaviour>("MainMenu");
+			Transform m = menu.transform;
+			menu.fsmScript = Fsm("mainMenuFSM", m, "State_mainGUI_showEntrancePortal",
+				"State_mainGUI_showEntrancePortal", "State_mainGUI_showGameTypeMenu", "State_mainGUI_showMainMenu", "State_mainGUI_showMissionMapMenu",
+				"State_mainGUI_showLevelInfo", "State_mainGUI_showAchievementsMenu", "State_mainGUI_showEndlessMenu", "State_mainGUI_showLanguageMenu",
+				"State_mainGUI_showExitMenu", "state_mainGUI_showCustomCtrlScreen", "state_mainGUI_showLoadSaveScreen");
+			menu.difficultyGroupButton = Make<tk2dUIToggleButtonGroup>("difficultyGroupButton", m);
+			// The endless difficulty buttons share a toggle group on their parent.
+			Transform endlessGroup = Make<tk2dUIToggleButtonGroup>("endlessDifficultyGroup", m).transform;
+			menu.endlessMenuNormalBtn = Make<tk2dUIItem>("endlessMenuNormalBtn", endlessGroup);
+			menu.endlessMenuHardBtn = Make<tk2dUIItem>("endlessMenuHardBtn", endlessGroup);
+			// Map buttons 1..5 (slot 0 is no map).
+			menu.allMissionButtons = new Transform[6];
+			for (int i = 1; i <= 5; i++)
+			{
+				GameObject b = Obj("allMissionButtons_" + i, m);
+				MissionButtonBehaviour mission = b.AddComponent<MissionButtonBehaviour>();
+				mission.mapNumber = i;
+				mission.missionBtn = b.AddComponent<tk2dUIItem>();
+				menu.allMissionButtons[i] = b.transform;
+			}
+			menu.allLevelButtonScripts = new LevelButtonBehavoiur[6];
+			menu.endlessAllMissionBtnScripts = new MissionButtonBehaviour[5];
+			menu.allCtrlScripts = new CustomCtrlSlotBehaviour[6];
+			menu.gameTypeAllBoxScripts = new GameTypeRotationBehaviour[3];
+			menu.gameTypeAllTargetObjs = new Transform[3];
+			menu.allEndlessMenuUIContainer = new List<UIControllerSelector>(new UIControllerSelector[3]);
+			string[] languages = { "English", "French", "Spanish", "Mexico", "German", "Russian", "Polish", "Chinese", "Japanese" };
+			menu.allLanguageCheckBoxScripts = languages.Select(l => Make<LanguageCheckBox>("languageCheckBox" + l, m)).ToArray();
+			foreach (LanguageCheckBox box in menu.allLanguageCheckBoxScripts) box.languageName = box.name.Substring("languageCheckBox".Length);
+		}
+
+		// ---------------------------------------------------------------- loadingUI
+
+		static void BuildLoading()
+		{
+			Managers();
+			Camera(false);
+			Make<TutorialLoadingScreen>("TutorialLoadingScreen");
+			Make<LoadingUIBehaviour>("LoadingUIBehaviour");
+		}
+
+		static void BuildCredits()
+		{
+			Managers();
+			Camera(false);
+			Make<tk2dTextMesh>("creditsText").text = "CREDITS";
+		}
+
+		// ---------------------------------------------------------------- levels
+
+		// What every playing scene has: managers, camera, notifications, walls, pools, the player.
+		static HarryController Stage(LevelManager.levelModes mode, int levelNumber, UIManager ui, params string[] uiStates)
+		{
+			Managers();
+			Camera(true);
+			Notifications();
+			MessageMenuPrefabs();
+			Obj("poolSoundsSFX");
+			Obj("leftWall", null, -1000, 0, "wall").AddComponent<BoxCollider>().size = new Vector3(50, 2000, 100);
+			Obj("rightWall", null, 1000, 0, "wall").AddComponent<BoxCollider>().size = new Vector3(50, 2000, 100);
+
+			Pool("enemies", "enemy_01", "enemy_02");
+			Pool("bullets", "bullet");
+
+			LevelManager lm = Make<LevelManager>("_LevelManager");
+			lm.currentLevelMode = mode;
+			lm.currentLevelNumber = levelNumber;
+			string start = mode == LevelManager.levelModes.endlessLevel ? "State_Level_init_endless" : "State_Level_init";
+			lm.fsmManager = Fsm("levelFSM", lm.transform, start, "State_Level_init", "State_Level_init_endless", "State_Level_isPlaying",
+				"State_Level_isPaused", "State_Level_isPlaying_endless", "State_Level_isPaused_endless");
+
+			ui.fsmManager = Fsm("uiFSM", ui.transform, mode == LevelManager.levelModes.tutorialLevel ? "" : "State_GUI_showingStartLevel", uiStates);
+			ui.fireButton_up = Obj("fireButton_up", Obj("fireButton", Obj("fireButtonContainer", ui.transform).transform).transform).transform;
+			ui.allPowerupButtons = new PowerupButtonBehaviour[1];
+			ui.allStarAchievementScripts = new StarAchievementsBehaviour[4];
+			ui.allStarCoinTextObjs = new GameObject[4];
+			ui.allScoreTexts = new tk2dTextMesh[2];
+			ui.allCoinsTexts = new tk2dTextMesh[2];
+			ui.allHealthTexts = new tk2dTextMesh[2];
+			ui.allWeaponIcons = new tk2dSpriteAnimator[2];
+
+			Obj("HarryTargetPos", null, -300, 0);
+			HarryController harry = Harry("Harry", 0, -600);
+			lm.harryCtrlScript = harry;
+			if (mode != LevelManager.levelModes.tutorialLevel) harry.fsmManager.startState = "State_Harry_initialize";
+			return harry;
+		}
+
+		static void Pool(string poolName, params string[] templates)
+		{
+			SpawnPool pool = Make<SpawnPool>("pool_" + poolName);
+			pool.poolName = poolName;
+			foreach (string t in templates)
+			{
+				GameObject go = Obj(t, pool.transform, 0, 0, null, false);
+				Box(go, 60, 120);
+				if (t == "bullet") go.AddComponent<BulletBehaviour>();
+				else if (t == "disc") go.AddComponent<DiscBehavioiur>();
+				else go.AddComponent<EnemyBehaviour>();
+				pool.prefabList.Add(go.transform);
+			}
+		}
+
+		static HarryController Harry(string name, int playerNumber, float x)
+		{
+			GameObject go = Obj(name, null, x, 0);
+			Box(go, 80, 160);
+			HarryMovement move = go.AddComponent<HarryMovement>();
+			InputManagerANS input = go.AddComponent<InputManagerANS>();
+			HarryController harry = go.AddComponent<HarryController>();
+			harry.playerNumber = playerNumber;
+			harry.moveScript = move;
+			harry.inputScript = input;
+			input.harryCtrlScript = harry;
+			GameObject coll = Obj("charColl", go.transform);
+			Box(coll, 140, 160);
+			move.charCollScript = coll.AddComponent<CharCollBehaviour>();
+			move.spawningPos = Obj("spawningPos", null, x, 0).transform;
+			harry.triggerScript = Make<TriggerAmmo>("weapon", go.transform);
+			harry.fsmManager = Fsm("harryFSM", go.transform, "", "State_Harry_initialize", "State_Harry_isComingIn", "State_Harry_isIdle",
+				"State_Harry_isIdleWithAim", "State_Harry_isIdleWithGunDown", "State_Harry_isWalking", "State_Harry_isShootingAndRunning",
+				"State_Harry_isAgainstWall", "State_Harry_isBeaming", "State_Harry_isDashing", "State_Harry_isListeningToMusic");
+			return harry;
+		}
+
+		static void Portals(LevelManager lm)
+		{
+			foreach (int x in new[] { -800, 800 })
+				lm.allPortalScripts.Add(Obj("portal_" + (x < 0 ? 1 : 2), null, x, 0).AddComponent<PortalSpawner>());
+		}
+
+		static readonly string[] arcadeUI = { "State_GUI_showingStartLevel", "State_GUI_updateGUI", "State_GUI_showingPausedScreen", "State_GUI_showingWinEndScreen", "State_GUI_showingDialogue" };
+
+		static void BuildArcade(int number)
+		{
+			UIManager ui = Make<UIManager>("_UIManager");
+			Stage(LevelManager.levelModes.normalLevel, number, ui, arcadeUI);
+			LevelManager lm = roots.Find(r => r.name == "_LevelManager").GetComponent<LevelManager>();
+			lm.levelXML = Data("Levels/level_" + number.ToString("00") + ".xml");
+			lm.gameObject.AddComponent<WaveManager>();
+			Portals(lm);
+		}
+
+		static void BuildEndless(int map)
+		{
+			UIManager_endless ui = Make<UIManager_endless>("_UIManager_endless");
+			Stage(LevelManager.levelModes.endlessLevel, 0, ui, "State_GUI_showingStartLevel", "State_GUI_endless_updateGUI", "State_GUI_endless_showingPausedScreen",
+				"State_GUI_endless_showingUpgradeMenu", "State_GUI_endless_outOfTime", "State_GUI_endless_showingWinEndScreen", "State_GUI_endless_showingWinEndScreen_outOfTime",
+				"State_GUI_endless_showingWinEndScreen_player1Died", "State_GUI_endless_showingWinEndScreen_player2Died", "State_GUI_endless_showingWinEndScreen_scientistDied");
+			LevelManager lm = roots.Find(r => r.name == "_LevelManager").GetComponent<LevelManager>();
+			Portals(lm);
+
+			EndlessManager em = Make<EndlessManager>("_EndlessManager");
+			EndlessWaves waves = em.gameObject.AddComponent<EndlessWaves>();
+			em.waveScript = waves;
+			TextAsset file = Data("Endless/map_" + map.ToString("00") + ".xml");
+			waves.allWaves = Enumerable.Range(1, 3).Select(w => new WaveSettings { waveName = "wave_" + w.ToString("00"),
+				allSubWaves = new[] { new SubWaveSettings { xmlFile = file, difficulty = w }, new SubWaveSettings { xmlFile = file, difficulty = w } } }).ToArray();
+			em.allWeaponUnlocks = new[] { HarryController.weaponTypes.gatlingGun, HarryController.weaponTypes.rocketLauncher, HarryController.weaponTypes.railGun, HarryController.weaponTypes.lightningGun }
+				.Select((w, i) => new EndlessWeaponUnlocks { weaponType = w, price = 50 + 50 * i }).ToArray();
+			em.allPowerupUnlocks = new[] { HarryController.powerupTypes.speedUp, HarryController.powerupTypes.freeze, HarryController.powerupTypes.rockets, HarryController.powerupTypes.bubble }
+				.Select((p, i) => new EndlessPowerupUnlocks { powerupType = p, price = 50 + 50 * i }).ToArray();
+			em.allPerkUnlocks = new EndlessPerkUnlocks[0];
+		}
+
+		// ---------------------------------------------------------------- level_00, the tutorial
+
+		static void BuildTutorial()
+		{
+			UIManager ui = Make<UIManager>("_UIManager");
+			HarryController harry = Stage(LevelManager.levelModes.tutorialLevel, 0, ui, arcadeUI);
+			LevelManager lm = roots.Find(r => r.name == "_LevelManager").GetComponent<LevelManager>();
+			lm.levelXML = Data("Levels/level_00.xml");
+			lm.callTimedWaves = false;
+			lm.callExtraWaves = false;
+			lm.gameObject.AddComponent<WaveManager>();
+			// The scientist's discs come from the enemy pool.
+			SpawnPool enemies = roots.Find(r => r.name == "pool_enemies").GetComponent<SpawnPool>();
+			GameObject disc = Obj("disc", enemies.transform, 0, 0, null, false);
+			Box(disc, 40, 40);
+			disc.AddComponent<DiscBehavioiur>();
+			enemies.prefabList.Add(disc.transform);
+
+			StartLevelStateManager s = Make<StartLevelStateManager>("StartLevelStateManager");
+			Transform t = s.transform;
+			s.fsmManager = Fsm("startLevelFSM", t, "State_StartLevel_init", "State_StartLevel_init", "State_StartLevel_isPlayingIntro",
+				"State_StartLevel_isAnimatingSpaceShip", "State_StartLevel_harryCanWalkOnly", "State_StartLevel_explainingDash", "State_StartLevel_explainingWeapon",
+				"State_StartLevel_explainingCombo", "State_StartLevel_explainingPowerup", "State_StartLevel_finalWords");
+			// The intro and landing clips send their events to this object.
+			s.introAnimCtrl = s.gameObject.AddComponent<Animation>();
+			s.introAnimCtrl.playAutomatically = false;
+			s.introAnimCtrl.AddClip(new AnimationClip("landingAnimation"), "landingAnimation");
+			s.introAnimCtrl.AddClip(new AnimationClip("introAnimation"), "introAnimation");
+			s.cameraScript = roots.Find(r => r.name == "Main Camera").GetComponent<CameraBehaviour>();
+			s.moveOutSpaceShipCtrl = Obj("moveOutSpaceShipCtrl", t);
+			s.moveOutSpaceShipCtrl.AddComponent<infoPanelShaker>();
+			s.allComicPanels = Enumerable.Range(0, 7).Select(i => { GameObject p = Obj("comicPanel_" + i, t, 0, 0, null, false); Obj("panelContent", p.transform); return p; }).ToArray();
+
+			Scientist_Base scientist = Make<Scientist_Base>("Scientist");
+			scientist.transform.localPosition = new Vector3(450, 0, 0);
+			scientist.fsmManager = Fsm("scientistFSM", scientist.transform, "", "State_Scientist_isChatting", "State_Scientist_isThrowingDisks");
+			s.scientistScript = scientist;
+
+			// The path to the right: the dash zone, the talk zone by the scientist, the door, the walls.
+			Box(Obj("triggerDash", null, -100, 0, "triggerDash"), 100, 300);
+			GameObject talk = Obj("chattingTrigger", null, 250, 0, "triggerTalkToScientist");
+			Box(talk, 100, 300);
+			s.chattingTrigger = talk;
+			s.mainEntranceDoor = Obj("mainEntranceDoor", null, 900, 0, "wall");
+			Box(s.mainEntranceDoor, 50, 2000);
+			s.rightWall = Obj("rightWallTutorial", null, 950, 0, "wall");
+			Box(s.rightWall, 50, 2000);
+			s.rightWallRB = Obj("rightWallRB", null, 950, 0);
+			float[] spots = { 450, 700, 700, 750, 800, 850, 900, 200 };
+			string[] names = { "scientistChattingPos", "scientistThrowingPos", "scientistHackingPosA", "scientistHackingPosB", "scientistHackingPosC", "scientistHackingPosD", "scientistHackingPosE", "harryChattingPos" };
+			Transform[] pos = names.Select((n, i) => Obj(n, null, spots[i], 0).transform).ToArray();
+			s.scientistChattingPos = pos[0]; s.scientistThrowingPos = pos[1]; s.scientistHackingPosA = pos[2]; s.scientistHackingPosB = pos[3];
+			s.scientistHackingPosC = pos[4]; s.scientistHackingPosD = pos[5]; s.scientistHackingPosE = pos[6]; s.harryChattingPos = pos[7];
+		}
+	}
+}
