@@ -109,7 +109,9 @@ namespace Host
 				go.transform.SetParent(owner.transform, false);
 				if (type == typeof(GameObject)) return go;
 				if (type == typeof(Transform)) return go.transform;
+				// An animator draws a sprite; a selector sits on a button.
 				if (typeof(tk2dSpriteAnimator).IsAssignableFrom(type)) go.AddComponent<tk2dSprite>();
+				if (typeof(UIControllerSelector).IsAssignableFrom(type)) go.AddComponent<tk2dUIItem>();
 				Component c = go.AddComponent(type);
 				if (depth < MaxDepth)
 					foreach (Component added in go.GetComponents<Component>())

@@ -208,6 +208,8 @@ namespace Host
 			Transform endlessGroup = Make<tk2dUIToggleButtonGroup>("endlessDifficultyGroup", m).transform;
 			menu.endlessMenuNormalBtn = Make<tk2dUIItem>("endlessMenuNormalBtn", endlessGroup);
 			menu.endlessMenuHardBtn = Make<tk2dUIItem>("endlessMenuHardBtn", endlessGroup);
+			menu.endlessMenuPlayerInfoText = Make<tk2dTextMesh>("endlessMenuPlayerInfoText", m);
+			menu.endlessMenuPlayerInfoText.gameObject.AddComponent<I2.Loc.Localize>();
 			// Map buttons 1..5 (slot 0 is no map).
 			menu.allMissionButtons = new Transform[6];
 			for (int i = 1; i <= 5; i++)
@@ -271,7 +273,9 @@ namespace Host
 
 			ui.fsmManager = Fsm("uiFSM", ui.transform, mode == LevelManager.levelModes.tutorialLevel ? "" : "State_GUI_showingStartLevel", uiStates);
 			ui.fireButton_up = Obj("fireButton_up", Obj("fireButton", Obj("fireButtonContainer", ui.transform).transform).transform).transform;
-			ui.allPowerupButtons = new PowerupButtonBehaviour[1];
+			PowerupButtonBehaviour powerup = Make<PowerupButtonBehaviour>("allPowerupButtons_0", ui.transform);
+			powerup.powerupMeterRing = Make<Renderer>("powerupMeterRing", powerup.transform).transform;
+			ui.allPowerupButtons = new[] { powerup };
 			ui.allStarAchievementScripts = new StarAchievementsBehaviour[4];
 			ui.allStarCoinTextObjs = new GameObject[4];
 			ui.allScoreTexts = new tk2dTextMesh[2];
@@ -349,6 +353,9 @@ namespace Host
 				"State_GUI_endless_showingWinEndScreen_player1Died", "State_GUI_endless_showingWinEndScreen_player2Died", "State_GUI_endless_showingWinEndScreen_scientistDied");
 			LevelManager lm = roots.Find(r => r.name == "_LevelManager").GetComponent<LevelManager>();
 			Portals(lm);
+			// The end-of-wave countdown label holds a whole number from the start (EndlessWaves parses it).
+			ui.waveNotificationEndOfWaveNumberText = Make<tk2dTextMesh>("waveNotificationEndOfWaveNumberText", ui.transform);
+			ui.waveNotificationEndOfWaveNumberText.text = "0";
 
 			EndlessManager em = Make<EndlessManager>("_EndlessManager");
 			EndlessWaves waves = em.gameObject.AddComponent<EndlessWaves>();
@@ -394,6 +401,24 @@ namespace Host
 			s.cameraScript = roots.Find(r => r.name == "Main Camera").GetComponent<CameraBehaviour>();
 			s.moveOutSpaceShipCtrl = Obj("moveOutSpaceShipCtrl", t);
 			s.moveOutSpaceShipCtrl.AddComponent<infoPanelShaker>();
+			// The hint messages show only when a lesson calls them.
+			Func<string, GameObject> hidden = n => Obj(n, t, 0, 0, null, false);
+			s.dashTutorialText = hidden("dashTutorialText");
+			s.notificationBarObj = hidden("notificationBarObj");
+			s.leftRightMessageObj = hidden("leftRightMessageObj");
+			s.fireButtonMessageObj = hidden("fireButtonMessageObj");
+			s.powerupMessageObj = hidden("powerupMessageObj");
+			s.comboMessageObj = hidden("comboMessageObj");
+			s.tvOSNotificationBarObj = hidden("tvOSNotificationBarObj");
+			s.tvOSMoveMessageObj = hidden("tvOSMoveMessageObj");
+			s.tvOSFireMessageObj = hidden("tvOSFireMessageObj");
+			s.tvOSDashMessageObj = hidden("tvOSDashMessageObj");
+			s.tvOSPowerMessageObj = hidden("tvOSPowerMessageObj");
+			s.controllerNotificationBarObj = hidden("controllerNotificationBarObj");
+			s.controllerMoveMessageObj = hidden("controllerMoveMessageObj");
+			s.controllerFireMessageObj = hidden("controllerFireMessageObj");
+			s.controllerDashMessageObj = hidden("controllerDashMessageObj");
+			s.controllerPowerMessageObj = hidden("controllerPowerMessageObj");
 			s.allComicPanels = Enumerable.Range(0, 7).Select(i => { GameObject p = Obj("comicPanel_" + i, t, 0, 0, null, false); Obj("panelContent", p.transform); return p; }).ToArray();
 
 			Scientist_Base scientist = Make<Scientist_Base>("Scientist");

@@ -10,8 +10,8 @@ public class HarryController : MonoBehaviour {
 
 	public enum harryStates { harryIsIdle, harryIsWalking, harryIsShooting, harryIsDashing, harryIsAgainstWall, harryIsChargingFire, harryIsFalling, harryIsHitLeft, harryIsHitRight, harryIsDead };
 	public enum weaponTypes { none, machineGun, gatlingGun, rocketLauncher, railGun, lightningGun, bonus };
-	public enum powerupTypes { speedUp, freeze, rockets, bubble, bonus };
-	public enum perkTypes { bonus };
+	public enum powerupTypes { none, speedUp, freeze, rockets, bubble, bonus };
+	public enum perkTypes { none, bonus };
 
 	public string _________SETUP__________ = "-----------------------------------";
 
@@ -52,7 +52,7 @@ public class HarryController : MonoBehaviour {
 
 	[HideInInspector] public harryStates currentHarryState;
 	[HideInInspector] public weaponTypes currentWeaponType = weaponTypes.machineGun;
-	[HideInInspector] public powerupTypes currentPowerup;
+	[HideInInspector] public powerupTypes currentPowerup = powerupTypes.speedUp;
 	[HideInInspector] public GameManager.punishPower currentPunishPower;
 
 	[HideInInspector] public int currentLevelScore;
