@@ -8,17 +8,19 @@ using System.Collections.Generic;
 public class LeaderBoardScores_endless : MonoBehaviour {
 	public LeaderBoard leftLeaderBoard;
 	public LeaderBoard rightLeaderBoard;
+	public tk2dUIItem closeButton;
+	// The close button's selector: the controller's exit and B press release closeButton through it.
 	public UIControllerSelector closeSelector;
 	public List<UIControllerSelector> leaderboardUIContainer = new List<UIControllerSelector>();
 	public GameObject vignetteObj;
 	[HideInInspector] public bool isLoading;
 
 	void OnEnable() {
-		closeSelector.GetComponent<tk2dUIItem>().OnRelease += closeLeaderboard;
+		closeButton.OnRelease += closeLeaderboard;
 	}
 
 	void OnDisable() {
-		closeSelector.GetComponent<tk2dUIItem>().OnRelease -= closeLeaderboard;
+		closeButton.OnRelease -= closeLeaderboard;
 	}
 
 	// The score service holds no remote scores for a player who is not signed in, so both boards
