@@ -227,6 +227,7 @@ public class UIManager : MonoBehaviour
 		comboNotificationMover.SetActive(false);
 		comboExtraNotificationMover.SetActive(false);
 		levelTimerText.gameObject.SetActive(false);
+		dialogueBoxObj.SetActive(false);
 	}
 	#endregion
 
