@@ -321,6 +321,10 @@ namespace Host
 			move.charCollScript = coll.AddComponent<CharCollBehaviour>();
 			move.spawningPos = Obj("spawningPos", null, x, 0).transform;
 			harry.triggerScript = Make<TriggerAmmo>("weapon", go.transform);
+			// The shield shows only while it is on (an active one eats the next hit).
+			GameObject shield = Obj("shieldAnim", go.transform, 0, 0, null, false);
+			shield.AddComponent<tk2dSprite>();
+			harry.shieldAnim = shield.AddComponent<tk2dSpriteAnimator>();
 			harry.fsmManager = Fsm("harryFSM", go.transform, "", "State_Harry_initialize", "State_Harry_isComingIn", "State_Harry_isIdle",
 				"State_Harry_isIdleWithAim", "State_Harry_isIdleWithGunDown", "State_Harry_isWalking", "State_Harry_isShootingAndRunning",
 				"State_Harry_isAgainstWall", "State_Harry_isBeaming", "State_Harry_isDashing", "State_Harry_isListeningToMusic");
@@ -330,7 +334,13 @@ namespace Host
 		static void Portals(LevelManager lm)
 		{
 			foreach (int x in new[] { -800, 800 })
-				lm.allPortalScripts.Add(Obj("portal_" + (x < 0 ? 1 : 2), null, x, 0).AddComponent<PortalSpawner>());
+			{
+				PortalSpawner portal = Obj("portal_" + (x < 0 ? 1 : 2), null, x, 0).AddComponent<PortalSpawner>();
+				// The alert circles show only while a portal is about to open (an active one counts as an open portal).
+				portal.alertCircle = Obj("alertCircle", portal.transform, 0, 0, null, false);
+				portal.alertCircleHard = Obj("alertCircleHard", portal.transform, 0, 0, null, false);
+				lm.allPortalScripts.Add(portal);
+			}
 		}
 
 		static readonly string[] arcadeUI = { "State_GUI_showingStartLevel", "State_GUI_updateGUI", "State_GUI_showingPausedScreen", "State_GUI_showingWinEndScreen", "State_GUI_showingDialogue" };
@@ -349,7 +359,7 @@ namespace Host
 		{
 			UIManager_endless ui = Make<UIManager_endless>("_UIManager_endless");
 			Stage(LevelManager.levelModes.endlessLevel, 0, ui, "State_GUI_showingStartLevel", "State_GUI_endless_updateGUI", "State_GUI_endless_showingPausedScreen",
-				"State_GUI_endless_showingUpgradeMenu", "State_GUI_endless_outOfTime", "State_GUI_endless_showingWinEndScreen", "State_GUI_endless_showingWinEndScreen_outOfTime",
+				"State_GUI_endless_showingUpgradeMenu", "State_GUI_endless_showingWinEndScreen", "State_GUI_endless_showingWinEndScreen_outOfTime",
 				"State_GUI_endless_showingWinEndScreen_player1Died", "State_GUI_endless_showingWinEndScreen_player2Died", "State_GUI_endless_showingWinEndScreen_scientistDied");
 			LevelManager lm = roots.Find(r => r.name == "_LevelManager").GetComponent<LevelManager>();
 			Portals(lm);
@@ -364,10 +374,61 @@ namespace Host
 			waves.allWaves = Enumerable.Range(1, 3).Select(w => new WaveSettings { waveName = "wave_" + w.ToString("00"),
 				allSubWaves = new[] { new SubWaveSettings { xmlFile = file, difficulty = w }, new SubWaveSettings { xmlFile = file, difficulty = w } } }).ToArray();
 			em.allWeaponUnlocks = new[] { HarryController.weaponTypes.gatlingGun, HarryController.weaponTypes.rocketLauncher, HarryController.weaponTypes.railGun, HarryController.weaponTypes.lightningGun }
-				.Select((w, i) => new EndlessWeaponUnlocks { weaponType = w, price = 50 + 50 * i }).ToArray();
+				.Select((w, i) => new EndlessWeaponUnlocks { weaponType = w, price = 10 + 10 * i }).ToArray();
 			em.allPowerupUnlocks = new[] { HarryController.powerupTypes.speedUp, HarryController.powerupTypes.freeze, HarryController.powerupTypes.rockets, HarryController.powerupTypes.bubble }
-				.Select((p, i) => new EndlessPowerupUnlocks { powerupType = p, price = 50 + 50 * i }).ToArray();
+				.Select((p, i) => new EndlessPowerupUnlocks { powerupType = p, price = 10 + 10 * i }).ToArray();
 			em.allPerkUnlocks = new EndlessPerkUnlocks[0];
+
+			// The wave end shows "WAVE CLEARED" for a moment, then the upgrade menu of each player.
+			ui.waveNotificationWaveClearedContainer = Obj("waveNotificationWaveClearedContainer", ui.transform, 0, 0, null, false);
+			Make<tk2dTextMesh>("waveClearedText", ui.waveNotificationWaveClearedContainer.transform).text = "WAVE CLEARED";
+			ui.upgradeMenuPlayer1 = UpgradeMenu("upgradeMenuPlayer1", 1, ui.transform, em);
+			ui.upgradeMenuPlayer2 = UpgradeMenu("upgradeMenuPlayer2", 2, ui.transform, em);
+		}
+
+		// A player's upgrade menu, out of sight until a wave ends: a done button and one icon an upgrade
+		// of EndlessManager (click the icon to show its info box, click again or its purchaseButton to buy).
+		static EndlessUpgradeMenuBehaviour UpgradeMenu(string name, int playerNumber, Transform parent, EndlessManager em)
+		{
+			EndlessUpgradeMenuBehaviour menu = Obj(name, parent, 0, -1500, null, false).AddComponent<EndlessUpgradeMenuBehaviour>();
+			menu.playerNumber = playerNumber;
+			menu.doneButton = Make<tk2dUIItem>("doneButton", menu.transform);
+			menu.waitingContainerObj = Obj("waitingContainerObj", menu.transform, 0, 0, null, false);
+			// Shown (and faded through its renderer) when an upgrade costs more than the player has.
+			GameObject warning = Obj("noMoneyWarning", menu.transform, 0, 0, null, false);
+			menu.noMoneyWarningText = Make<TextMesh>("noMoneyWarningText", warning.transform);
+			menu.noMoneyWarningText.gameObject.AddComponent<Renderer>();
+			menu.noMoneyWarningText.text = "NOT ENOUGH COINS";
+			menu.noMoneyWarningBar = Make<tk2dSprite>("noMoneyWarningBar", warning.transform);
+			List<UpgradeIconEndless> icons = new List<UpgradeIconEndless>();
+			foreach (EndlessWeaponUnlocks w in em.allWeaponUnlocks)
+			{
+				UpgradeIconEndless icon = UpgradeIcon("upgrade_" + w.weaponType, menu.transform);
+				icon.upgradeCategory = UpgradeIconEndless.upgradeCategories.weapon;
+				icon.weaponType = w.weaponType;
+				icons.Add(icon);
+			}
+			foreach (EndlessPowerupUnlocks p in em.allPowerupUnlocks)
+			{
+				UpgradeIconEndless icon = UpgradeIcon("upgrade_" + p.powerupType, menu.transform);
+				icon.upgradeCategory = UpgradeIconEndless.upgradeCategories.powerup;
+				icon.powerupType = p.powerupType;
+				icons.Add(icon);
+			}
+			menu.allUpgradeIcons = icons.ToArray();
+			return menu;
+		}
+
+		static UpgradeIconEndless UpgradeIcon(string name, Transform parent)
+		{
+			GameObject go = Obj(name, parent);
+			go.AddComponent<tk2dUIItem>();
+			UpgradeIconEndless icon = go.AddComponent<UpgradeIconEndless>();
+			icon.infoBox = Obj("infoBox", go.transform, 0, 0, null, false).AddComponent<EndlessUpgradeMenuInfoBox>();
+			icon.infoBox.purchaseButton = Make<tk2dUIItem>("purchaseButton", icon.infoBox.transform);
+			icon.infoBox.priceTextMesh = Make<tk2dTextMesh>("priceTextMesh", icon.infoBox.transform);
+			icon.infoBox.purchaseBox = Obj("purchaseBox", icon.infoBox.transform);
+			return icon;
 		}
 
 		// ---------------------------------------------------------------- level_00, the tutorial
