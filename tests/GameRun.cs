@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,7 @@ namespace Game.Tests
 			Directory.CreateDirectory(DataPath);
 			Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
 			Engine.Reset();
+			ForgetStaticListeners();
 			Engine.LogHandler = line => Log.Add(line);
 			Host.Scenes.Install();
 			if (boot)
@@ -30,6 +32,15 @@ namespace Game.Tests
 				Engine.LoadScene(Host.Scenes.Boot);
 				Engine.Step();
 			}
+		}
+
+		// A new process starts with no listener on the game's static events; a run here starts after
+		// others in the same process, whose listeners sit on objects that Engine.Reset destroyed.
+		static void ForgetStaticListeners()
+		{
+			foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsInitOnly && !type.IsGenericTypeDefinition) field.SetValue(null, null);
 		}
 
 		// Runs typed commands, one a line, as the host reads them.
