@@ -64,6 +64,16 @@ namespace Host
 
 		static T Make<T>(string name, Transform parent = null) where T : Component { return Obj(name, parent).AddComponent<T>(); }
 
+		// A button with its selector on the same object, as the menu navigation expects.
+		static UIControllerSelector Button(string name, Transform parent, float x, float y)
+		{
+			GameObject go = Obj(name, parent, x, y);
+			go.AddComponent<tk2dUIItem>();
+			return go.AddComponent<UIControllerSelector>();
+		}
+
+		static tk2dUIItem Item(UIControllerSelector button) { return button.GetComponent<tk2dUIItem>(); }
+
 		// A state machine on a child of `owner` with one child a state, by class name; `start` is entered in its Start.
 		static FSM_StateManager Fsm(string name, Transform owner, string start, params string[] states)
 		{
@@ -136,7 +146,8 @@ namespace Host
 			for (int i = 0; i <= 30; i++)
 			{
 				gm.allLevelSettings[i] = new LevelSettings { starScores = new ObscuredInt[] { 100, 300, 600 }, starCoins = new ObscuredInt[] { 10, 20, 30 } };
-				gm.allLevelAchievements[i] = new LevelAchievements();
+				// As resetSettings leaves a new game: level 1 open, the tutorial's three stars given.
+				gm.allLevelAchievements[i] = new LevelAchievements { unlockedMedium = i <= 1, starsAchievedMedium = i == 0 ? 3 : 0 };
 			}
 			gm.allMapSettings = new MapSettings[6];
 			gm.allMapUnlocks = new MapUnlocks[6];
@@ -167,9 +178,10 @@ namespace Host
 			controls.AddComponent<TouchManager>();
 			controls.AddComponent<InControlManager>();
 			controls.AddComponent<NoodleControlsManager>();
-			Make<NewsInitializer>("_NewsInitializer");
+			// The analytics and news clients run in a full game (their code default is the demo).
+			Make<NewsInitializer>("_NewsInitializer").isDemoMode = gm.demoMode;
 			Make<_GameCenterManager>("_GameCenterManager");
-			Make<FlurryInitializer>("_FlurryInitializer");
+			Make<FlurryInitializer>("_FlurryInitializer").isDemoMode = gm.demoMode;
 		}
 
 		static void Notifications()
@@ -181,7 +193,16 @@ namespace Host
 
 		static void MessageMenuPrefabs()
 		{
-			Prefab("messageMenuPrefab", typeof(MessageMenu));
+			MessageMenu box = Prefab("messageMenuPrefab", typeof(MessageMenu)).GetComponent<MessageMenu>();
+			box.yesSel = Button("yesBtn", box.transform, -150, -100);
+			box.noSel = Button("noBtn", box.transform, 150, -100);
+			box.closeSel = Button("closeBtn", box.transform, 0, -100);
+			box.yesBtn = Item(box.yesSel);
+			box.noBtn = Item(box.noSel);
+			box.closeBtn = Item(box.closeSel);
+			box.allMessageMenuUISelectors = new List<UIControllerSelector> { box.yesSel, box.noSel, box.closeSel };
+			// Kept inactive, so a copy is enabled only once its type is set (showMessageMenu).
+			box.gameObject.SetActive(false);
 			Prefab("messageMenuDemoPrefab", typeof(MessageMenuDemo));
 		}
 
@@ -203,32 +224,126 @@ namespace Host
 				"State_mainGUI_showEntrancePortal", "State_mainGUI_showGameTypeMenu", "State_mainGUI_showMainMenu", "State_mainGUI_showMissionMapMenu",
 				"State_mainGUI_showLevelInfo", "State_mainGUI_showAchievementsMenu", "State_mainGUI_showEndlessMenu", "State_mainGUI_showLanguageMenu",
 				"State_mainGUI_showExitMenu", "state_mainGUI_showCustomCtrlScreen", "state_mainGUI_showLoadSaveScreen");
+			// Every button that the menus navigate carries its selector; each menu's container lists them.
+			// The portal, its first button the door in the middle.
+			string[] portalButtons = { "mainEnterButton", "soundSFXOnOffButton", "musicOnOffButton", "loadSaveButton", "customCtrlBtn", "languageBtn", "fbButton", "twitterButton", "googlePlayOnOffButton", "exitButton" };
+			menu.allPortalUIContainer = portalButtons.Select((n, i) => Button(n, m, i == 0 ? 0 : -800 + 180 * (i - 1), i == 0 ? 0 : 400)).ToList();
+			menu.mainEnterButton = Item(menu.allPortalUIContainer[0]);
+			menu.soundSFXOnOffButton = Item(menu.allPortalUIContainer[1]);
+			menu.musicOnOffButton = Item(menu.allPortalUIContainer[2]);
+			menu.loadSaveButton = Item(menu.allPortalUIContainer[3]);
+			menu.customCtrlBtn = Item(menu.allPortalUIContainer[4]);
+			menu.languageBtn = Item(menu.allPortalUIContainer[5]);
+			menu.fbButton = Item(menu.allPortalUIContainer[6]);
+			menu.twitterButton = Item(menu.allPortalUIContainer[7]);
+			menu.googlePlayOnOffButton = Item(menu.allPortalUIContainer[8]);
+			menu.exitButton = Item(menu.allPortalUIContainer[9]);
+
+			// The load/save screen: easy, medium, hard and the close button.
 			menu.difficultyGroupButton = Make<tk2dUIToggleButtonGroup>("difficultyGroupButton", m);
-			// The endless difficulty buttons share a toggle group on their parent.
+			menu.difficultyGroupButton.toggleBtns = new tk2dUIToggleButton[3];
+			for (int i = 0; i < 3; i++)
+			{
+				UIControllerSelector sel = Button("toggleBtns_" + i, menu.difficultyGroupButton.transform, -300 + 300 * i, 0);
+				menu.difficultyGroupButton.toggleBtns[i] = sel.gameObject.AddComponent<tk2dUIToggleButton>();
+				menu.difficultyGroupButton.toggleBtns[i].uiItem = Item(sel);
+				menu.allSaveLoadMenuUIContainer.Add(sel);
+			}
+			menu.allSaveLoadMenuUIContainer.Add(Button("loadSaveCloseButton", m, 0, -300));
+			menu.loadSaveCloseButton = Item(menu.allSaveLoadMenuUIContainer[3]);
+
+			// The shared buttons and the game type menu (arcade left, endless right).
+			menu.backButtonSel = Button("backButton", m, -800, -450);
+			menu.homeButtonSel = Button("homeButton", m, -650, -450);
+			menu.playButtonSel = Button("playButton", m, 800, -450);
+			menu.backButton = Item(menu.backButtonSel);
+			menu.homeButton = Item(menu.homeButtonSel);
+			menu.playButton = Item(menu.playButtonSel);
+			menu.gameTypeMenuObj = Obj("gameTypeMenuObj", m);
+			menu.allGameTypeMenuUIContainer = new List<UIControllerSelector> { Button("gameTypeArcadeSelectBtn", menu.gameTypeMenuObj.transform, -300, 0), Button("gameTypeEndlessSelectBtn", menu.gameTypeMenuObj.transform, 300, 0) };
+			menu.gameTypeArcadeSelectBtn = Item(menu.allGameTypeMenuUIContainer[0]);
+			menu.gameTypeEndlessSelectBtn = Item(menu.allGameTypeMenuUIContainer[1]);
+
+			// The endless menu: map 1, normal, hard (the menu selects entries 1 and 2 by index), maps 2..5.
 			Transform endlessGroup = Make<tk2dUIToggleButtonGroup>("endlessDifficultyGroup", m).transform;
-			menu.endlessMenuNormalBtn = Make<tk2dUIItem>("endlessMenuNormalBtn", endlessGroup);
-			menu.endlessMenuHardBtn = Make<tk2dUIItem>("endlessMenuHardBtn", endlessGroup);
+			UIControllerSelector normal = Button("endlessMenuNormalBtn", endlessGroup, -200, -250);
+			UIControllerSelector hard = Button("endlessMenuHardBtn", endlessGroup, 200, -250);
+			menu.endlessMenuNormalBtn = Item(normal);
+			menu.endlessMenuHardBtn = Item(hard);
 			menu.endlessMenuPlayerInfoText = Make<tk2dTextMesh>("endlessMenuPlayerInfoText", m);
 			menu.endlessMenuPlayerInfoText.gameObject.AddComponent<I2.Loc.Localize>();
-			// Map buttons 1..5 (slot 0 is no map).
+			menu.endlessAllMissionBtnScripts = new MissionButtonBehaviour[5];
+			for (int i = 0; i < 5; i++)
+			{
+				MissionButtonBehaviour b = Obj("endlessAllMissionBtnScripts_" + i, m, -600 + 300 * i, 300).AddComponent<MissionButtonBehaviour>();
+				b.mapNumber = i + 1;
+				UIControllerSelector sel = Button("missionBtn", b.transform, 0, 0);
+				b.missionBtn = Item(sel);
+				menu.endlessAllMissionBtnScripts[i] = b;
+				menu.allEndlessMenuUIContainer.Add(sel);
+			}
+			menu.allEndlessMenuUIContainer.InsertRange(1, new[] { normal, hard });
+
+			// The arcade main menu: map buttons 1..5 (slot 0 is no map) and achievements.
 			menu.allMissionButtons = new Transform[6];
 			for (int i = 1; i <= 5; i++)
 			{
-				GameObject b = Obj("allMissionButtons_" + i, m);
-				MissionButtonBehaviour mission = b.AddComponent<MissionButtonBehaviour>();
+				UIControllerSelector sel = Button("allMissionButtons_" + i, m, -600 + 300 * (i - 1), 350);
+				MissionButtonBehaviour mission = sel.gameObject.AddComponent<MissionButtonBehaviour>();
 				mission.mapNumber = i;
-				mission.missionBtn = b.AddComponent<tk2dUIItem>();
-				menu.allMissionButtons[i] = b.transform;
+				mission.missionBtn = Item(sel);
+				menu.allMissionButtons[i] = sel.transform;
+				menu.allMainMenuUIContainer.Add(sel);
 			}
+			UIControllerSelector achievements = Button("achievementsButton", m, 700, -250);
+			menu.achievementsButton = Item(achievements);
+			menu.allMainMenuUIContainer.Add(achievements);
+
+			// The mission map: six level buttons (two rows), the map buttons, the level info button.
 			menu.allLevelButtonScripts = new LevelButtonBehavoiur[6];
-			menu.endlessAllMissionBtnScripts = new MissionButtonBehaviour[5];
+			for (int i = 0; i < 6; i++)
+			{
+				LevelButtonBehavoiur level = Obj("allLevelButtonScripts_" + i, m, -300 + 300 * (i % 3), i < 3 ? 100 : -150).AddComponent<LevelButtonBehavoiur>();
+				UIControllerSelector sel = Button("levelButton", level.transform, 0, 0);
+				level.levelButton = Item(sel);
+				menu.allLevelButtonScripts[i] = level;
+				menu.allMissionMapUIContainer.Add(sel);
+			}
+			menu.allMissionMapUIContainer.AddRange(menu.allMainMenuUIContainer.Take(5));
+			UIControllerSelector levelInfo = Button("levelInfoButton", m, 600, -150);
+			menu.levelInfoButton = Item(levelInfo);
+			menu.allMissionMapUIContainer.Add(levelInfo);
+
+			// Custom controls: six key slots (slot i edits customCtrls[i]), reset (back) and save.
 			menu.allCtrlScripts = new CustomCtrlSlotBehaviour[6];
+			for (int i = 0; i < 6; i++)
+			{
+				CustomCtrlSlotBehaviour slot = Obj("allCtrlScripts_" + i, m, i % 2 == 0 ? -250 : 250, 250 - 150 * (i / 2)).AddComponent<CustomCtrlSlotBehaviour>();
+				slot.ctrlIndex = i;
+				UIControllerSelector sel = Button("slotButton", slot.transform, 0, 0);
+				slot.slotButton = Item(sel);
+				menu.allCtrlScripts[i] = slot;
+				menu.allCustomCtrlUIContainer.Add(sel);
+			}
+			menu.allCustomCtrlUIContainer.Add(Button("customCtrlBackBtn", m, -200, -300));
+			menu.allCustomCtrlUIContainer.Add(Button("customCtrlSaveBtn", m, 200, -300));
+			menu.customCtrlBackBtn = Item(menu.allCustomCtrlUIContainer[6]);
+			menu.customCtrlSaveBtn = Item(menu.allCustomCtrlUIContainer[7]);
+
 			menu.gameTypeAllBoxScripts = new GameTypeRotationBehaviour[3];
 			menu.gameTypeAllTargetObjs = new Transform[3];
-			menu.allEndlessMenuUIContainer = new List<UIControllerSelector>(new UIControllerSelector[3]);
 			string[] languages = { "English", "French", "Spanish", "Mexico", "German", "Russian", "Polish", "Chinese", "Japanese" };
 			menu.allLanguageCheckBoxScripts = languages.Select(l => Make<LanguageCheckBox>("languageCheckBox" + l, m)).ToArray();
 			foreach (LanguageCheckBox box in menu.allLanguageCheckBoxScripts) box.languageName = box.name.Substring("languageCheckBox".Length);
+			// The language menu: the close button first (the menu starts on it), then a button a language.
+			menu.allLanguageMenuUIContainer.Add(Button("languageCloseBtn", m, 0, -400));
+			menu.languageCloseBtn = Item(menu.allLanguageMenuUIContainer[0]);
+			for (int i = 0; i < languages.Length; i++)
+			{
+				UIControllerSelector sel = Button("language" + languages[i] + "Btn", m, -400 + 400 * (i % 3), 300 - 200 * (i / 3));
+				typeof(MainMenuBehaviour).GetField("language" + languages[i] + "Btn").SetValue(menu, Item(sel));
+				menu.allLanguageMenuUIContainer.Add(sel);
+			}
 		}
 
 		// ---------------------------------------------------------------- loadingUI

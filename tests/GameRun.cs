@@ -34,13 +34,18 @@ namespace Game.Tests
 			}
 		}
 
-		// A new process starts with no listener on the game's static events; a run here starts after
-		// others in the same process, whose listeners sit on objects that Engine.Reset destroyed.
+		// A new process starts with no listener on the static events of the game and the plug-ins; a
+		// run here starts after others in the same process, whose listeners sit on objects that
+		// Engine.Reset destroyed.
 		static void ForgetStaticListeners()
 		{
-			foreach (Type type in typeof(GameManager).Assembly.GetTypes())
-				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-					if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsInitOnly && !type.IsGenericTypeDefinition) field.SetValue(null, null);
+			const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+			foreach (Type type in typeof(GameManager).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()))
+				foreach (EventInfo e in type.GetEvents(all))
+				{
+					FieldInfo field = type.GetField(e.Name, all);
+					if (field != null && !type.IsGenericTypeDefinition) field.SetValue(null, null);
+				}
 		}
 
 		// Runs typed commands, one a line, as the host reads them.

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Camera: Camera.main is the first active camera tagged
 // "MainCamera" (else the first active camera); screen and world points map 1:1 (no projection),
-// viewport points are the screen point over the screen size. Nothing is drawn.
+// a world point's viewport point is its offset from the camera over the screen size, the camera
+// itself at the viewport centre (0.5, 0.5). Nothing is drawn.
 namespace UnityEngine
 {
 	public class Camera : Behaviour
@@ -25,9 +26,6 @@ namespace UnityEngine
 		}
 
 		public Ray ScreenPointToRay(Vector3 position) { return new Ray(new Vector3(position.x, position.y, transform.position.z), Vector3.forward); }
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
-		public Vector3 WorldToViewportPoint(Vector3 position) { return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z); }
-		public Vector3 ViewportToWorldPoint(Vector3 position) { return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z); }
+		public Vector3 WorldToViewportPoint(Vector3 position) { Vector3 c = transform.position; return new Vector3(0.5f + (position.x - c.x) / Screen.width, 0.5f + (position.y - c.y) / Screen.height, position.z); }
 	}
 }

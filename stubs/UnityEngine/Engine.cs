@@ -72,6 +72,7 @@ namespace UnityEngine
 			QuitRequested = false;
 			Clips.Clear();
 			Input.ResetState();
+			GUI.clicks.Clear();
 			Time.ResetState();
 			PlayerPrefs.ForgetCache();
 			AudioListener.volume = 1f;
@@ -129,6 +130,7 @@ namespace UnityEngine
 				Broadcast("LateUpdate");
 				Triggers();
 				Broadcast("OnGUI");
+				GUI.clicks.Clear();
 				inEndOfFrame = true;
 				RunCoroutines(true);
 				inEndOfFrame = false;
@@ -154,6 +156,8 @@ namespace UnityEngine
 		public static void ReleaseKey(KeyCode key) { Input.Queue(key, 2); }
 		public static void SetAxis(string name, float value) { Input.axes[name] = value; }
 		public static void SetMouse(Vector3 position, bool leftButton) { Input.mousePositionValue = position; Input.mouseNext = leftButton; }
+		// The next frame's OnGUI pass finds the GUI.Button of that label pressed (once).
+		public static void ClickGUI(string text) { GUI.clicks.Add(text); }
 
 		// ---- scene loading requested by the game ----
 

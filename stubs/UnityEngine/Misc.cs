@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's smaller parts, all plain state with no output: Renderer and
 // Material (color, float properties), ParticleSystem (plays for its duration), GUI (draws nothing,
-// Button answers false), TextAsset, TextMesh, Texture/Texture2D, Resources (finds nothing),
-// and the Android Java bridge, which answers as a normal phone (UI mode "normal", not television).
+// Button answers true once for a label that Engine.ClickGUI pressed), TextAsset, TextMesh,
+// Texture/Texture2D, Resources (finds nothing), and the Android Java bridge, which answers as a
+// normal phone (UI mode "normal", not television).
 using System;
 using System.Collections.Generic;
 
@@ -64,7 +65,8 @@ namespace UnityEngine
 	{
 		public static Color color { get; set; } = Color.white;
 		public static void Label(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return false; }
+		internal static readonly List<string> clicks = new List<string>();
+		public static bool Button(Rect position, string text) { return clicks.Remove(text); }
 		public static string TextField(Rect position, string text) { return text; }
 		public static string TextField(Rect position, string text, int maxLength) { return text != null && text.Length > maxLength ? text.Substring(0, maxLength) : text; }
 	}
