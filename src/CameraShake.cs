@@ -30,6 +30,13 @@ public class CameraShake : MonoBehaviour {
 		shakeTimeLeft = time;
 	}
 
+	public void stopShake() {
+		if(shakeTimeLeft > 0f) {
+			shakeTimeLeft = 0f;
+			transform.localPosition = restPos;
+		}
+	}
+
 	void Update() {
 		if(shakeTimeLeft <= 0f) {
 			return;

@@ -13,8 +13,6 @@ public class HarryController : MonoBehaviour {
 	public enum powerupTypes { none, speedUp, freeze, rockets, bubble, bonus };
 	public enum perkTypes { none, bonus };
 
-	public string _________SETUP__________ = "-----------------------------------";
-
 	public int playerNumber = 0;
 	public FSM_StateManager fsmManager;
 	public InputManagerANS inputScript;
@@ -37,8 +35,6 @@ public class HarryController : MonoBehaviour {
 	public tk2dSpriteAnimation animLibaryBlueHard;
 	public tk2dSpriteAnimation animLibaryBlueDeathMedium;
 	public tk2dSpriteAnimation animLibaryBlueDeathHard;
-
-	public string ________SETTINGS________ = "-----------------------------------";
 
 	public float multiplayerLives = 3f;
 	public int punishComboStep = 10;

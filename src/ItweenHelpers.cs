@@ -6,15 +6,13 @@ using UnityEngine;
 /// </summary>
 public static class ItweenHelpers
 {
-	// Move an object.
+	// The position is local to the parent.
 	public static void moveMenu(GameObject menuToMove, Vector3 position, float moveTime, iTween.EaseType inputEasyType, string onCompleteCall, GameObject objectCaller)
 	{
-		// The position is local to the parent, and the tween ignores timescale, so it still plays
-		// when Time.timeScale is 0.
 		iTween.MoveTo(menuToMove, iTween.Hash("position", position, "islocal", true, "time", moveTime, "easeType", inputEasyType,  "ignoretimescale", true, "oncomplete", onCompleteCall, "onCompleteTarget", objectCaller));
 	}
 
-	// Affect an object in the hierarchy, then also set it's size.
+	// Turns the object on and scales it from scaleFrom to scaleTo.
 	public static void unhideAndScale(GameObject inputObj, Vector3 scaleFrom, Vector3 scaleTo, float scaleTime, iTween.EaseType inputEasyType, string onCompleteCall, GameObject objectCaller)
 	{
 		inputObj.SetActive(true);

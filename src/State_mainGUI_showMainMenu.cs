@@ -9,9 +9,6 @@ public class State_mainGUI_showMainMenu : FSM_GameState {
 	// One handler per map button, made once so the same delegate is added and removed.
 	private System.Action[] mapButtonHandlers;
 
-	public State_mainGUI_showMainMenu() {
-	}
-
 	private void Awake() {
 		baseScript = transform.parent.parent.GetComponent<MainMenuBehaviour>();
 		mapButtonHandlers = new System.Action[baseScript.allMissionButtons.Length];

@@ -39,9 +39,14 @@ public class TriggerAmmo : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Takes the weapon values for the player's current weapon type.
+	/// Takes the weapon values for the player's current weapon type, and makes it the weapon type
+	/// of the settings that the fireballs read.
 	/// </summary>
 	public void getSettingsManagerSettings() {
+		SettingsManager.weaponTypes settingsWeaponType;
+		if(System.Enum.TryParse(harryCtrlScript.currentWeaponType.ToString(), out settingsWeaponType)) {
+			SettingsManager.Instance.currentWeaponType = settingsWeaponType;
+		}
 		bulletsPierce = false;
 		switch(harryCtrlScript.currentWeaponType) {
 			case HarryController.weaponTypes.gatlingGun:

@@ -97,6 +97,7 @@ namespace Game.Tests
 			run.Wait(0.1f);
 			Assert.Equal(HarryController.weaponTypes.railGun, harry.currentWeaponType);
 			Assert.Equal("railGun", UIManager.Instance.allWeaponIcons[0].CurrentClip.name);
+			Assert.Equal(SettingsManager.weaponTypes.railGun, SettingsManager.Instance.currentWeaponType);
 			Engine.ClickGUI("Win Test 1");
 			run.Wait(0.1f);
 			Assert.Equal("State_GUI_showingWinEndScreen", run.State("uiFSM"));

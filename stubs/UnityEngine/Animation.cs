@@ -9,12 +9,11 @@ namespace UnityEngine
 {
 	public class TrackedReference { }
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2, ClampForever = 8 }
 
 	public class AnimationClip : Object
 	{
 		public WrapMode wrapMode;
-		public AnimationClip() { }
 		public AnimationClip(string name) { this.name = name; }
 		public float length { get { return Engine.Clips.TryGetValue(name, out ClipInfo info) ? info.length : 0f; } }
 	}
@@ -29,7 +28,6 @@ namespace UnityEngine
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
 	}
 
 	public class Animation : Behaviour, IEnumerable, ITicking
@@ -47,9 +45,6 @@ namespace UnityEngine
 			if (clip == null) clip = newClip;
 		}
 		public void RemoveClip(string clipName) { states.RemoveAll(s => s.name == clipName); }
-		public int GetClipCount() { return states.Count; }
-		public AnimationClip GetClip(string clipName) { AnimationState s = State(clipName); return s != null ? s.clip : null; }
-		public AnimationState this[string clipName] { get { return State(clipName); } }
 		AnimationState State(string clipName) { return states.Find(s => s.name == clipName); }
 		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 
@@ -73,11 +68,6 @@ namespace UnityEngine
 			Fire(st, -1f, 0f);
 			return true;
 		}
-		public bool CrossFade(string animation) { return Play(animation); }
-		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string clipName) { AnimationState s = State(clipName); if (s != null) { s.enabled = false; s.time = 0f; } }
-		public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
-		public void Sample() { }
 
 		void ITicking.Tick(float deltaTime)
 		{

@@ -11,7 +11,7 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-		LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, tvOS = 31
+		LinuxPlayer = 13, tvOS = 31
 	}
 
 	public static class Application
@@ -41,25 +41,16 @@ namespace UnityEngine
 		public static int width { get { return 1920; } }
 		public static int height { get { return 1080; } }
 		public static bool fullScreen { get; set; } = true;
-		public static void SetResolution(int width, int height, bool fullscreen) { fullScreen = fullscreen; }
 	}
 
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get; internal set; }
-		public bool IsValid() { return !string.IsNullOrEmpty(name); }
-	}
-
 	// Stand-in for the Unity engine's SceneManager: scene loads by name through the Engine (the host builds the scene).
 	public static class SceneManager
 	{
-		public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.RequestSceneAsync(sceneName); }
-		public static Scene GetActiveScene() { return new Scene { name = Engine.CurrentScene }; }
 	}
 }
 

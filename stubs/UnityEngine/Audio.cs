@@ -6,7 +6,6 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length;
-		public AudioClip() { }
 		public AudioClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
@@ -16,21 +15,15 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
-		public bool ignoreListenerPause;
 		public float time;
 		bool playing, autoPlayed;
 
 		public bool isPlaying { get { return playing; } }
 
 		public void Play() { playing = clip != null; time = 0f; }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { playing = false; time = 0f; }
 		public void Pause() { playing = false; }
-		public void UnPause() { playing = clip != null; }
-		public void PlayOneShot(AudioClip oneShot) { }
-		public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
 
 		void ITicking.Tick(float deltaTime)
 		{
@@ -44,6 +37,5 @@ namespace UnityEngine
 	public class AudioListener : Behaviour
 	{
 		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 }

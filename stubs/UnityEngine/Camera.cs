@@ -6,8 +6,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 5f;
-
 		public static Camera main
 		{
 			get

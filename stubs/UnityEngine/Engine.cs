@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's player loop (stub-only class, no Unity counterpart): the host's
 // handle on the engine. It keeps every GameObject, loads scenes through the host's SceneBuilder,
 // runs one fixed 1/60 s frame per Step (Awake/OnEnable/Start, FixedUpdate, Update, coroutines,
-// Invoke, animations, LateUpdate, trigger contacts, OnGUI, end of frame, destroys), and sends the
+// animations, LateUpdate, trigger contacts, OnGUI, end of frame, destroys), and sends the
 // game's messages by name through reflection as the engine does. No rendering, no physics solver.
 using System;
 using System.Collections;
@@ -27,15 +27,12 @@ namespace UnityEngine
 
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
 		static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
 		static readonly HashSet<KeyValuePair<Collider, Collider>> contacts = new HashSet<KeyValuePair<Collider, Collider>>();
 		static string pendingScene;
 		static bool building, inStep, inEndOfFrame;
 		static float fixedAccumulator;
-
-		class InvokeEntry { public MonoBehaviour owner; public string method; public float due; public float repeat; }
 
 		// ---- host-facing API ----
 
@@ -61,7 +58,6 @@ namespace UnityEngine
 			foreach (GameObject go in objects) MarkDestroyed(go);
 			objects.Clear();
 			coroutines.Clear();
-			invokes.Clear();
 			pendingDestroys.Clear();
 			loads.Clear();
 			contacts.Clear();
@@ -125,7 +121,6 @@ namespace UnityEngine
 				}
 				Broadcast("Update");
 				RunCoroutines(false);
-				RunInvokes();
 				TickComponents();
 				Broadcast("LateUpdate");
 				Triggers();
@@ -320,7 +315,6 @@ namespace UnityEngine
 		static void Forget(MonoBehaviour mb)
 		{
 			StopCoroutines(mb, c => true);
-			invokes.RemoveAll(i => i.owner == (object)mb);
 		}
 
 		// ---- Instantiate ----
@@ -511,7 +505,6 @@ namespace UnityEngine
 				co.waitingFor = y;
 				co.resumeFrame = Time.frameCountValue + ((inStep && !inEndOfFrame && y is WaitForEndOfFrame) ? 0 : 1);
 				if (y is WaitForSeconds ws) co.resumeTime = Time.timeValue + ws.seconds;
-				if (y is WaitForSecondsRealtime wr) co.resumeTime = Time.unscaledTimeValue + wr.seconds;
 				return;
 			}
 		}
@@ -525,7 +518,6 @@ namespace UnityEngine
 			if (w is AsyncOperation op) return op.isDone;
 			if (Time.frameCountValue < co.resumeFrame) return false;
 			if (w is WaitForSeconds) return Time.timeValue >= co.resumeTime;
-			if (w is WaitForSecondsRealtime) return Time.unscaledTimeValue >= co.resumeTime;
 			return true;
 		}
 
@@ -538,30 +530,6 @@ namespace UnityEngine
 				if (Ready(co, endOfFrame)) Advance(co);
 			}
 			coroutines.RemoveAll(c => c.done);
-		}
-
-		// ---- Invoke ----
-
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.timeValue + time, repeat = repeat });
-		}
-		internal static void CancelInvokes(MonoBehaviour owner, string method)
-		{
-			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Exists(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-		static void RunInvokes()
-		{
-			foreach (InvokeEntry i in invokes.ToArray())
-			{
-				if (!invokes.Contains(i) || i.due > Time.timeValue) continue;
-				if (i.repeat > 0f) i.due += i.repeat; else invokes.Remove(i);
-				if (!i.owner.destroyed && i.owner.go.activeInHierarchy) Call(i.owner, i.method);
-			}
 		}
 
 		// ---- engine components that run per frame (animations, sounds, particles) ----

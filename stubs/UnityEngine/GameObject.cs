@@ -14,7 +14,6 @@ namespace UnityEngine
 		public int layer;
 		string tagName = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -22,10 +21,6 @@ namespace UnityEngine
 			t.go = this;
 			components.Add(t);
 			Engine.Register(this);
-		}
-		public GameObject(string name, params Type[] types) : this(name)
-		{
-			foreach (Type t in types) AddComponent(t);
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
@@ -44,7 +39,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -88,23 +82,10 @@ namespace UnityEngine
 			foreach (Component c in components) if (c is T t && !c.destroyed) list.Add(t);
 			return list.ToArray();
 		}
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) list.Add(c);
-			return list.ToArray();
-		}
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			T[] all = GetComponentsInChildren<T>(includeInactive);
 			return all.Length > 0 ? all[0] : default(T);
-		}
-		public Component GetComponentInChildren(Type type)
-		{
-			List<Component> list = new List<Component>();
-			Collect(this, type, false, list);
-			return list.Count > 0 ? list[0] : null;
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -115,16 +96,6 @@ namespace UnityEngine
 			for (int i = 0; i < list.Count; i++) result[i] = (T)(object)list[i];
 			return result;
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; t != null; t = t.parentT)
-			{
-				if (!t.go.activeInHierarchy) continue;
-				T c = t.go.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
 		static void Collect(GameObject go, Type type, bool includeInactive, List<Component> list)
 		{
 			if (!includeInactive && !go.activeInHierarchy) return;
@@ -132,8 +103,6 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToArray()) Collect(child.go, type, includeInactive, list);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -142,17 +111,6 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb && !c.destroyed && Engine.Send(mb, methodName, value)) any = true;
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			List<Component> list = new List<Component>();
-			Collect(this, typeof(MonoBehaviour), false, list);
-			bool any = false;
-			foreach (Component c in list) if (!c.destroyed && Engine.Send((MonoBehaviour)c, methodName, value)) any = true;
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver on " + name);
 		}
 
 		public static GameObject Find(string name)
@@ -172,7 +130,6 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.AllObjects) if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (GameObject go in Engine.AllObjects) if (go.tagName == tag && go.activeInHierarchy) return go;

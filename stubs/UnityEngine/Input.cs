@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		internal static Vector3 mousePositionValue;
 		internal static bool mouseNext;
-		static bool mouseHeld, mouseDown, mouseUp;
+		static bool mouseHeld, mouseUp;
 
 		internal static void Queue(KeyCode key, int action) { queued.Add(new KeyValuePair<KeyCode, int>(key, action)); }
 
@@ -33,7 +33,6 @@ namespace UnityEngine
 				if (q.Value == 0) releaseNext.Add(q.Key);
 			}
 			queued.Clear();
-			mouseDown = mouseNext && !mouseHeld;
 			mouseUp = !mouseNext && mouseHeld;
 			mouseHeld = mouseNext;
 		}
@@ -42,17 +41,14 @@ namespace UnityEngine
 		{
 			held.Clear(); down.Clear(); up.Clear(); releaseNext.Clear(); queued.Clear(); axes.Clear();
 			mousePositionValue = Vector3.zero;
-			mouseNext = mouseHeld = mouseDown = mouseUp = false;
+			mouseNext = mouseHeld = mouseUp = false;
 		}
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetKey(string name) { return held.Contains(KeyFromName(name)); }
-		public static bool GetKeyDown(string name) { return down.Contains(KeyFromName(name)); }
 		public static bool GetKeyUp(string name) { return up.Contains(KeyFromName(name)); }
 		public static bool anyKey { get { return held.Count > 0 || mouseHeld; } }
-		public static bool anyKeyDown { get { return down.Count > 0 || mouseDown; } }
 
 		// The engine's key names: "escape", "return", "space", "left", "a", "1", "[1]", "left shift", "f1" ...
 		static readonly Dictionary<string, KeyCode> names = new Dictionary<string, KeyCode>(StringComparer.OrdinalIgnoreCase)
@@ -79,26 +75,17 @@ namespace UnityEngine
 			if (axisName == "Vertical") return (GetKey(KeyCode.UpArrow) || GetKey(KeyCode.W) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) || GetKey(KeyCode.S) ? 1f : 0f);
 			return 0f;
 		}
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
 		public static Vector3 mousePosition { get { return mousePositionValue; } }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
-		public static bool multiTouchEnabled { get; set; }
 	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
-		public TouchPhase phase;
-		public int tapCount;
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's smaller parts, all plain state with no output: Renderer and
 // Material (color, float properties), ParticleSystem (plays for its duration), GUI (draws nothing,
 // Button answers true once for a label that Engine.ClickGUI pressed), TextAsset, TextMesh,
-// Texture/Texture2D, Resources (finds nothing), and the Android Java bridge, which answers as a
+// Texture/Texture2D, Resources (nothing to unload), and the Android Java bridge, which answers as a
 // normal phone (UI mode "normal", not television).
 using System;
 using System.Collections.Generic;
@@ -15,14 +15,11 @@ namespace UnityEngine
 		public Material() { }
 		public Material(Material source) { color = source.color; foreach (var kv in source.floats) floats[kv.Key] = kv.Value; name = source.name; }
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-		public float GetFloat(string propertyName) { return floats.TryGetValue(propertyName, out float v) ? v : 0f; }
 	}
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
 		public Material sharedMaterial = new Material();
 		bool ownMaterial;
 		// As in the engine, reading `material` gives this renderer its own copy of the shared material.
@@ -41,15 +38,8 @@ namespace UnityEngine
 		bool playing, autoPlayed;
 		float time;
 
-		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { playing = true; time = 0f; }
-		public void Stop() { Stop(true); }
-		public void Stop(bool withChildren) { playing = false; }
-		public void Pause() { playing = false; }
-		public void Clear() { }
-		public bool IsAlive() { return IsAlive(true); }
 		public bool IsAlive(bool withChildren) { return playing; }
 
 		void ITicking.Tick(float deltaTime)
@@ -67,41 +57,33 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) { }
 		internal static readonly List<string> clicks = new List<string>();
 		public static bool Button(Rect position, string text) { return clicks.Remove(text); }
-		public static string TextField(Rect position, string text) { return text; }
 		public static string TextField(Rect position, string text, int maxLength) { return text != null && text.Length > maxLength ? text.Substring(0, maxLength) : text; }
 	}
 
 	public class TextAsset : Object
 	{
 		readonly string content;
-		public TextAsset() : this("") { }
 		public TextAsset(string text) { content = text ?? ""; }
 		public string text { get { return content; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
 		public override string ToString() { return content; }
 	}
 
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	public class Texture : Object
 	{
-		public int width, height;
 	}
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { Auto }
 
 	public static class Resources
 	{
-		public static Object Load(string path) { return null; }
-		public static T Load<T>(string path) where T : Object { return null; }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { progressValue = 1f, doneFlag = true }; }
 	}
 
@@ -126,11 +108,7 @@ namespace UnityEngine
 			return default(T);
 		}
 		public T Call<T>(string methodName, params object[] args) { return Answer<T>(methodName); }
-		public void Call(string methodName, params object[] args) { }
-		public T Get<T>(string fieldName) { return Answer<T>(fieldName); }
 		public T GetStatic<T>(string fieldName) { return Answer<T>(fieldName); }
-		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(methodName); }
-		public void CallStatic(string methodName, params object[] args) { }
 		public void Dispose() { }
 		public override string ToString() { return javaName; }
 	}

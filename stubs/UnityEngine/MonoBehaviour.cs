@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's MonoBehaviour: the base of the game's scripts. Its messages
 // (Awake, Start, Update ...) are called by name by the Engine's player loop; here live the
-// coroutine, Invoke and print members. Coroutines run in the Engine's loop, not on threads.
+// coroutine and print members. Coroutines run in the Engine's loop, not on threads.
 using System;
 using System.Collections;
 using System.Reflection;
@@ -10,8 +10,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started, onEnabledCalled;
-
-		public bool useGUILayout = true;
 
 		public static void print(object message) { Debug.Log(message); }
 
@@ -26,16 +24,7 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, e, methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.root == routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
-
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvokes(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 	}
 
 	public class YieldInstruction { }
@@ -57,13 +46,7 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		internal float seconds;
-		public WaitForSecondsRealtime(float time) { seconds = time; }
-	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	// A load started by LoadLevelAsync/LoadSceneAsync: progress climbs to 0.9 over a few frames,
 	// then waits for allowSceneActivation before the scene switch, after which isDone is true.
@@ -73,7 +56,6 @@ namespace UnityEngine
 		internal float progressValue;
 		internal bool doneFlag;
 		public bool allowSceneActivation = true;
-		public int priority;
 		public bool isDone { get { return doneFlag; } }
 		public float progress { get { return progressValue; } }
 	}

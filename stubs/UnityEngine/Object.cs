@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Object: a name, and "destroyed" state that makes the object
-// compare equal to null (==, !=, implicit bool) as the engine's objects do. Instantiate clones a
+// compare equal to null (==, !=) as the engine's objects do. Instantiate clones a
 // GameObject tree with its components (fields copied by reflection, references inside the tree
 // remapped); Destroy is done at the end of the frame. No asset database, no instance ids from native code.
 using System;
@@ -23,43 +23,19 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public override bool Equals(object other) { return other is Object ? ReferenceEquals(this, other) : (other == null && IsNull(this)); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return base.GetHashCode(); }
 		internal Object CloneShallow() { return (Object)MemberwiseClone(); }
 
 		public static void Destroy(Object obj) { Engine.ScheduleDestroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { Engine.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.dontDestroy = true;
 		}
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Engine.Clone(original, parent, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, null, position, rotation); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Engine.Clone(original, parent, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent, null, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, null, position, rotation); }
-
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (GameObject go in Engine.AllObjects)
-				if (go.activeInHierarchy) { Component c = go.GetComponent(type); if (c != null) return c; }
-			return null;
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<T> list = new List<T>();
-			foreach (GameObject go in Engine.AllObjects)
-				if (go.activeInHierarchy) foreach (Component c in go.components) if (c is T t && !c.destroyed) list.Add(t);
-			return list.ToArray();
-		}
 	}
 }

@@ -2,8 +2,6 @@
 // size, scaled by the transform's scale) around its transform's position; the Engine sends trigger
 // contacts between overlapping boxes (x and y only, a 2D game); Physics.Raycast hits the collider
 // whose box holds the ray's origin in x and y. Rigidbody holds plain values. No solver, no gravity.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -21,7 +19,6 @@ namespace UnityEngine
 				return new Bounds(transform.position + center, new Vector3(size.x * System.Math.Abs(s.x), size.y * System.Math.Abs(s.y), size.z * System.Math.Abs(s.z)));
 			}
 		}
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		internal bool Overlaps2D(Collider o)
 		{
@@ -40,28 +37,24 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public bool useGravity = true, isKinematic, detectCollisions = true;
+		public bool useGravity = true, detectCollisions = true;
 	}
 
 	public struct Ray
 	{
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 	}
 
 	public struct RaycastHit
 	{
 		internal Collider hitCollider;
 		public Collider collider { get { return hitCollider; } }
-		public Transform transform { get { return hitCollider != null ? hitCollider.transform : null; } }
 		public Vector3 point;
-		public float distance;
 	}
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
@@ -72,13 +65,6 @@ namespace UnityEngine
 			hitInfo.hitCollider = best;
 			hitInfo.point = new Vector3(ray.origin.x, ray.origin.y, best.bounds.min.z);
 			return true;
-		}
-		public static RaycastHit[] RaycastAll(Ray ray)
-		{
-			List<RaycastHit> hits = new List<RaycastHit>();
-			foreach (Collider c in Engine.ActiveColliders())
-				if (c.Contains2D(ray.origin)) hits.Add(new RaycastHit { hitCollider = c, point = ray.origin });
-			return hits.ToArray();
 		}
 	}
 }

@@ -5,20 +5,16 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static float timeValue, unscaledTimeValue, timeSinceLevelLoadValue, realtimeValue, deltaValue, unscaledDeltaValue;
+		internal static float timeValue, timeSinceLevelLoadValue, realtimeValue, deltaValue, unscaledDeltaValue;
 		internal static int frameCountValue;
 		static float scale = 1f;
 
 		public static float deltaTime { get { return deltaValue; } }
 		public static float unscaledDeltaTime { get { return unscaledDeltaValue; } }
-		public static float smoothDeltaTime { get { return deltaValue; } }
 		public static float time { get { return timeValue; } }
-		public static float unscaledTime { get { return unscaledTimeValue; } }
 		public static float timeSinceLevelLoad { get { return timeSinceLevelLoadValue; } }
 		public static float realtimeSinceStartup { get { return realtimeValue; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime { get { return timeValue; } }
-		public static float maximumDeltaTime { get; set; } = 1f / 3f;
 		public static int frameCount { get { return frameCountValue; } }
 		public static float timeScale
 		{
@@ -32,14 +28,13 @@ namespace UnityEngine
 			unscaledDeltaValue = frame;
 			deltaValue = frame * scale;
 			timeValue += deltaValue;
-			unscaledTimeValue += frame;
 			timeSinceLevelLoadValue += deltaValue;
 			realtimeValue += frame;
 		}
 
 		internal static void ResetState()
 		{
-			timeValue = unscaledTimeValue = timeSinceLevelLoadValue = realtimeValue = deltaValue = unscaledDeltaValue = 0f;
+			timeValue = timeSinceLevelLoadValue = realtimeValue = deltaValue = unscaledDeltaValue = 0f;
 			frameCountValue = 0;
 			scale = 1f;
 			fixedDeltaTime = 0.02f;

@@ -47,7 +47,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	public tk2dSpriteAnimationClip CurrentClip { get { return currentClip; } }
 	public bool Playing { get { return playing; } }
-	public float ClipFps { get { return clipFps; } set { clipFps = value; } }
 
 	public bool IsPlaying(string name) { return playing && currentClip != null && currentClip.name == name; }
 

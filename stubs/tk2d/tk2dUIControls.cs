@@ -92,6 +92,5 @@ public class tk2dUITextInput : MonoBehaviour
 {
 	bool focused;
 
-	public bool IsFocus { get { return focused; } }
 	public void SetFocus(bool focus) { focused = focus; }
 }
