@@ -26,7 +26,7 @@ internal static class ES2File
 		foreach (string line in File.ReadAllLines(fullPath, Encoding.UTF8))
 		{
 			int tab = line.IndexOf('\t');
-			if (tab > 0) tags[Unescape(line.Substring(0, tab))] = Unescape(line.Substring(tab + 1));
+			if (tab > 0) tags[PlayerPrefs.Unescape(line.Substring(0, tab))] = PlayerPrefs.Unescape(line.Substring(tab + 1));
 		}
 		return tags;
 	}
@@ -34,24 +34,10 @@ internal static class ES2File
 	internal static void Save(string fullPath, Dictionary<string, string> tags)
 	{
 		StringBuilder b = new StringBuilder();
-		foreach (KeyValuePair<string, string> t in tags) b.Append(Escape(t.Key)).Append('\t').Append(Escape(t.Value)).Append('\n');
+		foreach (KeyValuePair<string, string> t in tags) b.Append(PlayerPrefs.Escape(t.Key)).Append('\t').Append(PlayerPrefs.Escape(t.Value)).Append('\n');
 		string dir = Path.GetDirectoryName(fullPath);
 		if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
 		File.WriteAllText(fullPath, b.ToString(), new UTF8Encoding(false));
-	}
-
-	static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
-
-	static string Unescape(string s)
-	{
-		StringBuilder b = new StringBuilder();
-		for (int i = 0; i < s.Length; i++)
-		{
-			if (s[i] != '\\' || i + 1 == s.Length) { b.Append(s[i]); continue; }
-			char c = s[++i];
-			b.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c);
-		}
-		return b.ToString();
 	}
 }
 

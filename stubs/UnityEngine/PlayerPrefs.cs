@@ -38,8 +38,10 @@ namespace UnityEngine
 			}
 		}
 
-		static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
-		static string Unescape(string s)
+		// One "key<TAB>...<TAB>value" line a value: tabs, line breaks and backslashes escaped (the
+		// Easy Save 2 stand-in keeps its file in the same way).
+		internal static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
+		internal static string Unescape(string s)
 		{
 			StringBuilder b = new StringBuilder();
 			for (int i = 0; i < s.Length; i++)
