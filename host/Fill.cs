@@ -55,6 +55,8 @@ namespace Host
 						// so do the navigation's current and saved selections.
 						if (target is Component && f.FieldType.IsAssignableFrom(target.GetType())) continue;
 						if (target is UIControllerManager && typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+						// The players are the ones the host sets: a one-player scene has no player two.
+						if (f.FieldType == typeof(HarryController)) continue;
 						Field(target, f);
 					}
 			}

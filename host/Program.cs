@@ -9,7 +9,7 @@ namespace Host
 {
 	public static class Program
 	{
-		public const string Usage = "commands: press|hold|release KEY, click NAME, pad CONTROL, wait SECONDS, state, texts, quit";
+		public const string Usage = "commands: press|hold|release KEY, click NAME, pad CONTROL, hold|release CONTROL, wait SECONDS, state, texts, quit";
 
 		public static int Main(string[] args)
 		{
@@ -40,13 +40,15 @@ namespace Host
 				switch (parts[0].ToLowerInvariant())
 				{
 					case "press": Engine.PressKey(Parse<KeyCode>(arg)); break;
-					case "hold": Engine.HoldKey(Parse<KeyCode>(arg)); break;
-					case "release": Engine.ReleaseKey(Parse<KeyCode>(arg)); break;
-					case "pad": InputManager.PressControl(Parse<InputControlType>(arg)); break;
+					// A name that is no key is a pad control.
+					case "hold": if (IsKey(arg)) Engine.HoldKey(Parse<KeyCode>(arg)); else InputManager.HoldControl(PadControl(arg)); break;
+					case "release": if (IsKey(arg)) Engine.ReleaseKey(Parse<KeyCode>(arg)); else InputManager.ReleaseControl(PadControl(arg)); break;
+					case "pad": InputManager.PressControl(PadControl(arg)); break;
 					case "click":
+						// A tk2d button of that name, else an OnGUI button of that label.
 						tk2dUIItem item = FindButton(arg);
-						if (item == null) { Console.Out.WriteLine("no active button " + arg); return false; }
-						item.Click();
+						if (item != null) item.Click();
+						else if (!Engine.ClickGUI(arg)) { Console.Out.WriteLine("no active button " + arg); return false; }
 						break;
 					case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return true;
 					case "quit": Engine.Quit(); return true;
@@ -72,6 +74,16 @@ namespace Host
 		}
 
 		static T Parse<T>(string name) where T : struct { return (T)Enum.Parse(typeof(T), name, true); }
+
+		static bool IsKey(string name) { return Enum.TryParse(name, true, out KeyCode key); }
+
+		// The first use of a pad control plugs a pad in, as a player does.
+		static InputControlType PadControl(string name)
+		{
+			InputControlType control = Parse<InputControlType>(name);
+			if (InputManager.Devices.Count == 0) InputManager.AttachDevice();
+			return control;
+		}
 
 		// An active object of that name with a button; "parent/child" names one below a parent.
 		static tk2dUIItem FindButton(string path)

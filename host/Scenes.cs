@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using InControl;
@@ -34,20 +35,25 @@ namespace Host
 			Engine.Clips[name] = info;
 		}
 
-		public static bool Build(string name)
+		// What builds the named scene; null for a name the game has no scene of.
+		public static Action Build(string name)
 		{
-			prefabs = new Dictionary<string, GameObject>();
-			roots = new List<GameObject>();
 			int number;
-			if (name == Boot) BuildMenu();
-			else if (name == "loadingUI") BuildLoading();
-			else if (name == "credits") BuildCredits();
-			else if (name == "level_00") BuildTutorial();
-			else if (name.StartsWith("level_") && int.TryParse(name.Substring(6), out number) && number >= 1 && number <= 30) BuildArcade(number);
-			else if (name.StartsWith("map_") && int.TryParse(name.Substring(4), out number) && number >= 1 && number <= 5) BuildEndless(number);
-			else return false;
-			Fill.Scene(roots, prefabs);
-			return true;
+			Action build;
+			if (name == Boot) build = BuildMenu;
+			else if (name == "loadingUI") build = BuildLoading;
+			else if (name == "credits") build = BuildCredits;
+			else if (name == "level_00") build = BuildTutorial;
+			else if (name.StartsWith("level_") && int.TryParse(name.Substring(6), out number) && number >= 1 && number <= 30) build = () => BuildArcade(number);
+			else if (name.StartsWith("map_") && int.TryParse(name.Substring(4), out number) && number >= 1 && number <= 5) build = () => BuildEndless(number);
+			else return null;
+			return () =>
+			{
+				prefabs = new Dictionary<string, GameObject>();
+				roots = new List<GameObject>();
+				build();
+				Fill.Scene(roots, prefabs);
+			};
 		}
 
 		// ---------------------------------------------------------------- building blocks
@@ -122,9 +128,9 @@ namespace Host
 
 		// ---------------------------------------------------------------- the managers the boot scene keeps
 
-		static void Managers()
+		static GameManager Managers()
 		{
-			if (GameManager.Instance != null) return;
+			if (GameManager.Instance != null) return GameManager.Instance;
 			GameManager gm = Make<GameManager>("_GameManager");
 			gm.currentMapNumber = 1;
 			gm.currentLevelDifficulty = GameManager.levelDifficulties.medium;
@@ -145,7 +151,11 @@ namespace Host
 			gm.allLevelAchievements = new LevelAchievements[31];
 			for (int i = 0; i <= 30; i++)
 			{
-				gm.allLevelSettings[i] = new LevelSettings { starScores = new ObscuredInt[] { 100, 300, 600 }, starCoins = new ObscuredInt[] { 10, 20, 30 } };
+				// The star score targets are the level file's scoreTarget1..3.
+				XmlDocument level = new XmlDocument();
+				level.LoadXml(Data("Levels/level_" + i.ToString("00") + ".xml").text);
+				ObscuredInt[] starScores = Enumerable.Range(1, 3).Select(n => (ObscuredInt)int.Parse(level.FirstChild.Attributes["scoreTarget" + n].Value)).ToArray();
+				gm.allLevelSettings[i] = new LevelSettings { starScores = starScores, starCoins = new ObscuredInt[] { 10, 20, 30 } };
 				// As resetSettings leaves a new game: level 1 open, the tutorial's three stars given.
 				gm.allLevelAchievements[i] = new LevelAchievements { unlockedMedium = i <= 1, starsAchievedMedium = i == 0 ? 3 : 0 };
 			}
@@ -182,6 +192,7 @@ namespace Host
 			Make<NewsInitializer>("_NewsInitializer").isDemoMode = gm.demoMode;
 			Make<_GameCenterManager>("_GameCenterManager");
 			Make<FlurryInitializer>("_FlurryInitializer").isDemoMode = gm.demoMode;
+			return gm;
 		}
 
 		static void Notifications()
@@ -210,7 +221,7 @@ namespace Host
 
 		static void BuildMenu()
 		{
-			Managers();
+			GameManager gm = Managers();
 			Camera(false);
 			Notifications();
 			Make<TutorialLoadingScreen>("TutorialLoadingScreen");
@@ -239,8 +250,11 @@ namespace Host
 			menu.googlePlayOnOffButton = Item(menu.allPortalUIContainer[8]);
 			menu.exitButton = Item(menu.allPortalUIContainer[9]);
 
-			// The load/save screen: easy, medium, hard and the close button.
+			// The load/save screen: easy, medium, hard and the close button; a change of the group
+			// sets the game's difficulty.
 			menu.difficultyGroupButton = Make<tk2dUIToggleButtonGroup>("difficultyGroupButton", m);
+			menu.difficultyGroupButton.sendMessageTarget = gm.gameObject;
+			menu.difficultyGroupButton.SendMessageOnChangeMethodName = "updateDifficulty";
 			menu.difficultyGroupButton.toggleBtns = new tk2dUIToggleButton[3];
 			for (int i = 0; i < 3; i++)
 			{
@@ -314,19 +328,21 @@ namespace Host
 			menu.levelInfoButton = Item(levelInfo);
 			menu.allMissionMapUIContainer.Add(levelInfo);
 
-			// Custom controls: six key slots (slot i edits customCtrls[i]), reset (back) and save.
+			// Custom controls, hidden until shown: six key slots (slot i edits customCtrls[i]), reset (back) and save.
+			menu.customCtrlMenuObj = Obj("customCtrlMenuObj", m, 0, 0, null, false);
+			Transform ctrl = menu.customCtrlMenuObj.transform;
 			menu.allCtrlScripts = new CustomCtrlSlotBehaviour[6];
 			for (int i = 0; i < 6; i++)
 			{
-				CustomCtrlSlotBehaviour slot = Obj("allCtrlScripts_" + i, m, i % 2 == 0 ? -250 : 250, 250 - 150 * (i / 2)).AddComponent<CustomCtrlSlotBehaviour>();
+				CustomCtrlSlotBehaviour slot = Obj("allCtrlScripts_" + i, ctrl, i % 2 == 0 ? -250 : 250, 250 - 150 * (i / 2)).AddComponent<CustomCtrlSlotBehaviour>();
 				slot.ctrlIndex = i;
 				UIControllerSelector sel = Button("slotButton", slot.transform, 0, 0);
 				slot.slotButton = Item(sel);
 				menu.allCtrlScripts[i] = slot;
 				menu.allCustomCtrlUIContainer.Add(sel);
 			}
-			menu.allCustomCtrlUIContainer.Add(Button("customCtrlBackBtn", m, -200, -300));
-			menu.allCustomCtrlUIContainer.Add(Button("customCtrlSaveBtn", m, 200, -300));
+			menu.allCustomCtrlUIContainer.Add(Button("customCtrlBackBtn", ctrl, -200, -300));
+			menu.allCustomCtrlUIContainer.Add(Button("customCtrlSaveBtn", ctrl, 200, -300));
 			menu.customCtrlBackBtn = Item(menu.allCustomCtrlUIContainer[6]);
 			menu.customCtrlSaveBtn = Item(menu.allCustomCtrlUIContainer[7]);
 
@@ -468,6 +484,8 @@ namespace Host
 			lm.levelXML = Data("Levels/level_" + number.ToString("00") + ".xml");
 			lm.gameObject.AddComponent<WaveManager>();
 			Portals(lm);
+			// The developers' panel (OnGUI buttons that `click` presses by label).
+			Make<WeaponsTestGui>("weaponsTestGui");
 		}
 
 		static void BuildEndless(int map)

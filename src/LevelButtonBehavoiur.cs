@@ -94,9 +94,10 @@ public class LevelButtonBehavoiur : MonoBehaviour {
 	}
 	public void updateButton(int levelInputNumber){
 		currentLevelNumber=levelInputNumber;
-		// The label and levelToLoad both use the global number, padded to two digits ("07").
+		// The label shows the global number, padded to two digits ("07"). levelToLoad uses the
+		// per-map button number instead.
 		levelText.text=getLevelNumber(currentLevelNumber).ToString("00");
-		levelToLoad="level_"+getLevelNumber(currentLevelNumber).ToString("00");
+		levelToLoad="level_"+currentLevelNumber.ToString("00");
 		// Compares the global current level against the per-map button number.
 		if(GameManager.Instance.currentLevelNumber!=currentLevelNumber){
 			updateBgFrameColor();

@@ -59,7 +59,7 @@ public class LevelManager : MonoBehaviour {
 		// Without a list set in the scene, the players are player one and player two if the scene
 		// has one.
 		if(allHarryCtrlScripts == null || allHarryCtrlScripts.Length == 0) {
-			if(harryCtrlScript_2 != null && harryCtrlScript_2 != harryCtrlScript) {
+			if(harryCtrlScript_2 != null) {
 				allHarryCtrlScripts = new HarryController[] { harryCtrlScript, harryCtrlScript_2 };
 			} else {
 				allHarryCtrlScripts = new HarryController[] { harryCtrlScript };

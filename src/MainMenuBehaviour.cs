@@ -160,13 +160,18 @@ public class MainMenuBehaviour : MonoBehaviour {
 
 	void Start() {
 		// One frame later every Start has run, GameManager's loadSettings too, so the difficulty
-		// group shows the saved difficulty.
-		StartCoroutine(showSavedDifficulty());
+		// group and the sound and music icons show the saved settings.
+		StartCoroutine(showSavedSettings());
 	}
 
-	IEnumerator showSavedDifficulty() {
+	IEnumerator showSavedSettings() {
 		yield return null;
 		difficultyGroupButton.SelectedIndex = (int)GameManager.Instance.currentLevelDifficulty;
+		// A zero multiplier means muted, as the portal's toggles set it.
+		bool soundIsOff = GameManager.Instance.soundSFXMultiplier == 0;
+		soundSFXOffIconObj.SetActive(soundIsOff);
+		soundSFXPoolObj.SetActive(!soundIsOff);
+		musicOffIconObj.SetActive(GameManager.Instance.musicMultiplier == 0);
 	}
 
 	#region Tweens

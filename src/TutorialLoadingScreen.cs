@@ -68,13 +68,21 @@ public class TutorialLoadingScreen : MonoBehaviour
 	// Move an object.
 	public void moveMenu(GameObject menuToMove, Vector3 position, float moveTime, iTween.EaseType inputEasyType,  string onCompleteCall, GameObject objectCaller)
 	{
-		ItweenHelpers.moveMenu(menuToMove, position, moveTime, inputEasyType, onCompleteCall, objectCaller);
+		// The position is local to the parent, and the tween ignores timescale, so it still plays
+		// when Time.timeScale is 0.
+		iTween.MoveTo(menuToMove, iTween.Hash("position", position, "islocal", true, "time", moveTime, "easeType", inputEasyType,  "ignoretimescale", true, "oncomplete", onCompleteCall, "onCompleteTarget", objectCaller));
 	}
 	
 	// Affect an object in the hierarchy, then also set it's size.
 	public void unhideAndScale(GameObject inputObj, Vector3 scaleFrom, Vector3 scaleTo, float scaleTime, iTween.EaseType inputEasyType,  string onCompleteCall, GameObject objectCaller)
 	{
-		ItweenHelpers.unhideAndScale(inputObj, scaleFrom, scaleTo, scaleTime, inputEasyType, onCompleteCall, objectCaller);
+		
+		inputObj.SetActive(true);
+		// Scale is set before the tween starts, so the object always grows from scaleFrom rather
+		// than from its previous scale.
+		inputObj.transform.localScale = scaleFrom;
+		
+		iTween.ScaleTo(inputObj, iTween.Hash("scale", scaleTo, "islocal", true, "time", scaleTime, "easeType", inputEasyType,  "ignoretimescale", true, "oncomplete", onCompleteCall, "onCompleteTarget", objectCaller));
 	}
 	#endregion 
 }

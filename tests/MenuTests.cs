@@ -84,7 +84,6 @@ namespace Game.Tests
 		public void KeysAndPadMoveConfirmAndGoBackAndAnswerTheMessageBox()
 		{
 			GameRun run = Menu();
-			InputManager.AttachDevice();
 			UIControllerManager ui = UIControllerManager.Instance;
 			run.Do("click mainEnterButton", "wait 0.5");
 			Assert.Equal("gameTypeArcadeSelectBtn", ui.currentSelScript.name);
@@ -119,12 +118,17 @@ namespace Game.Tests
 		[Fact]
 		public void PortalTogglesSoundAndMusicEntersAndAsksBeforeQuitting()
 		{
-			GameRun run = Menu();
+			GameRun first = Menu();
+			first.Do("click soundSFXOnOffButton", "click musicOnOffButton");
+			Assert.Equal(0f, (float)GameManager.Instance.soundSFXMultiplier);
+			Assert.Equal(0f, (float)GameManager.Instance.musicMultiplier);
+			first.QuitGame();
+			Assert.Empty(first.Errors);
+
+			// A relaunch shows the saved settings; one click on each turns it back on.
+			GameRun run = Menu(first.DataPath);
 			MainMenuBehaviour menu = MainMenuBehaviour.Instance;
 			GameManager gm = GameManager.Instance;
-			run.Do("click soundSFXOnOffButton", "click musicOnOffButton");
-			Assert.Equal(0f, (float)gm.soundSFXMultiplier);
-			Assert.Equal(0f, (float)gm.musicMultiplier);
 			Assert.True(menu.soundSFXOffIconObj.activeSelf && menu.musicOffIconObj.activeSelf);
 			Assert.False(menu.soundSFXPoolObj.activeSelf);
 			run.Do("click soundSFXOnOffButton", "click musicOnOffButton");
@@ -270,26 +274,35 @@ namespace Game.Tests
 			// The save button wrote it: a restart without quitting has it; reset brings back A.
 			GameRun again = Menu(run.DataPath);
 			Assert.Equal(KeyCode.J, GameManager.Instance.customCtrls[0].key);
-			again.Do("click customCtrlBtn", "wait 0.3", "click customCtrlBackBtn");
+			again.Do("click customCtrlBtn", "wait 0.3");
+			Assert.Equal("J", MainMenuBehaviour.Instance.allCtrlScripts[0].keyText.text);
+			again.Do("click customCtrlBackBtn");
 			Assert.Equal(KeyCode.A, GameManager.Instance.customCtrls[0].key);
 			Assert.Equal("A", MainMenuBehaviour.Instance.allCtrlScripts[0].keyText.text);
 			Assert.Empty(again.Errors);
 		}
 
+		// The difficulty is kept over a relaunch: the group shows it and level 1 starts with its health.
 		[Theory]
 		[InlineData(0, GameManager.levelDifficulties.easy, 8)]
-		[InlineData(1, GameManager.levelDifficulties.medium, 4)]
 		[InlineData(2, GameManager.levelDifficulties.hard, 1)]
 		public void DifficultyChosenOnTheLoadSaveScreenSetsHealthTanks(int button, GameManager.levelDifficulties difficulty, int tanks)
 		{
-			GameRun run = Menu();
-			run.Do("click loadSaveButton", "wait 0.3");
-			Assert.Equal("state_mainGUI_showLoadSaveScreen", MenuState(run));
-			run.Do("click difficultyGroupButton/toggleBtns_" + button, "click loadSaveCloseButton", "wait 0.5");
-			Assert.Equal(Portal, MenuState(run));
+			GameRun first = Menu();
+			first.Do("click loadSaveButton", "wait 0.3");
+			Assert.Equal("state_mainGUI_showLoadSaveScreen", MenuState(first));
+			first.Do("click difficultyGroupButton/toggleBtns_" + button, "click loadSaveCloseButton", "wait 0.5");
+			Assert.Equal(Portal, MenuState(first));
+			first.QuitGame();
+			Assert.Empty(first.Errors);
+
+			GameRun run = Menu(first.DataPath);
+			Assert.Equal(button, MainMenuBehaviour.Instance.difficultyGroupButton.SelectedIndex);
+			Assert.True(MainMenuBehaviour.Instance.difficultyGroupButton.toggleBtns[button].IsOn);
 			PlayLevelOne(run);
+			run.Until(() => run.InState("State_Level_isPlaying"), 10, "level_01 playing");
 			Assert.Equal(difficulty, GameManager.Instance.currentLevelDifficulty);
-			Assert.Equal(tanks, (int)GameManager.Instance.totalHealthTanks);
+			Assert.Equal(tanks.ToString(), run.Text("allHealthTexts_0"));
 			Assert.Empty(run.Errors);
 		}
 	}

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using UnityEngine;
 using PathologicalGames;
 using Xunit;
@@ -47,6 +48,14 @@ namespace Game.Tests
 				else Engine.Step();
 			}
 			run.Do("release RightShift");
+		}
+
+		// The attributes of a level file as the game ships it.
+		static XmlAttributeCollection LevelFile(int number)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.Load(Path.Combine(AppContext.BaseDirectory, "Data", "Levels", "level_" + number.ToString("00") + ".xml"));
+			return doc.FirstChild.Attributes;
 		}
 
 		// Waits for the dialogue, advances it with Return to its end; the lines shown.
@@ -121,9 +130,13 @@ namespace Game.Tests
 			Assert.Equal("State_GUI_updateGUI", run.State("uiFSM"));
 			Assert.Equal(1f, Time.timeScale);
 
-			// A fireball (the effects pool's kind) in the line of fire bursts after two hits and goes back to its pool.
+			// A pad, plugged in at its first control, walks; its fire control bursts a fireball (the effects
+			// pool's kind) in the line of fire after two hits, and the ball goes back to its pool.
+			x = harry.transform.position.x;
+			run.Do("hold DPadLeft", "wait 0.3", "release DPadLeft");
+			Assert.True(harry.transform.position.x < x - 100f, "walked left with the pad");
 			GameObject ball = Fireball(harry.transform.position.x + harry.spriteDirection * 300f);
-			run.Do("hold RightShift").Until(() => !ball.activeSelf, 2, "fireball burst by bullets").Do("release RightShift");
+			run.Do("hold Action1").Until(() => !ball.activeSelf, 2, "fireball burst by bullets").Do("release Action1");
 
 			run.Until(() => run.Text("notificationTextObj") == "WAVE 1", 5, "the file's first wave");
 			Fight(run, () => run.Text("notificationTextObj") == "LAST WAVE", 30, "the file's last wave");
@@ -163,7 +176,9 @@ namespace Game.Tests
 			Fight(run, () => run.InState("State_GUI_showingWinEndScreen"), 60, "level cleared");
 			int score = harry.currentLevelScore, coins = harry.currentLevelMoney;
 			int bonus = (int)(LevelManager.Instance.currentLevelTimeLeft * GameManager.Instance.timeBonusMultiplier);
-			int stars = GameManager.Instance.getStarScoreTargets(1).Count(s => score + bonus >= s);
+			// The star targets are level 1's file's scoreTarget1..3.
+			XmlAttributeCollection level = LevelFile(1);
+			int stars = new[] { "scoreTarget1", "scoreTarget2", "scoreTarget3" }.Count(a => score + bonus >= int.Parse(level[a].Value));
 			run.Until(() => UIManager.Instance.nextButton.gameObject.activeInHierarchy, 15, "next button").Wait(1.5f);
 			Assert.Equal((score + bonus).ToString(), run.Text("endPauseScoreText"));
 			Assert.Equal(bonus.ToString(), run.Text("statsTimeBonusScoreText"));

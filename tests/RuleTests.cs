@@ -25,9 +25,9 @@ namespace Game.Tests
 			GameManager gm = GameManager.Instance;
 			LevelAchievements level1 = gm.allLevelAchievements[1], level2 = gm.allLevelAchievements[2];
 			gm.currentLevelNumber = 1;
-			gm.allLevelSettings[2].unlockLevelAt = 3;   // star targets of level 1: 100, 300, 600
+			gm.allLevelSettings[2].unlockLevelAt = 3;   // star targets of level 1 (its file): 600, 1200, 1800
 			float[] timesLeft = { 40f, 70f, 30f, 10f, 20f };
-			int[] scores = { 50, 350, 120, 700, 0 };
+			int[] scores = { 300, 1300, 700, 1900, 0 };
 			int[] stars = { 0, 2, 2, 3, 3 };
 			for (int i = 0; i < scores.Length; i++)
 			{
@@ -36,7 +36,7 @@ namespace Game.Tests
 				Assert.Equal(stars[i], level1.StarsAchieved);
 				if (i < 2) Assert.False(level2.Unlocked, "level 2 needs 3 stars");
 			}
-			Assert.Equal(700, level1.Highscore);
+			Assert.Equal(1900, level1.Highscore);
 			Assert.Equal(70f, level1.BestTime);
 			Assert.True(level2.Unlocked, "3 stars earned open level 2");
 			Assert.Empty(run.Errors);

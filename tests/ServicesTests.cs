@@ -74,12 +74,12 @@ namespace Game.Tests
 		{
 			GameRun run = new GameRun();
 			run.Until(() => run.InState("State_StartLevel_harryCanWalkOnly"), 20f, "walking lesson");
-			if (pad) InputManager.AttachDevice();
-			run.Do("hold D").Until(() => run.InState("State_StartLevel_explainingDash"), 10f, "dash lesson");
+			// The pad's first control plugs it in.
+			run.Do(pad ? "hold DPadRight" : "hold D").Until(() => run.InState("State_StartLevel_explainingDash"), 10f, "dash lesson");
 			Assert.Equal(pad, Shown("controllerDashMessageObj") && Shown("controllerNotificationBarObj"));
 			Assert.Equal(!pad, Shown("dashTutorialText") && Shown("notificationBarObj"));
 			Assert.False(Shown("movementControlsContainer"), "no touch pad on screen");
-			run.Do("release D", pad ? "pad Action2" : "press Slash", "wait 3");
+			run.Do(pad ? "release DPadRight" : "release D", pad ? "pad Action2" : "press Slash", "wait 3");
 			Assert.False(Shown("controllerDashMessageObj") || Shown("dashTutorialText"), "hint gone after the dash");
 			Assert.Empty(run.Errors);
 		}
@@ -90,18 +90,22 @@ namespace Game.Tests
 			GameRun run = AtPortal().Do("click mainEnterButton", "wait 1", "click gameTypeArcadeSelectBtn", "wait 1",
 				"click allMissionButtons_1", "wait 0.5", "click allLevelButtonScripts_0/levelButton", "click playButton");
 			run.Until(() => LevelManager.Instance != null && LevelManager.Instance.introIsDone, 10f, "level 1 playing");
-			// No scene holds the panel: a developer drops it into the level.
-			new GameObject("weaponsTestGui").AddComponent<WeaponsTestGui>();
 			HarryController harry = LevelManager.Instance.harryCtrlScript;
-			Engine.ClickGUI("RailGun_1");
-			run.Wait(0.1f);
+			run.Do("click RailGun_1");
 			Assert.Equal(HarryController.weaponTypes.railGun, harry.currentWeaponType);
 			Assert.Equal("railGun", UIManager.Instance.allWeaponIcons[0].CurrentClip.name);
 			Assert.Equal(SettingsManager.weaponTypes.railGun, SettingsManager.Instance.currentWeaponType);
-			Engine.ClickGUI("Win Test 1");
-			run.Wait(0.1f);
-			Assert.Equal("State_GUI_showingWinEndScreen", run.State("uiFSM"));
-			Assert.Equal(3555, harry.currentLevelScore);
+			run.Do("click Pwr Freeze_1");
+			Assert.True(LevelManager.Instance.freezeIsOn, "freeze");
+			Assert.False(Host.Program.RunCommand("click No Such Label"));
+			// A one-player level has no player two for the _2 buttons.
+			Assert.Null(LevelManager.Instance.harryCtrlScript_2);
+			Assert.Single(LevelManager.Instance.allHarryCtrlScripts);
+
+			run.Do("click Win Test 1").Until(() => UIManager.Instance.nextButton.gameObject.activeInHierarchy, 15, "next button").Wait(1.5f);
+			int bonus = (int)(LevelManager.Instance.currentLevelTimeLeft * GameManager.Instance.timeBonusMultiplier);
+			Assert.Equal((3555 + bonus).ToString(), run.Text("endPauseScoreText"));
+			Assert.Equal("350", run.Text("totalCoinsText"));
 			Assert.Equal(50, harry.currentHighestCombo);
 			Assert.Empty(run.Errors);
 		}
@@ -171,14 +175,20 @@ namespace Game.Tests
 			button.SetActive(false);
 			OnClickLoadLevel load = button.AddComponent<OnClickLoadLevel>();
 			load.button = button.AddComponent<tk2dUIItem>();
-			load.levelName = "credits";
+			load.levelName = "level_99";
 			load.levelLoadedText = new GameObject("progress").AddComponent<tk2dTextMesh>();
 			button.SetActive(true);
+			// A scene the game has none of: an error, and the menu stays as it is.
+			run.Do("click creditsButton", "wait 0.5");
+			Assert.Equal("mainMenu", Engine.CurrentScene);
+			Assert.True(Shown("mainEnterButton") && MainMenuBehaviour.Instance != null, "the menu stays");
+			Assert.Contains("level_99", Assert.Single(run.Errors));
+			load.levelName = "credits";
 			run.Do("click creditsButton", "wait 0.5");
 			Assert.Equal("credits", Engine.CurrentScene);
 			Assert.EndsWith("%", load.levelLoadedText.text);
 			Assert.Equal("CREDITS", run.Text("creditsText"));
-			Assert.Empty(run.Errors);
+			Assert.Single(run.Errors);
 		}
 
 		[Fact]

@@ -25,6 +25,8 @@ namespace UnityEngine
 				string path = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
 				if (string.IsNullOrEmpty(path))
 					path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "shooter-host");
+				// The engine's path is a full one, so the game's Path.Combine with it stays in the folder.
+				path = Path.GetFullPath(path);
 				Directory.CreateDirectory(path);
 				return path;
 			}

@@ -19,7 +19,8 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public const float FrameTime = 1f / 60f;
-		public static Func<string, bool> SceneBuilder;
+		// The host's: what builds the named scene, or null where it knows no such scene.
+		public static Func<string, Action> SceneBuilder;
 		public static Action<string> LogHandler = s => Console.Out.WriteLine(s);
 		public static string CurrentScene { get; private set; } = "";
 		public static bool QuitRequested { get; private set; }
@@ -77,6 +78,13 @@ namespace UnityEngine
 
 		public static void LoadScene(string name)
 		{
+			// As in the engine, a scene that can't be loaded leaves the current one as it is.
+			Action build = SceneBuilder != null ? SceneBuilder(name) : null;
+			if (build == null)
+			{
+				Debug.LogError("Scene '" + name + "' couldn't be loaded: the host knows no such scene");
+				return;
+			}
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && !go.dontDestroy && go.transform.parentT == null) DestroyNow(go);
 			objects.RemoveAll(g => g.destroyed);
@@ -85,10 +93,8 @@ namespace UnityEngine
 			Time.timeSinceLevelLoadValue = 0f;
 			HashSet<GameObject> before = new HashSet<GameObject>(objects);
 			building = true;
-			bool ok;
-			try { ok = SceneBuilder != null && SceneBuilder(name); }
+			try { build(); }
 			finally { building = false; }
-			if (!ok) Debug.LogError("Scene '" + name + "' couldn't be loaded: the host knows no such scene");
 			List<GameObject> built = objects.FindAll(g => !before.Contains(g));
 			foreach (GameObject go in built)
 				foreach (MonoBehaviour mb in Behaviours(go))
@@ -125,7 +131,6 @@ namespace UnityEngine
 				Broadcast("LateUpdate");
 				Triggers();
 				Broadcast("OnGUI");
-				GUI.clicks.Clear();
 				inEndOfFrame = true;
 				RunCoroutines(true);
 				inEndOfFrame = false;
@@ -149,10 +154,9 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key) { Input.Queue(key, 0); }
 		public static void HoldKey(KeyCode key) { Input.Queue(key, 1); }
 		public static void ReleaseKey(KeyCode key) { Input.Queue(key, 2); }
-		public static void SetAxis(string name, float value) { Input.axes[name] = value; }
-		public static void SetMouse(Vector3 position, bool leftButton) { Input.mousePositionValue = position; Input.mouseNext = leftButton; }
-		// The next frame's OnGUI pass finds the GUI.Button of that label pressed (once).
-		public static void ClickGUI(string text) { GUI.clicks.Add(text); }
+		// Runs a frame whose OnGUI pass finds the GUI.Button of that label pressed (once); false when
+		// no button of that label was drawn.
+		public static bool ClickGUI(string text) { GUI.clicks.Add(text); Step(); return !GUI.clicks.Remove(text); }
 
 		// ---- scene loading requested by the game ----
 

@@ -1,7 +1,6 @@
-// Stand-in for the Unity engine's Input: keys (by KeyCode or by the engine's key names), axes,
-// the mouse's left button and position, all set by the host through Engine.PressKey/HoldKey/
-// ReleaseKey/SetAxis/SetMouse and seen by the game from the next frame on. No touches (touchCount 0),
-// no real keyboard.
+// Stand-in for the Unity engine's Input: keys (by KeyCode or by the engine's key names) and the
+// axes they make, set by the host through Engine.PressKey/HoldKey/ReleaseKey and seen by the game
+// from the next frame on. No mouse (never pressed, at 0,0), no touches (touchCount 0), no real keyboard.
 using System;
 using System.Collections.Generic;
 
@@ -12,10 +11,6 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static readonly List<KeyCode> releaseNext = new List<KeyCode>();
 		static readonly List<KeyValuePair<KeyCode, int>> queued = new List<KeyValuePair<KeyCode, int>>();
-		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-		internal static Vector3 mousePositionValue;
-		internal static bool mouseNext;
-		static bool mouseHeld, mouseUp;
 
 		internal static void Queue(KeyCode key, int action) { queued.Add(new KeyValuePair<KeyCode, int>(key, action)); }
 
@@ -33,22 +28,18 @@ namespace UnityEngine
 				if (q.Value == 0) releaseNext.Add(q.Key);
 			}
 			queued.Clear();
-			mouseUp = !mouseNext && mouseHeld;
-			mouseHeld = mouseNext;
 		}
 
 		internal static void ResetState()
 		{
-			held.Clear(); down.Clear(); up.Clear(); releaseNext.Clear(); queued.Clear(); axes.Clear();
-			mousePositionValue = Vector3.zero;
-			mouseNext = mouseHeld = mouseUp = false;
+			held.Clear(); down.Clear(); up.Clear(); releaseNext.Clear(); queued.Clear();
 		}
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetKeyUp(string name) { return up.Contains(KeyFromName(name)); }
-		public static bool anyKey { get { return held.Count > 0 || mouseHeld; } }
+		public static bool anyKey { get { return held.Count > 0; } }
 
 		// The engine's key names: "escape", "return", "space", "left", "a", "1", "[1]", "left shift", "f1" ...
 		static readonly Dictionary<string, KeyCode> names = new Dictionary<string, KeyCode>(StringComparer.OrdinalIgnoreCase)
@@ -70,15 +61,14 @@ namespace UnityEngine
 
 		public static float GetAxis(string axisName)
 		{
-			if (axes.TryGetValue(axisName, out float v)) return v;
 			if (axisName == "Horizontal") return (GetKey(KeyCode.RightArrow) || GetKey(KeyCode.D) ? 1f : 0f) - (GetKey(KeyCode.LeftArrow) || GetKey(KeyCode.A) ? 1f : 0f);
 			if (axisName == "Vertical") return (GetKey(KeyCode.UpArrow) || GetKey(KeyCode.W) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) || GetKey(KeyCode.S) ? 1f : 0f);
 			return 0f;
 		}
 
-		public static Vector3 mousePosition { get { return mousePositionValue; } }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
 
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }

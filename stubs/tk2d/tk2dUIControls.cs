@@ -1,6 +1,7 @@
 // Stand-in for 2D Toolkit's UI controls built on a tk2dUIItem: toggle buttons (a click flips the
 // on/off state objects), toggle groups (a click selects one button and sends the change message),
-// up/down buttons (their state objects only) and text input (a focus flag). No drawing, no typing.
+// up/down buttons (their state objects only) and text input (takes the focus and does nothing with it).
+// No drawing, no typing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -90,7 +91,5 @@ public class tk2dUIUpDownButton : tk2dUIBaseItemControl
 
 public class tk2dUITextInput : MonoBehaviour
 {
-	bool focused;
-
-	public void SetFocus(bool focus) { focused = focus; }
+	public void SetFocus(bool focus) { }
 }
