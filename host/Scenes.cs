@@ -117,13 +117,14 @@ namespace Host
 			return new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", file)));
 		}
 
-		static void Camera(bool follow)
+		static Transform Camera(bool follow)
 		{
 			GameObject cam = Obj("Main Camera", null, 0, 0, "MainCamera");
 			cam.AddComponent<Camera>();
 			cam.AddComponent<tk2dCamera>();
 			if (follow) { cam.AddComponent<CameraBehaviour>(); cam.AddComponent<CameraShake>(); }
 			Obj("middleCenterUIAnchor");
+			return cam.transform;
 		}
 
 		// ---------------------------------------------------------------- the managers the boot scene keeps
@@ -217,6 +218,15 @@ namespace Host
 			Prefab("messageMenuDemoPrefab", typeof(MessageMenuDemo));
 		}
 
+		// The endless leaderboard overlay; its close button is the one selector the controller moves on.
+		static void LeaderboardPrefab()
+		{
+			LeaderBoardScores_endless board = Prefab("endlessLeaderboardPrefab", typeof(LeaderBoardScores_endless)).GetComponent<LeaderBoardScores_endless>();
+			board.closeSelector = Button("closeButton", board.transform, 0, -400);
+			board.closeButton = Item(board.closeSelector);
+			board.leaderboardUIContainer.Add(board.closeSelector);
+		}
+
 		// ---------------------------------------------------------------- mainMenu (boot)
 
 		static void BuildMenu()
@@ -227,7 +237,7 @@ namespace Host
 			Make<TutorialLoadingScreen>("TutorialLoadingScreen");
 			MessageMenuPrefabs();
 			Prefab("performanceMenuPrefab", typeof(PerformanceMenu));
-			Prefab("endlessLeaderboardPrefab", typeof(LeaderBoardScores_endless));
+			LeaderboardPrefab();
 
 			MainMenuBehaviour menu = Make<MainMenuBehaviour>("MainMenu");
 			Transform m = menu.transform;
@@ -385,7 +395,9 @@ namespace Host
 		static HarryController Stage(LevelManager.levelModes mode, int levelNumber, UIManager ui, params string[] uiStates)
 		{
 			Managers();
-			Camera(true);
+			// The interface rides on the camera, so its buttons stay on screen for the menu navigation.
+			ui.transform.SetParent(Camera(true), false);
+			roots.Remove(ui.gameObject);
 			Notifications();
 			MessageMenuPrefabs();
 			Obj("poolSoundsSFX");
@@ -403,6 +415,19 @@ namespace Host
 				"State_Level_isPaused", "State_Level_isPlaying_endless", "State_Level_isPaused_endless");
 
 			ui.fsmManager = Fsm("uiFSM", ui.transform, mode == LevelManager.levelModes.tutorialLevel ? "" : "State_GUI_showingStartLevel", uiStates);
+			// The pause menu's buttons (back first) and the end screen's home, retry and next, with their selectors.
+			UIControllerSelector back = Button("pauseBackButton", ui.transform, -450, -300), home = Button("homeButton", ui.transform, -150, -300),
+				retry = Button("reloadButton", ui.transform, 150, -300), sound = Button("soundSFXButton", ui.transform, 450, 300);
+			ui.homeSelector = home;
+			ui.retrySelector = retry;
+			ui.nextSelector = Button("nextButton", ui.transform, 450, -300);
+			ui.pauseBackButton = Item(back);
+			ui.homeButton = Item(home);
+			ui.reloadButton = Item(retry);
+			ui.nextButton = Item(ui.nextSelector);
+			ui.soundSFXButton = Item(sound);
+			ui.pauseMenuSelectors = new List<UIControllerSelector> { back, home, retry, sound };
+			ui.inGameUIContainer = new List<UIControllerSelector> { home, retry, ui.nextSelector };
 			ui.fireButton_up = Obj("fireButton_up", Obj("fireButton", Obj("fireButtonContainer", ui.transform).transform).transform).transform;
 			PowerupButtonBehaviour powerup = Make<PowerupButtonBehaviour>("allPowerupButtons_0", ui.transform);
 			powerup.powerupMeterRing = Make<Renderer>("powerupMeterRing", powerup.transform).transform;
@@ -486,6 +511,13 @@ namespace Host
 			Portals(lm);
 			// The developers' panel (OnGUI buttons that `click` presses by label).
 			Make<WeaponsTestGui>("weaponsTestGui");
+			// The end screen's unlock popups, hidden until a first win unlocks their weapon, powerup or boss.
+			foreach (string popup in new[] { "unlockRailGunMenuObj", "unlockRocketLauncherMenuObj", "unlockLightningGunMenuObj", "unlockGatlingGunMenuObj", "unlockFreezeMenuObj", "unlockRocketsMenuObj", "unlockBossMenuObj" })
+			{
+				UnlockMenuBehaviour unlock = Obj(popup, ui.transform, 0, 0, null, false).AddComponent<UnlockMenuBehaviour>();
+				unlock.closeButton = Make<tk2dUIItem>("closeButton", unlock.transform);
+				typeof(UIManager).GetField(popup).SetValue(ui, unlock.gameObject);
+			}
 		}
 
 		static void BuildEndless(int map)
@@ -517,6 +549,21 @@ namespace Host
 			Make<tk2dTextMesh>("waveClearedText", ui.waveNotificationWaveClearedContainer.transform).text = "WAVE CLEARED";
 			ui.upgradeMenuPlayer1 = UpgradeMenu("upgradeMenuPlayer1", 1, ui.transform, em);
 			ui.upgradeMenuPlayer2 = UpgradeMenu("upgradeMenuPlayer2", 2, ui.transform, em);
+			// Player one's icons, then the done button, as the controller moves on them.
+			ui.upgradeMenuPlayer1Selectors = ui.upgradeMenuPlayer1.allUpgradeIcons.Select(i => (UIControllerSelector)i.GetComponent<UIControllerSelectorEndlessUpgradeIcons>())
+				.Concat(new[] { ui.upgradeMenuPlayer1.doneButton.GetComponent<UIControllerSelector>() }).ToList();
+
+			// The end screen retries and goes home with the pause menu's buttons; its rank shows offline
+			// until a signed-in player's rank comes.
+			ui.winEndEndlessRetrySelector = ui.retrySelector;
+			ui.winEndEndlessHomeSelector = ui.homeSelector;
+			ui.winEndEndlessMenuSelectors = new List<UIControllerSelector> { ui.retrySelector, ui.homeSelector };
+			ui.winMenuScript = Make<EndlessWinMenuBehaviour>("winMenuScript", ui.transform);
+			ui.winMenuScript.rankOnObj = Obj("rankOnObj", ui.winMenuScript.transform, 0, 0, null, false);
+			ui.winMenuScript.rankOffObj = Obj("rankOffObj", ui.winMenuScript.transform, 0, 0, null, false);
+			ui.winMenuScript.rankLoadingObj = Obj("rankLoadingObj", ui.winMenuScript.transform, 0, 0, null, false);
+			ui.winMenuScript.rankOfflineObj = Obj("rankOfflineObj", ui.winMenuScript.transform);
+			LeaderboardPrefab();
 		}
 
 		// A player's upgrade menu, out of sight until a wave ends: a done button and one icon an upgrade
@@ -525,7 +572,7 @@ namespace Host
 		{
 			EndlessUpgradeMenuBehaviour menu = Obj(name, parent, 0, -1500, null, false).AddComponent<EndlessUpgradeMenuBehaviour>();
 			menu.playerNumber = playerNumber;
-			menu.doneButton = Make<tk2dUIItem>("doneButton", menu.transform);
+			menu.doneButton = Item(Button("doneButton", menu.transform, 0, -300));
 			menu.waitingContainerObj = Obj("waitingContainerObj", menu.transform, 0, 0, null, false);
 			// Shown (and faded through its renderer) when an upgrade costs more than the player has.
 			GameObject warning = Obj("noMoneyWarning", menu.transform, 0, 0, null, false);
@@ -533,17 +580,18 @@ namespace Host
 			menu.noMoneyWarningText.gameObject.AddComponent<Renderer>();
 			menu.noMoneyWarningText.text = "NOT ENOUGH COINS";
 			menu.noMoneyWarningBar = Make<tk2dSprite>("noMoneyWarningBar", warning.transform);
+			// Weapons in the top row, powerups below.
 			List<UpgradeIconEndless> icons = new List<UpgradeIconEndless>();
 			foreach (EndlessWeaponUnlocks w in em.allWeaponUnlocks)
 			{
-				UpgradeIconEndless icon = UpgradeIcon("upgrade_" + w.weaponType, menu.transform);
+				UpgradeIconEndless icon = UpgradeIcon("upgrade_" + w.weaponType, menu.transform, -300 + 200 * icons.Count, 100);
 				icon.upgradeCategory = UpgradeIconEndless.upgradeCategories.weapon;
 				icon.weaponType = w.weaponType;
 				icons.Add(icon);
 			}
 			foreach (EndlessPowerupUnlocks p in em.allPowerupUnlocks)
 			{
-				UpgradeIconEndless icon = UpgradeIcon("upgrade_" + p.powerupType, menu.transform);
+				UpgradeIconEndless icon = UpgradeIcon("upgrade_" + p.powerupType, menu.transform, -300 + 200 * (icons.Count - em.allWeaponUnlocks.Length), -100);
 				icon.upgradeCategory = UpgradeIconEndless.upgradeCategories.powerup;
 				icon.powerupType = p.powerupType;
 				icons.Add(icon);
@@ -552,10 +600,12 @@ namespace Host
 			return menu;
 		}
 
-		static UpgradeIconEndless UpgradeIcon(string name, Transform parent)
+		// An icon is a button whose selector shows its info box when the controller lands on it.
+		static UpgradeIconEndless UpgradeIcon(string name, Transform parent, float x, float y)
 		{
-			GameObject go = Obj(name, parent);
+			GameObject go = Obj(name, parent, x, y);
 			go.AddComponent<tk2dUIItem>();
+			go.AddComponent<UIControllerSelectorEndlessUpgradeIcons>();
 			UpgradeIconEndless icon = go.AddComponent<UpgradeIconEndless>();
 			icon.infoBox = Obj("infoBox", go.transform, 0, 0, null, false).AddComponent<EndlessUpgradeMenuInfoBox>();
 			icon.infoBox.purchaseButton = Make<tk2dUIItem>("purchaseButton", icon.infoBox.transform);

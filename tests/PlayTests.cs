@@ -217,6 +217,51 @@ namespace Game.Tests
 			Assert.Empty(run.Errors);
 		}
 
+		// The first win of level 5 unlocks the rail gun: its popup closes by a confirm key or by its close
+		// button, then the level's coins are saved and next loads level 6.
+		[Theory]
+		[InlineData("press Return")]
+		[InlineData("click closeButton")]
+		public void ArcadeEnd_UnlockPopupCloses_CoinsSaved_NextLoads(string close)
+		{
+			GameRun run = new GameRun();
+			run.Until(() => Engine.CurrentScene == "level_00", 5, "first launch's tutorial");
+			GameManager.Instance.currentGameMode = GameManager.gameMode.arcade;
+			GameManager.Instance.currentLevelNumber = 5;
+			Engine.LoadScene("level_05");
+			run.Until(() => run.InState("State_Level_isPlaying"), 10, "level 5 playing");
+			run.Do("click Win Test 1").Until(() => UIManager.Instance.unlockRailGunMenuObj.activeInHierarchy, 15, "rail gun popup").Wait(0.5f);
+			run.Do(close).Until(() => UIManager.Instance.nextButton.gameObject.activeInHierarchy, 5, "next button");
+			run.Do("click nextButton").Until(() => Engine.CurrentScene == "level_06", 10, "level_06 loaded");
+			Assert.Empty(run.Errors);
+
+			new GameRun(run.DataPath);
+			Assert.Equal(350, (int)GameManager.Instance.totalCoinsCollected);
+		}
+
+		// The in-level menus by keys alone, then by pad alone: the pause menu resumes and retries (the
+		// retry box starts on no), the end screen's next goes on.
+		[Theory]
+		[InlineData("press", "Escape", "Return", "RightArrow", "LeftArrow")]
+		[InlineData("pad", "Command", "Action1", "DPadRight", "DPadLeft")]
+		public void ArcadeMenus_ResumeRetryAndNextByKeysOrPad(string how, string pause, string confirm, string right, string left)
+		{
+			GameRun run = Level1();
+			Func<string, string> input = name => how + " " + name;
+			run.Do(input(pause), "wait 0.5");
+			Assert.Equal("State_GUI_showingPausedScreen", run.State("uiFSM"));
+			run.Do(input(confirm), "wait 0.3");
+			Assert.Equal("State_GUI_updateGUI", run.State("uiFSM"));
+
+			LevelManager level = LevelManager.Instance;
+			run.Do(input(pause), "wait 0.5", input(right), input(right), input(confirm), "wait 0.5", input(left), input(confirm));
+			run.Until(() => !ReferenceEquals(LevelManager.Instance, level) && run.InState("State_Level_isPlaying"), 10, "level_01 again");
+
+			run.Do("click Win Test 1").Until(() => UIManager.Instance.nextButton.gameObject.activeInHierarchy, 15, "next button").Wait(0.5f);
+			run.Do(input(confirm)).Until(() => Engine.CurrentScene == "level_02", 10, "level_02 loaded");
+			Assert.Empty(run.Errors);
+		}
+
 		// ---------------------------------------------------------------- 14 endless play
 
 		[Fact]
@@ -242,6 +287,38 @@ namespace Game.Tests
 			Assert.True(harry.currentLevelMoney < money, "coins paid");
 			ui.upgradeMenuPlayer1.doneButton.Click();
 			run.Until(() => run.InState("State_GUI_endless_updateGUI"), 2, "back to play").Until(() => waves.waveCounter == 2, 10, "wave 2");
+			Assert.Empty(run.Errors);
+		}
+
+		// The endless menus by keys alone, then by pad alone: the controller starts on the first upgrade,
+		// buys it and goes down to done; the end screen shows the rank offline and retries.
+		[Theory]
+		[InlineData("press", "Return", "DownArrow", "LeftArrow")]
+		[InlineData("pad", "Action1", "DPadDown", "DPadLeft")]
+		public void EndlessMenus_UpgradeAndRetryByKeysOrPad(string how, string confirm, string down, string left)
+		{
+			GameRun run = Map1();
+			UIManager_endless ui = (UIManager_endless)UIManager.Instance;
+			HarryController harry = LevelManager.Instance.harryCtrlScript;
+			Fight(run, () => run.InState("State_GUI_endless_showingUpgradeMenu"), 40, "upgrade menu");
+			run.Wait(0.5f);
+			UpgradeIconEndless first = ui.upgradeMenuPlayer1.allUpgradeIcons[0];
+			Assert.True(first.infoBox.gameObject.activeSelf, "the first upgrade's box");
+			int money = harry.currentLevelMoney;
+			run.Do(how + " " + confirm);
+			Assert.Equal("OWNED", first.infoBox.priceTextMesh.text);
+			Assert.True(harry.currentLevelMoney < money, "coins paid");
+			run.Do(how + " " + down, how + " " + down, how + " " + confirm);
+			Assert.Equal("State_GUI_endless_updateGUI", run.State("uiFSM"));
+
+			// The run ends as HarryController.callDeath ends it.
+			ui.fsmManager.changeState<State_GUI_endless_showingWinEndScreen>();
+			run.Wait(1f);
+			EndlessWinMenuBehaviour win = ui.winMenuScript;
+			Assert.True(win.rankOfflineObj.activeSelf && !win.rankOnObj.activeSelf && !win.rankOffObj.activeSelf && !win.rankLoadingObj.activeSelf, "only offline");
+			LevelManager level = LevelManager.Instance;
+			run.Do(how + " " + confirm, "wait 0.5", how + " " + left, how + " " + confirm);
+			run.Until(() => !ReferenceEquals(LevelManager.Instance, level) && run.InState("State_Level_isPlaying_endless"), 10, "map_01 again");
 			Assert.Empty(run.Errors);
 		}
 
