@@ -41,8 +41,8 @@ namespace Host
 				{
 					case "press": Engine.PressKey(Parse<KeyCode>(arg)); break;
 					// A name that is no key is a pad control.
-					case "hold": if (IsKey(arg)) Engine.HoldKey(Parse<KeyCode>(arg)); else InputManager.HoldControl(PadControl(arg)); break;
-					case "release": if (IsKey(arg)) Engine.ReleaseKey(Parse<KeyCode>(arg)); else InputManager.ReleaseControl(PadControl(arg)); break;
+					case "hold": if (Enum.TryParse(arg, true, out KeyCode held)) Engine.HoldKey(held); else InputManager.HoldControl(PadControl(arg)); break;
+					case "release": if (Enum.TryParse(arg, true, out KeyCode released)) Engine.ReleaseKey(released); else InputManager.ReleaseControl(PadControl(arg)); break;
 					case "pad": InputManager.PressControl(PadControl(arg)); break;
 					case "click":
 						// A tk2d button of that name, else an OnGUI button of that label.
@@ -74,8 +74,6 @@ namespace Host
 		}
 
 		static T Parse<T>(string name) where T : struct { return (T)Enum.Parse(typeof(T), name, true); }
-
-		static bool IsKey(string name) { return Enum.TryParse(name, true, out KeyCode key); }
 
 		// The first use of a pad control plugs a pad in, as a player does.
 		static InputControlType PadControl(string name)
