@@ -8,7 +8,7 @@ using UnityEngine;
 public class EndlessAchievements
 {
 	public                  ObscuredInt     highestScoreRegularSingle   =     0;
-	public                  ObscuredInt     highestScoreHardSingle      =     9;
+	public                  ObscuredInt     highestScoreHardSingle      =     0;
     public                  ObscuredInt     highestWaveRegularSingle      =   0;
     public                  ObscuredInt     highestWaveHardSingle      =      0;
 	public                  ObscuredFloat   bestTimeRegularSingle         =   0;

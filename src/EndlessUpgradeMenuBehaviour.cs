@@ -48,13 +48,15 @@ public class EndlessUpgradeMenuBehaviour : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs when Done is released. It copies both players' current selector lists into this menu's
-	/// own lists and installs those as the manager's containers. Then it removes this player's
-	/// icons so their cursor can no longer land on them while waiting. The lists are never cleared,
-	/// so pressing Done again appends the same selectors a second time.
+	/// Runs when Done is released. It copies both players' current selector lists into new lists
+	/// of this menu and installs those as the manager's containers. Then it removes this player's
+	/// icons so their cursor can no longer land on them while waiting. Each press starts new lists,
+	/// so pressing Done again copies the lists installed by the press before.
 	/// </summary>
 	void showWaitingScreen()
 	{
+		allplayer1Selectors = new List<UIControllerSelector>();
+		allplayer2Selectors = new List<UIControllerSelector>();
 		foreach(UIControllerSelector selectorScript in UIControllerManager.Instance.currentUIContainer)
 		{
 			allplayer1Selectors.Add(selectorScript);

@@ -498,7 +498,7 @@ public class EndlessWaves : MonoBehaviour
 
 	/// <summary>
 	/// Only options with unlockAtWave at or below the number of completed waves (waveCounter - 1)
-	/// can be picked. If no option qualifies, allOptions[0] throws.
+	/// can be picked. If no option qualifies, the first option of the difficulty is taken.
 	/// </summary>
 	XmlNode getRandomOption()
 	{
@@ -517,11 +517,11 @@ public class EndlessWaves : MonoBehaviour
 		if(allOptions.Count == 0)
 		{
 			previousOptionIndex = 0;
-			return allOptions[0];
+			return allOptionsList[0];
 		}
 		
-		// The draw compared against previousOptionIndex is then discarded, and a fresh index is
-		// drawn for the option that is returned.
+		// A draw equal to previousOptionIndex is replaced by one of the other options, so an option
+		// only comes twice in a row when it is the only one.
 		int optionIndex = Random.Range(0, allOptions.Count);
 		
 		if(optionIndex == previousOptionIndex)
@@ -529,14 +529,19 @@ public class EndlessWaves : MonoBehaviour
 			if(allOptions.Count > 2)
 			{
 				allOptions.Remove(allOptions[optionIndex]);
-				return allOptions[getRandOptionInt(allOptions)];
+				int otherIndex = getRandOptionInt(allOptions);
+				if(otherIndex >= optionIndex)
+					previousOptionIndex = otherIndex + 1;
+				return allOptions[otherIndex];
 			}else
 			{
-				return allOptions[0];
+				previousOptionIndex = allOptions.Count - 1 - optionIndex;
+				return allOptions[previousOptionIndex];
 			}
 		}else
 		{
-			return allOptions[getRandOptionInt(allOptions)];
+			previousOptionIndex = optionIndex;
+			return allOptions[optionIndex];
 		}
 	}
 	
@@ -563,10 +568,9 @@ public class EndlessWaves : MonoBehaviour
 
 		foreach (PortalSpawner portalSpawnerScript in allPortalSpawners)
 		{
-			// Any portal holding a chest counts as "none open" and ends the scan early, even if
-			// portals after it are open.
+			// A portal holding a chest never counts as open; the portals after it are still checked.
 			if(portalSpawnerScript.enemyToSpawnString.Contains("chest"))
-				return false;
+				continue;
 
 			if(portalSpawnerScript.alertCircleHard.activeSelf || portalSpawnerScript.alertCircle.activeSelf || portalSpawnerScript.portalIsOpen)
 			{
@@ -602,7 +606,7 @@ public class EndlessWaves : MonoBehaviour
 	
 	/// <summary>
 	/// spawnMinMax holds "min" or "min,max", and the result includes both ends. With only one
-	/// value, max defaults to 1, so a single value of 3 calls Random.Range(3, 2).
+	/// value, max is that value, so a single value of 3 gives 3.
 	/// </summary>
 	public int getPortalEnemiesToSpawn(XmlNode inputXMLNode)
 	{
@@ -610,7 +614,7 @@ public class EndlessWaves : MonoBehaviour
 		string[] allSpawnMinMaxstrings = spawnMinMaxstring.Split(new char[] { ',', ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		int minValue = int.Parse(allSpawnMinMaxstrings[0]);
-		int maxValue = 1;
+		int maxValue = minValue;
 						
 		if(allSpawnMinMaxstrings.Length > 1)
 		{
@@ -631,7 +635,7 @@ public class EndlessWaves : MonoBehaviour
 
 	public float getFloatXMLAttr(string attr, XmlNode inputXMLNode)
 	{
-		return float.Parse(inputXMLNode.Attributes[attr].Value);
+		return float.Parse(inputXMLNode.Attributes[attr].Value, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	public int getIntXMLAttr(string attr, XmlNode inputXMLNode)
@@ -669,12 +673,17 @@ public class EndlessWaves : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Closing the pause menu stops every coroutine on this object. If a wave break was running,
-	/// the next wave is then started after 1 real second.
+	/// Closing the pause menu stops every coroutine on this object, so the notifications that they
+	/// would have hidden are hidden here. If a wave break was running, the next wave is then
+	/// started after 1 real second.
 	/// </summary>
 	private void turnPauseOff()
 	{
 		StopAllCoroutines();
+		uiScript.waveNotificationBar.SetActive(false);
+		uiScript.waveNotificationTextMesh.gameObject.SetActive(false);
+		uiScript.hideUpgradeFirstTimeNotification();
+		uiScript.hideUpgradeReminderNotification();
 		
 		if(pauseIsOn)
 		{

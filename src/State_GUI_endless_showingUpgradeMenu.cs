@@ -52,6 +52,7 @@ public class State_GUI_endless_showingUpgradeMenu : FSM_GameState
 		}
 		if (GameManager.Instance.currentPlayers == GameManager.players.twoPlayer)
 		{
+			this.uiScript.upgradeMenuPlayer2.updateAllUpgradeIcons();
 			// Two players: the panels sit symmetrically at -upgradeMenuXOffset and
 			// +upgradeMenuXOffset.
 			this.uiScript.moveMenu(this.uiScript.upgradeMenuPlayer1.gameObject, new Vector3(-this.uiScript.upgradeMenuXOffset, 0f, this.uiScript.upgradeMenuPlayer1.transform.localPosition.z), 0.3f, iTween.EaseType.easeInOutQuart, string.Empty, base.gameObject);

@@ -97,8 +97,7 @@ public class State_GUI_endless_showingWinEndScreen : FSM_GameState
         if (!GameManager.Instance.demoMode)
         {
             uiScript.winMenuScript.leaderboardButton.OnRelease += showLeaderboard;
-            // These GPG handlers are not removed in onDeactivate, so each activation adds another
-            // subscription.
+            // These GPG handlers are removed when this screen is destroyed.
             GPGManager.loadCurrentPlayerLeaderboardScoreSucceededEvent += androidRetrievePlayerScoresSuccess;
             GPGManager.loadCurrentPlayerLeaderboardScoreFailedEvent += androidRetrievePlayerScoresFailed;
             GPGManager.submitScoreSucceededEvent += uploadScoreSuccess;
@@ -141,6 +140,14 @@ public class State_GUI_endless_showingWinEndScreen : FSM_GameState
         MessageMenu.yesPressed -= messageConfirmed;
         MessageMenu.noPressed -= messageDeclined;
         uiScript.uiControllerManager.gameObject.SetActive(false);
+    }
+
+    void OnDestroy()
+    {
+        GPGManager.loadCurrentPlayerLeaderboardScoreSucceededEvent -= androidRetrievePlayerScoresSuccess;
+        GPGManager.loadCurrentPlayerLeaderboardScoreFailedEvent -= androidRetrievePlayerScoresFailed;
+        GPGManager.submitScoreSucceededEvent -= uploadScoreSuccess;
+        GPGManager.submitScoreFailedEvent -= uploadScoreError;
     }
 
     /// <summary>
@@ -288,7 +295,6 @@ public class State_GUI_endless_showingWinEndScreen : FSM_GameState
     void uploadScoreSuccess(string leaderboard, Dictionary<string, object> extras)
     {
         print("Score uploading SUCCESS");
-        foundError = false;
         uploadScoreIsDone = true;
     }
 

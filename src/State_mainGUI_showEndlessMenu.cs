@@ -86,6 +86,9 @@ public class State_mainGUI_showEndlessMenu : FSM_GameState {
 		GPGManager.loadCurrentPlayerLeaderboardScoreSucceededEvent -= androidRetrievePlayerScoresSuccess;
 		GPGManager.loadCurrentPlayerLeaderboardScoreFailedEvent -= androidRetrievePlayerScoresFailed;
 		#endif
+		#if (UNITY_IPHONE || UNITY_IOS) && !UNITY_TVOS
+		_GameCenterManager.OnRetrievePlayerScoreFinished -= iOSRetrievePlayerScoreFinished;
+		#endif
 		
 		this.baseScript.backButton.OnRelease -= this.backButtonPressed;
 		this.baseScript.homeButton.OnRelease -= this.homeButtonPressed;
@@ -275,9 +278,15 @@ public class State_mainGUI_showEndlessMenu : FSM_GameState {
 		#endif
 
 		#if (UNITY_IPHONE || UNITY_IOS) && !UNITY_TVOS
+			_GameCenterManager.OnRetrievePlayerScoreFinished -= iOSRetrievePlayerScoreFinished;
 			_GameCenterManager.OnRetrievePlayerScoreFinished += iOSRetrievePlayerScoreFinished;
 			_GameCenterManager.Instance.retrieveHighScoreForLeaderboard(GameManager.Instance.getEndlessLeaderboardIosID(), TimeScope.AllTime);
 		#endif		
+
+		#if !UNITY_ANDROID && !((UNITY_IPHONE || UNITY_IOS) && !UNITY_TVOS)
+			this.foundError = true;
+			this.downloadScoreIsDone = true;
+		#endif
 		
 		while (!this.downloadScoreIsDone) {
 			yield return new WaitForEndOfFrame();
@@ -334,6 +343,8 @@ public class State_mainGUI_showEndlessMenu : FSM_GameState {
 	}
 
 	private void createLeaderboard() {
+		if (this.leaderBoardScript != null)
+			Destroy(this.leaderBoardScript.gameObject);
 		GameObject leaderboard = Instantiate(this.baseScript.endlessLeaderboardPrefab) as GameObject;
 		
 		this.leaderBoardScript = leaderboard.GetComponent<LeaderBoardScores_endless>();
@@ -380,6 +391,8 @@ public class State_mainGUI_showEndlessMenu : FSM_GameState {
 	
 	#if (UNITY_IPHONE || UNITY_IOS) && !UNITY_TVOS
 	private void iOSRetrievePlayerScoreFinished(bool success, double score, int rank, string category) {
+		if (!success)
+			this.foundError = true;
 		if (rank != 0)
 			this.rankGlobal = rank;
 		else this.rankGlobal = 1;

@@ -54,11 +54,11 @@ public class WaveManager : MonoBehaviour
 
 	void Awake()
 	{  
-		// A second instance destroys its own object, yet the next line still points Instance at
-		// it.
+		// A second instance destroys its own object and leaves Instance as it is.
 		if(Instance != null && Instance != this) 
 		{  
 			Destroy(gameObject);  
+			return;
 		}  
 		Instance = this;  
   
@@ -114,11 +114,12 @@ public class WaveManager : MonoBehaviour
 			if( waveTimer >= getFloatXMLAttr("startWaveAfter", timedWavesList[currentTimedWaveIndex]) ) {
 				float tmpWaveTime = getFloatXMLAttr("startWaveAfter", timedWavesList[currentTimedWaveIndex]);
 				
-				// Two waves with the same startWaveAfter count as one: the second is skipped until
-				// a different time comes up.
+				// A wave with the same startWaveAfter as the one before comes in the next frame.
 				if(tmpWaveTime != timedWaveTimeBefore) {
 					doTimedWaveSpawn();
 					timedWaveTimeBefore = tmpWaveTime;
+				} else {
+					doTimedWaveSpawn();
 				}
 			}
 		}
@@ -283,7 +284,7 @@ public class WaveManager : MonoBehaviour
 	/// These helpers throw if the attribute is missing or not a number.
 	/// </summary>
 	public float getFloatXMLAttr(string attr, XmlNode inputXMLNode) {
-		return float.Parse(inputXMLNode.Attributes[attr].Value);
+		return float.Parse(inputXMLNode.Attributes[attr].Value, System.Globalization.CultureInfo.InvariantCulture);
 	}
 	
 	public int getIntXMLAttr(string attr, XmlNode inputXMLNode) {
@@ -298,7 +299,7 @@ public class WaveManager : MonoBehaviour
 	/// Level-wide values come from the attributes of the document's first node.
 	/// </summary>
 	public float getcurrentLevelTime() {
-		return float.Parse(xmlDoc.FirstChild.Attributes["levelTime"].Value);
+		return float.Parse(xmlDoc.FirstChild.Attributes["levelTime"].Value, System.Globalization.CultureInfo.InvariantCulture);
 	}
 	
 	public int[] getCurrentLevelScoreToReach() {

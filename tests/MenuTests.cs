@@ -224,6 +224,8 @@ namespace Game.Tests
 			Assert.Equal(GameManager.levelDifficulties.hard, gm.currentLevelDifficulty);
 			run.Do("click endlessMenuNormalBtn");
 			Assert.Equal(GameManager.levelDifficulties.medium, gm.currentLevelDifficulty);
+			// Each map or difficulty loads the scores again into a new board, which takes the old one's place.
+			Assert.Single(Engine.AllObjects, o => o.name.Contains("(Clone)") && o.GetComponent<LeaderBoardScores_endless>() != null);
 
 			// Never signed in: the leaderboard and the ranks show offline.
 			run.Until(() => menu.endlessLeaderbaordOfflineObj.activeSelf, 3, "offline leaderboard");

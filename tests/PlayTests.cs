@@ -285,6 +285,8 @@ namespace Game.Tests
 			icon.GetComponent<tk2dUIItem>().Click();
 			Assert.Equal("OWNED", icon.infoBox.priceTextMesh.text);
 			Assert.True(harry.currentLevelMoney < money, "coins paid");
+			// A double click on done.
+			ui.upgradeMenuPlayer1.doneButton.Click();
 			ui.upgradeMenuPlayer1.doneButton.Click();
 			run.Until(() => run.InState("State_GUI_endless_updateGUI"), 2, "back to play").Until(() => waves.waveCounter == 2, 10, "wave 2");
 			Assert.Empty(run.Errors);

@@ -2,6 +2,7 @@
 // unlocks, leaderboard names, the menu's choice of the next selector, the endless subwaves, and
 // the state machine's exact-type switch.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -136,13 +137,14 @@ namespace Game.Tests
 			GameRun run = new GameRun().Wait(1f);
 			GameManager.Instance.currentGameMode = GameManager.gameMode.endless;
 			Engine.LoadScene("map_01");
-			// Wave 1 has three subwaves of difficulty 1: its portal_1 option is open from the start,
-			// its portal_2 option from wave 2, and portal_2 alone serves difficulty 2.
+			// Wave 1 has two subwaves of difficulty 1, whose portal_1 option is open from the start and
+			// portal_2 option from wave 2, then one of difficulty 2, whose only option (portal_2) opens
+			// at wave 2 too: with none open, the first option of the difficulty is taken.
 			System.Func<int, int, string> option = (unlockAt, portal) => "<option unlockAtWave=\"" + unlockAt + "\"><enemy portals=\"" + portal
 				+ "\" spawnMinMax=\"1,1\" distBetweenEnemies=\"60\" repeatWave=\"0\" repeatWaveAfterDist=\"0\" enemyType=\"enemy_0" + portal + "\" stageSize=\"1\" spawnDir=\"1\"/></option>";
-			TextAsset file = new TextAsset("<endless><difficulty value=\"1\">" + option(0, 1) + option(1, 2) + "</difficulty><difficulty value=\"2\">" + option(0, 2) + "</difficulty></endless>");
+			TextAsset file = new TextAsset("<endless><difficulty value=\"1\">" + option(0, 1) + option(1, 2) + "</difficulty><difficulty value=\"2\">" + option(1, 2) + "</difficulty></endless>");
 			EndlessWaves waves = EndlessManager.Instance.waveScript;
-			waves.allWaves = new[] { new WaveSettings { waveName = "wave_01", allSubWaves = Enumerable.Range(0, 3).Select(i => new SubWaveSettings { xmlFile = file, difficulty = 1 }).ToArray() } };
+			waves.allWaves = new[] { new WaveSettings { waveName = "wave_01", allSubWaves = Enumerable.Range(0, 3).Select(i => new SubWaveSettings { xmlFile = file, difficulty = i < 2 ? 1 : 2 }).ToArray() } };
 			List<PortalSpawner> portals = LevelManager.Instance.allPortalScripts;
 
 			run.Wait(0.1f).Until(() => waves.currentSubWaveIndex == 0, 10f, "first subwave");
@@ -150,12 +152,36 @@ namespace Game.Tests
 			run.Until(() => waves.currentSubWaveIndex == 1, 15f, "second subwave");
 			Assert.InRange(Time.time - first, 9.9f, 10.2f);
 			Assert.Equal(8f, waves.currentSubWaveTimer, 1);
+			Assert.Equal("", portals.Single(p => p.name == "portal_2").enemyToSpawnString);
 			run.Until(() => waves.currentSubWaveIndex == 2, 15f, "third subwave");
 			Assert.InRange(Time.time - first, 17.9f, 18.2f);
 			Assert.Equal(6f, waves.currentSubWaveTimer, 1);
 			Assert.True(waves.lastSubWaveSpawned);
 			Assert.Equal("enemy_01", portals.Single(p => p.name == "portal_1").enemyToSpawnString);
-			Assert.Equal("", portals.Single(p => p.name == "portal_2").enemyToSpawnString);
+			Assert.Equal("enemy_02", portals.Single(p => p.name == "portal_2").enemyToSpawnString);
+			Assert.Empty(run.Errors);
+		}
+
+		[Fact]
+		public void TimedWavesAtTheirTimes_TwoAtOneTime_DecimalTimesUnderACommaLocale()
+		{
+			GameRun run = new GameRun().Wait(1f);
+			// Three timed waves: two due at 0.5 s, one at 1.5 s, read under a locale whose decimal mark is a comma.
+			System.Func<string, string> wave = at => "<timedWave startWaveAfter=\"" + at + "\" waveText=\"\" waveTextTime=\"0.1\"><portal portalName=\"portal_1\" spawnMinMax=\"1,1\""
+				+ " distBetweenEnemies=\"60\" repeatWave=\"0\" repeatWaveAfterDist=\"0\" enemyType=\"enemy_01\" stageSize=\"1\" weaponType=\"none\" spawnDir=\"1\"/></timedWave>";
+			Engine.LoadScene("level_01");
+			LevelManager.Instance.levelXML = new TextAsset("<level levelNumber=\"1\" levelTime=\"120\" scoreTarget1=\"600\" scoreTarget2=\"1200\" scoreTarget3=\"1800\">"
+				+ wave("0.5") + wave("0.5") + wave("1.5") + "</level>");
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				run.Until(() => NotificationManager.Instance.countDownHasFinished, 10f, "count down").Wait(1f);
+				Assert.Equal(2, WaveManager.Instance.currentTimedWaveIndex);
+				run.Wait(1f);
+				Assert.Equal(3, WaveManager.Instance.currentTimedWaveIndex);
+			}
+			finally { CultureInfo.CurrentCulture = culture; }
 			Assert.Empty(run.Errors);
 		}
 
