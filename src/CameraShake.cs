@@ -16,6 +16,7 @@ public class CameraShake : MonoBehaviour {
 	void Awake() {
 		if(Instance != null && Instance != this) {
 			Destroy(gameObject);
+			return;
 		}
 		Instance = this;
 		restPos = transform.localPosition;

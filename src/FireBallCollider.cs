@@ -10,13 +10,22 @@ public class FireBallCollider : MonoBehaviour
 	public tk2dSpriteAnimator anim;
 	public ParticleSystem particles;
 	public int hitPoints = 2;
+	private int startHitPoints;
+
+	void Awake(){
+		startHitPoints = hitPoints;
+	}
 
 	/// <summary>
-	/// Pool respawn hook: colliders turned off by destroyFireBall are turned back on here.
+	/// Pool respawn hook: what destroyFireBall turned off is turned back on here, and the hit points
+	/// start again.
 	/// </summary>
 	void OnSpawned(){
+		hitPoints = startHitPoints;
 		GetComponent<Collider>().enabled = true;
 		anim.GetComponent<Collider>().enabled = true;
+		anim.GetComponent<Rigidbody>().detectCollisions = true;
+		particles.gameObject.SetActive(true);
 	}
 
 	public virtual void OnTriggerEnter( Collider coll ){

@@ -387,7 +387,7 @@ public class InputManagerANS : MonoBehaviour
 						callLeftOrRightReleased ();
 					}
 					
-					if (!inputDevice.DPad.IsPressed && !Input.GetKey (left) && !Input.GetKey (right)) {
+					if (!inputDevice.DPad.IsPressed && !Input.GetKey (left) && !Input.GetKey (right) && !Input.GetMouseButton (0)) {
 						if (Mathf.Abs (inputDevice.LeftStick.Value.x) < deadZoneValue) {	
 							callLeftOrRightReleased ();
 						}

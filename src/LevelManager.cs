@@ -53,6 +53,7 @@ public class LevelManager : MonoBehaviour {
 	void Awake() {
 		if(Instance != null && Instance != this) {
 			Destroy(gameObject);
+			return;
 		}
 		Instance = this;
 

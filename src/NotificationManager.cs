@@ -31,8 +31,9 @@ public class NotificationManager : MonoBehaviour
 	{
 		if (Instance != null && Instance != this) 
 		{
-			// Destroy is deferred, so Instance is still reassigned to the duplicate below.
+			// A duplicate destroys itself and leaves Instance as it is.
 			Destroy(gameObject);
+			return;
 		}
 		Instance = this;
 		notificationTextObjMesh = notificationTextObj.GetComponent<tk2dTextMesh>();

@@ -128,11 +128,12 @@ public class StartLevelStateManager : MonoBehaviour {
 	}
 
 	void Awake () {
-		// Keeps one manager per scene; a second copy destroys its own game object, but Instance is
-		// still set to it on the next line.
+		// Keeps one manager per scene; a second copy destroys its own game object and leaves
+		// Instance as it is.
 		if (Instance != null && Instance != this)
         {
             Destroy(gameObject);
+            return;
         }
 		Instance = this;
 	}
@@ -377,6 +378,7 @@ public class StartLevelStateManager : MonoBehaviour {
 		// Stopping by name only affects a coroutine started by name; the panels and the state
 		// change still take effect either way.
 		StopCoroutine("animateComicPanels");
+		comicIsActive = false;
 		comicPanelMoverObj.SetActive(false);
 		fsmManager.changeState<State_StartLevel_isAnimatingSpaceShip>();
 	}

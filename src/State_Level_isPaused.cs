@@ -14,6 +14,6 @@ public class State_Level_isPaused : FSM_GameState {
 		// Resuming always sets the scale to 1, not to whatever it was before pausing.
 		Time.timeScale = 1.0f;
 		SettingsManager.Instance.pauseIsOn = false;
-		LevelManager.Instance.activateTouchControls (false);
+		LevelManager.Instance.activateTouchControls (true);
 	}
 }

@@ -19,7 +19,10 @@ public class TutorialLoadingScreen : MonoBehaviour
 	private void Awake()
 	{
 		if (Instance != null && Instance != this) 
+		{
 			Destroy(this.gameObject);
+			return;
+		}
 		
 		Instance = this;
 	}

@@ -190,13 +190,17 @@ public class UIControllerManager : MonoBehaviour{
 		//KEYBOARD 
 		if (currentSelScript != null)
 		{
+			// Each player follows the neighbour links of their own selection.
+			UIControllerSelector sourceSelScript = currentSelScript;
+			if (playerIndex == 1) {sourceSelScript = currentSelScriptPlayer2;}
+			
 			// Moves fire on key or D-pad release, so one press moves the selection exactly once.
 			if (Input.GetKeyUp(inputLeftKey) || inputDevice.DPad.Left.WasReleased)
 			{
 				// An explicit neighbour link set on the selector takes priority. The positional
 				// search runs only when that link is null.
-				if (currentSelScript.leftSelScript != null)
-					{setSelectorTo(currentSelScript.leftSelScript, playerIndex);}
+				if (sourceSelScript.leftSelScript != null)
+					{setSelectorTo(sourceSelScript.leftSelScript, playerIndex);}
 				else 
 					{selectNext(selectionDirs.left, inputUIContainer, playerIndex);}
 			}
@@ -208,8 +212,8 @@ public class UIControllerManager : MonoBehaviour{
 				// also blocks the other's stick moves.
 				stickLeftIsOn = true; 
 				
-				if (currentSelScript.leftSelScript != null)
-					{setSelectorTo(currentSelScript.leftSelScript, playerIndex);}
+				if (sourceSelScript.leftSelScript != null)
+					{setSelectorTo(sourceSelScript.leftSelScript, playerIndex);}
 					
 				else 
 					{selectNext(selectionDirs.left, inputUIContainer, playerIndex);} 
@@ -223,8 +227,8 @@ public class UIControllerManager : MonoBehaviour{
 			//KEYBOARD 
 			if (Input.GetKeyUp(inputRightKey) || inputDevice.DPad.Right.WasReleased)
 			{
-				if (currentSelScript.rightSelScript != null)
-					{setSelectorTo(currentSelScript.rightSelScript, playerIndex);}
+				if (sourceSelScript.rightSelScript != null)
+					{setSelectorTo(sourceSelScript.rightSelScript, playerIndex);}
 				else 
 					{selectNext(selectionDirs.right, inputUIContainer, playerIndex);}
 			}
@@ -235,8 +239,8 @@ public class UIControllerManager : MonoBehaviour{
 			{
 				stickRightIsOn = true; 
 				
-				if (currentSelScript.rightSelScript != null)
-					{setSelectorTo(currentSelScript.rightSelScript, playerIndex); }
+				if (sourceSelScript.rightSelScript != null)
+					{setSelectorTo(sourceSelScript.rightSelScript, playerIndex); }
 				else 
 				    {selectNext(selectionDirs.right, inputUIContainer, playerIndex);} 
 			}
@@ -248,8 +252,8 @@ public class UIControllerManager : MonoBehaviour{
 			//KEYBOARD 
 			if (Input.GetKeyUp(inputDownKey) || inputDevice.DPad.Down.WasReleased)
 			{
-				if (currentSelScript.bottomSelScript != null)
-					{setSelectorTo(currentSelScript.bottomSelScript, playerIndex);}
+				if (sourceSelScript.bottomSelScript != null)
+					{setSelectorTo(sourceSelScript.bottomSelScript, playerIndex);}
 				else 
 					{selectNext(selectionDirs.bottom, inputUIContainer, playerIndex);}
 			}
@@ -261,8 +265,8 @@ public class UIControllerManager : MonoBehaviour{
 				{
 					stickUpIsOn = true; 
 					
-					if (currentSelScript.topSelScript != null)
-						{setSelectorTo(currentSelScript.topSelScript, playerIndex);}
+					if (sourceSelScript.topSelScript != null)
+						{setSelectorTo(sourceSelScript.topSelScript, playerIndex);}
 					else 
 						{selectNext(selectionDirs.top, inputUIContainer, playerIndex);}
 				}
@@ -277,8 +281,8 @@ public class UIControllerManager : MonoBehaviour{
 				{
 					stickDownIsOn = true; 
 					
-					if (currentSelScript.bottomSelScript != null)
-						{setSelectorTo(currentSelScript.bottomSelScript, playerIndex);}
+					if (sourceSelScript.bottomSelScript != null)
+						{setSelectorTo(sourceSelScript.bottomSelScript, playerIndex);}
 					else 
 						{selectNext(selectionDirs.bottom, inputUIContainer, playerIndex);}
 				}
@@ -291,8 +295,8 @@ public class UIControllerManager : MonoBehaviour{
 			//KEYBOARD 
 			if (Input.GetKeyUp(inputUpKey) || inputDevice.DPad.Up.WasReleased)
 			{
-				if (currentSelScript.topSelScript != null)
-					{setSelectorTo(currentSelScript.topSelScript, playerIndex);}
+				if (sourceSelScript.topSelScript != null)
+					{setSelectorTo(sourceSelScript.topSelScript, playerIndex);}
 				else 
 					{selectNext(selectionDirs.top, inputUIContainer, playerIndex); }
 			}
@@ -306,8 +310,8 @@ public class UIControllerManager : MonoBehaviour{
 					
 					stickDownIsOn = true; 
 					
-					if (currentSelScript.bottomSelScript != null)
-						{setSelectorTo(currentSelScript.bottomSelScript, playerIndex); }
+					if (sourceSelScript.bottomSelScript != null)
+						{setSelectorTo(sourceSelScript.bottomSelScript, playerIndex); }
 					else 
 						{selectNext(selectionDirs.bottom, inputUIContainer, playerIndex); }
 				}
@@ -322,8 +326,8 @@ public class UIControllerManager : MonoBehaviour{
 				{
 					stickUpIsOn = true; 
 					
-					if (currentSelScript.topSelScript != null)
-						{setSelectorTo(currentSelScript.topSelScript, playerIndex); }
+					if (sourceSelScript.topSelScript != null)
+						{setSelectorTo(sourceSelScript.topSelScript, playerIndex); }
 					else 
 						{selectNext(selectionDirs.top, inputUIContainer, playerIndex); }
 				}

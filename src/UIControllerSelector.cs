@@ -57,7 +57,7 @@ public class UIControllerSelector : MonoBehaviour{
 			
 			
 			//play select sound 
-			if (canPlaySound && MainMenuBehaviour.Instance != null && UIManager.Instance != null)
+			if (canPlaySound && (MainMenuBehaviour.Instance != null || UIManager.Instance != null))
 			{
 				if (MainMenuBehaviour.Instance != null)
 				{SoundManager.Instance.playSoundUI(MainMenuBehaviour.Instance.toggleButtonSFX, false, 0f, default(Vector3));}

@@ -128,6 +128,7 @@ public class UIManager : MonoBehaviour
 		if (Instance != null && Instance != this)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		Instance = this;
 

@@ -10,8 +10,8 @@ public class infoPanelShaker : MonoBehaviour
 	public float shakeMin = 5;
 	public float shakeMax = 30;
 
-	// Use this for initialization
-	void Start ()
+	// Starts again each time the panel is turned on
+	void OnEnable ()
 	{
 		StartCoroutine(startShaking());
 	}

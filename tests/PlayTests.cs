@@ -137,6 +137,11 @@ namespace Game.Tests
 			Assert.True(harry.transform.position.x < x - 100f, "walked left with the pad");
 			GameObject ball = Fireball(harry.transform.position.x + harry.spriteDirection * 300f);
 			run.Do("hold Action1").Until(() => !ball.activeSelf, 2, "fireball burst by bullets").Do("release Action1");
+			// Spawned again, the same ball is whole: its hit points, particles and collisions are back.
+			SpawnPool effects = PoolManager.Pools["effects"];
+			Assert.Same(ball.transform, effects.Spawn(effects.prefabs["fireBall"], Vector3.zero, Quaternion.identity));
+			FireBallCollider again = ball.GetComponentInChildren<FireBallCollider>(false);
+			Assert.True(again.hitPoints == 2 && again.particles.gameObject.activeSelf && again.anim.GetComponent<Rigidbody>().detectCollisions, "whole again");
 
 			run.Until(() => run.Text("notificationTextObj") == "WAVE 1", 5, "the file's first wave");
 			Fight(run, () => run.Text("notificationTextObj") == "LAST WAVE", 30, "the file's last wave");

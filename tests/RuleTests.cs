@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
 using Xunit;
 
 namespace Game.Tests
@@ -128,7 +129,45 @@ namespace Game.Tests
 				run.Do("press " + keys[i]);
 				Assert.Same(expected[i], UIControllerManager.Instance.currentSelScript);
 			}
+
+			// Two players, each on a selector linked to its right neighbour: player two's key follows
+			// player two's link.
+			UIControllerManager manager = UIControllerManager.Instance;
+			UIControllerSelector one = Selector("one", 300, 500), oneRight = Selector("oneRight", 500, 500), two = Selector("two", 300, 600), twoRight = Selector("twoRight", 800, 600);
+			one.rightSelScript = oneRight;
+			two.rightSelScript = twoRight;
+			manager.rightKey_Player2 = KeyCode.L;
+			manager.setUIContainerMulti(new List<UIControllerSelector> { one, oneRight }, new List<UIControllerSelector> { two, twoRight });
+			run.Do("press L");
+			Assert.Same(twoRight, manager.currentSelScriptPlayer2);
+			Assert.Same(one, manager.currentSelScript);
 			Assert.Empty(run.Errors);
+		}
+
+		// A second copy of a scene's manager destroys itself and leaves the first in charge.
+		[Fact]
+		public void ASecondManagerLeavesTheFirstInCharge()
+		{
+			// A launch after the tutorial: the boot scene's managers, then the tutorial's.
+			GameRun run = new GameRun(null, false);
+			ObscuredPrefs.SetBool("PreviouslyLaunched", true);
+			var scenes = new[] {
+				(Host.Scenes.Boot, new System.Func<MonoBehaviour>[] { () => TutorialLoadingScreen.Instance, () => NotificationManager.Instance }),
+				("level_00", new System.Func<MonoBehaviour>[] { () => NotificationManager.Instance, () => WaveManager.Instance, () => StartLevelStateManager.Instance,
+					() => LevelManager.Instance, () => UIManager.Instance, () => CameraShake.Instance }) };
+			foreach (var (scene, managers) in scenes)
+			{
+				Engine.LoadScene(scene);
+				run.Wait(0.5f);
+				foreach (System.Func<MonoBehaviour> instance in managers)
+				{
+					MonoBehaviour first = instance();
+					Object.Instantiate(first.gameObject);
+					run.Wait(0.1f);
+					Assert.Same(first, instance());
+					Assert.All(managers, manager => Assert.True(manager() != null, "a manager destroyed"));
+				}
+			}
 		}
 
 		[Fact]

@@ -1,7 +1,7 @@
 // Stand-in for PathologicalGames' SpawnPool: a component on a GameObject that registers it in
 // PoolManager.Pools by name (poolName, else the object's name without a trailing "Pool"). Spawn
 // clones a prefab with Object.Instantiate, or reuses a despawned clone of it, places it, parents it
-// under the pool, activates it and sends it OnSpawned(pool); Despawn sends OnDespawned(pool) and
+// under the pool, activates it and sends it and its children OnSpawned(pool); Despawn sends OnDespawned(pool) and
 // deactivates it. Spawned AudioSources and ParticleSystems are played and despawned when they stop.
 // The host lists the prefabs known by name in prefabList (stub-only); others join on first spawn.
 // No preloading, limits or culling.
@@ -56,7 +56,7 @@ namespace PathologicalGames
 			prefabOfSpawned[inst] = prefab;
 			spawnSerial[inst] = ++spawns;
 			inst.gameObject.SetActive(true);
-			inst.gameObject.SendMessage("OnSpawned", this, SendMessageOptions.DontRequireReceiver);
+			inst.gameObject.BroadcastMessage("OnSpawned", this, SendMessageOptions.DontRequireReceiver);
 			return inst;
 		}
 

@@ -113,6 +113,12 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
 
+		// The message to the active behaviours of this object and of its children.
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+		{
+			foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>()) Engine.Send(mb, methodName, value);
+		}
+
 		public static GameObject Find(string name)
 		{
 			if (name.Contains("/"))
