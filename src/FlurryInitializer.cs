@@ -26,6 +26,8 @@ public class FlurryInitializer : MonoBehaviour
 		
 		if (m_bInitialized) 
 			return;
+
+		m_bInitialized = true;
 	}
 	#endregion
 	

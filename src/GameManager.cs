@@ -275,7 +275,7 @@ public class GameManager : MonoBehaviour
             PlayTutorial();
         }
 
-        if (Input.GetKeyDown(KeyCode.LeftCommand) && Input.GetKeyUp(KeyCode.Tab))
+        if (Input.GetKey(KeyCode.LeftCommand) && Input.GetKeyDown(KeyCode.Tab))
         {
             if (Screen.fullScreen)
             {
@@ -445,6 +445,11 @@ public class GameManager : MonoBehaviour
         if (ObscuredPrefs.HasKey("hasPlayedTutorial"))
         {
             hasPlayedTutorial = ObscuredPrefs.GetBool("hasPlayedTutorial");
+        }
+
+        if (ObscuredPrefs.HasKey("currentUserName" + slotFile))
+        {
+            currentUserName = ObscuredPrefs.GetString("currentUserName" + slotFile);
         }
 
         if (ObscuredPrefs.HasKey("soundSFXMultiplier" + slotFile))
@@ -711,6 +716,7 @@ public class GameManager : MonoBehaviour
     public void clearAllSavedData()
     {
         ObscuredPrefs.DeleteAll();
+        ES2.Delete(saveFileName);
     }
 
     public void deleteSlotData(int slot)
@@ -945,8 +951,8 @@ public class GameManager : MonoBehaviour
 
         // A boss fight is reported when the next level needs stars to open and is still locked. It
         // takes precedence over any weapon or powerup found above because it is checked last. The
-        // index is kept below 30 before allLevelSettings and allLevelAchievements are read.
-        if (currentLevelNumber + 1 < 30 && (int)allLevelSettings[currentLevelNumber + 1].unlockLevelAt > 0 && !allLevelAchievements[currentLevelNumber + 1].Unlocked)
+        // index is kept at 30 or below before allLevelSettings and allLevelAchievements are read.
+        if (currentLevelNumber + 1 <= 30 && (int)allLevelSettings[currentLevelNumber + 1].unlockLevelAt > 0 && !allLevelAchievements[currentLevelNumber + 1].Unlocked)
             toReturn = upgradeables.bossFight;
 
         Instance.currentLevelUnlock = toReturn;

@@ -40,10 +40,9 @@ public class LeaderBoard_UI_Behaviour : MonoBehaviour {
 		allButton.OnRelease += showAllBoard;
 
 		//set visiblity of scrollBars
-		friendScrollObj.SetActive(true);
-		// The friends list starts visible, while currentLeaderBoardType starts as global, so the
-		// two can disagree until a tab is pressed.
-		allScrollObj.SetActive(false);
+		friendScrollObj.SetActive(false);
+		// The global list starts visible, as currentLeaderBoardType starts as global.
+		allScrollObj.SetActive(true);
 
 
 	}
@@ -82,12 +81,13 @@ public class LeaderBoard_UI_Behaviour : MonoBehaviour {
 			// GetComponentsInChildren also returns the container's own layout, which must survive,
 			// so only child rows are destroyed.
 			if (currentLayout.gameObject != currentScrollbar.contentContainer) {
+				// Destroy is deferred to the end of the frame, so the row leaves the container now.
+				currentLayout.transform.parent = null;
 				Destroy(currentLayout.gameObject);
 			}
 		}
 
-		// Refresh recomputes the scroll content size. Destroy is deferred to the end of the frame,
-		// so the removed rows may still count in it.
+		// Refresh recomputes the scroll content size from the rows left.
 		tk2dUILayoutContainerSizer tempSizer = currentScrollbar.contentContainer.GetComponent<tk2dUILayoutContainerSizer>();
 		tempSizer.Refresh();
 		

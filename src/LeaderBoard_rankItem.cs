@@ -41,7 +41,7 @@ public class LeaderBoard_rankItem : MonoBehaviour {
 		GameManager.Instance.addFriend(userNameText.text);
 		// A newly shown button needs its selector in the current container, or the gamepad cannot
 		// reach it.
-		UIControllerSelector tempSel = addButton.gameObject.GetComponent<UIControllerSelector>();
+		UIControllerSelector tempSel = activeButton.gameObject.GetComponent<UIControllerSelector>();
 		if (tempSel != null) {
 			UIControllerManager.Instance.currentUIContainer.Add(tempSel);
 		}

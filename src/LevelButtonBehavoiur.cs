@@ -98,8 +98,8 @@ public class LevelButtonBehavoiur : MonoBehaviour {
 		// per-map button number instead.
 		levelText.text=getLevelNumber(currentLevelNumber).ToString("00");
 		levelToLoad="level_"+currentLevelNumber.ToString("00");
-		// Compares the global current level against the per-map button number.
-		if(GameManager.Instance.currentLevelNumber!=currentLevelNumber){
+		// The selected level keeps its frame; both numbers compared are global.
+		if(GameManager.Instance.currentLevelNumber!=getLevelNumber(currentLevelNumber)){
 			updateBgFrameColor();
 		}
 		

@@ -25,16 +25,16 @@ public class MapUnlocks
 		if (writer != null)
 		{
             writer.Write(isUnlockedMedium, "isUnlockedMedium_" + mapN);
-			writer.Write(isSelectedMedium, "isSelectedEasy_" + mapN);
+			writer.Write(isSelectedEasy, "isSelectedEasy_" + mapN);
 			writer.Write(isSelectedMedium, "isSelectedMedium_" + mapN);
-			writer.Write(isSelectedMedium, "isSelectedHard_" + mapN);
+			writer.Write(isSelectedHard, "isSelectedHard_" + mapN);
 		}
 		else
 		{
             ObscuredPrefs.SetBool("isUnlockedMedium_" + mapN, isUnlockedMedium);
-			ObscuredPrefs.SetBool("isSelectedEasy_" + mapN, isSelectedMedium);
+			ObscuredPrefs.SetBool("isSelectedEasy_" + mapN, isSelectedEasy);
 			ObscuredPrefs.SetBool("isSelectedMedium_" + mapN, isSelectedMedium);
-			ObscuredPrefs.SetBool("isSelectedHard_" + mapN, isSelectedMedium);
+			ObscuredPrefs.SetBool("isSelectedHard_" + mapN, isSelectedHard);
 		}
 	}
 
@@ -49,8 +49,8 @@ public class MapUnlocks
 		if (reader != null)
 		{
             isUnlockedMedium = reader.Read<bool>("isUnlockedMedium_" + mapN);
-			isSelectedMedium               = reader.Read<bool>("isSelectedEasy_" + mapN);
-			isSelectedMedium               = reader.Read<bool>("isSelectedHard_" + mapN);
+			isSelectedEasy               = reader.Read<bool>("isSelectedEasy_" + mapN);
+			isSelectedHard               = reader.Read<bool>("isSelectedHard_" + mapN);
 			isSelectedMedium               = reader.Read<bool>("isSelectedMedium_" + mapN);
 		}
 		else
@@ -63,7 +63,7 @@ public class MapUnlocks
             }
 			if( ObscuredPrefs.HasKey("isSelectedEasy_" + mapN) == true )
 			{
-				isSelectedMedium = ObscuredPrefs.GetBool("isSelectedEasy_" + mapN);
+				isSelectedEasy = ObscuredPrefs.GetBool("isSelectedEasy_" + mapN);
 			}
 			if( ObscuredPrefs.HasKey("isSelectedMedium_" + mapN) == true )
 			{
@@ -71,7 +71,7 @@ public class MapUnlocks
 			}
 			if( ObscuredPrefs.HasKey("isSelectedHard_" + mapN) == true )
 			{
-				isSelectedMedium = ObscuredPrefs.GetBool("isSelectedHard_" + mapN);
+				isSelectedHard = ObscuredPrefs.GetBool("isSelectedHard_" + mapN);
 			}
         }
 	}

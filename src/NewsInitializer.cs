@@ -29,6 +29,8 @@ public class NewsInitializer : MonoBehaviour
 		
 		if (m_bInitialized) 
 			return;
+
+		m_bInitialized = true;
 	}
 	#endregion
 	

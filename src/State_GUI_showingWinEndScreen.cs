@@ -450,7 +450,7 @@ public class State_GUI_showingWinEndScreen : FSM_GameState
         UIManager.Instance.homeButton.gameObject.SetActive(true);
         UIManager.Instance.reloadButton.gameObject.SetActive(true);
 
-        if (_GameCenterManager.Instance.isPlayerAuthenticated() && boardScript != null)
+        if (_GameCenterManager.Instance.isPlayerAuthenticated() && boardScript != null && !UIManager.Instance.inGameUIContainer.Contains(boardScript.leaderBoardButtonSel))
         {
             UIManager.Instance.inGameUIContainer.Add(boardScript.leaderBoardButtonSel);
         }

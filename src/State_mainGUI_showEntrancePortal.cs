@@ -38,9 +38,9 @@ public class State_mainGUI_showEntrancePortal : FSM_GameState {
 		baseScript.loadSaveButton.gameObject.SetActive(true);
 
         //check if android tv
+        #if UNITY_ANDROID
         var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        // These are JNI calls, so this block only works in an Android player. On any other
-        // platform the AndroidJavaClass lookups fail.
+        // These are JNI calls, so this block is built for the Android player only.
         var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
         AndroidJavaClass ajc = new AndroidJavaClass("android.content.Context");
@@ -60,6 +60,7 @@ public class State_mainGUI_showEntrancePortal : FSM_GameState {
             Debug.Log("ZALMEVEL~ Currently on AndroidTV");
             isAndroidTV = true;
         }
+        #endif
 
         // Demo, tvOS and Android TV all hide the social, exit and account buttons. The else branch
         // turns social back on but leaves the exit and account buttons in their previous state.

@@ -105,5 +105,7 @@ public class _GameCenterManager : MonoBehaviour
 		
 		if (m_bInitialized) 
 			return;
+
+		m_bInitialized = true;
 	}
 }

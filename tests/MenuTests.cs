@@ -61,6 +61,8 @@ namespace Game.Tests
 			GameManager gm = GameManager.Instance;
 			gm.totalCoinsCollected = 1234;
 			gm.allMapUnlocks[2].IsUnlocked = true;
+			gm.allMapUnlocks[3].isSelectedEasy = true;
+			gm.allMapUnlocks[3].isSelectedHard = true;
 			gm.allLevelAchievements[7].Highscore = 550;
 			gm.currentLevelDifficulty = GameManager.levelDifficulties.hard;
 			run.QuitGame();
@@ -74,10 +76,18 @@ namespace Game.Tests
 				gm = GameManager.Instance;
 				Assert.Equal(1234, (int)gm.totalCoinsCollected);
 				Assert.True(gm.allMapUnlocks[2].IsUnlocked, "map 2 unlock from " + from);
+				Assert.True(gm.allMapUnlocks[3].isSelectedEasy && !gm.allMapUnlocks[3].isSelectedMedium && gm.allMapUnlocks[3].isSelectedHard, "map 3 selections from " + from);
 				Assert.Equal(GameManager.levelDifficulties.hard, gm.currentLevelDifficulty);
 				Assert.Equal(550, (int)gm.allLevelAchievements[7].highscoreMedium);
 				Assert.Empty(again.Errors);
 			}
+
+			// Clearing all saved data takes the save file too: the next start is a new game.
+			gm.saveSettings(1);
+			gm.clearAllSavedData();
+			Menu(run.DataPath);
+			Assert.False(GameManager.Instance.allMapUnlocks[2].IsUnlocked, "map 2 unlock cleared");
+			Assert.NotEqual(1234, (int)GameManager.Instance.totalCoinsCollected);
 		}
 
 		[Fact]
@@ -196,7 +206,11 @@ namespace Game.Tests
 			Assert.Equal(1, gm.currentMapNumber);
 			gm.allMapUnlocks[2].IsUnlocked = true;
 			gm.allLevelAchievements[7].Unlocked = true;
-			run.Do("click allMissionButtons_2", "click allLevelButtonScripts_0/levelButton", "click playButton");
+			run.Do("click allMissionButtons_2", "click allLevelButtonScripts_0/levelButton");
+			// Back to the maps and into map 2 again: the chosen level keeps its frame.
+			run.Do("click backButton", "wait 0.5", "click allMissionButtons_2", "wait 0.5");
+			Assert.Equal("Level_Select_Mission_Selection_Active", first.levelFrame.CurrentClip.name);
+			run.Do("click allLevelButtonScripts_0/levelButton", "click playButton");
 			run.Until(() => Engine.CurrentScene == "level_07", 5, "level_07 loaded");
 			Assert.Empty(run.Errors);
 		}

@@ -14,6 +14,7 @@ using UnityEngine;
 public static class ES2
 {
 	public static bool Exists(string path) { return File.Exists(ES2File.FullPath(path)); }
+	public static void Delete(string path) { File.Delete(ES2File.FullPath(path)); }
 }
 
 internal static class ES2File
