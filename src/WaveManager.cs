@@ -13,11 +13,6 @@ using Random = UnityEngine.Random;
 [Serializable]
 public class WaveManager : MonoBehaviour 
 {
-	/// <summary>
-	/// Starts far below any real startWaveAfter so the first timed wave always counts as new.
-	/// </summary>
-	private float timedWaveTimeBefore = -9999;
-	
 	public static WaveManager Instance {get;private set;}
 	private XmlDocument xmlDoc = new XmlDocument();
 	
@@ -112,15 +107,8 @@ public class WaveManager : MonoBehaviour
 		if(timedWavesList[currentTimedWaveIndex] != null && !SettingsManager.Instance.pauseIsOn ) {
 			
 			if( waveTimer >= getFloatXMLAttr("startWaveAfter", timedWavesList[currentTimedWaveIndex]) ) {
-				float tmpWaveTime = getFloatXMLAttr("startWaveAfter", timedWavesList[currentTimedWaveIndex]);
-				
 				// A wave with the same startWaveAfter as the one before comes in the next frame.
-				if(tmpWaveTime != timedWaveTimeBefore) {
-					doTimedWaveSpawn();
-					timedWaveTimeBefore = tmpWaveTime;
-				} else {
-					doTimedWaveSpawn();
-				}
+				doTimedWaveSpawn();
 			}
 		}
 	}

@@ -17,7 +17,7 @@ namespace Game.Tests
 
 		// A launch after the tutorial was finished once: it stays in the main menu. The portal hands
 		// the menu controller its buttons one second after it opens.
-		static GameRun Menu(string dataPath = null)
+		internal static GameRun Menu(string dataPath = null)
 		{
 			GameRun run = new GameRun(dataPath, false);
 			ObscuredPrefs.SetBool("PreviouslyLaunched", true);

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
 using Xunit;
 
 namespace Game.Tests
@@ -149,8 +148,7 @@ namespace Game.Tests
 		public void ASecondManagerLeavesTheFirstInCharge()
 		{
 			// A launch after the tutorial: the boot scene's managers, then the tutorial's.
-			GameRun run = new GameRun(null, false);
-			ObscuredPrefs.SetBool("PreviouslyLaunched", true);
+			GameRun run = MenuTests.Menu();
 			var scenes = new[] {
 				(Host.Scenes.Boot, new System.Func<MonoBehaviour>[] { () => TutorialLoadingScreen.Instance, () => NotificationManager.Instance }),
 				("level_00", new System.Func<MonoBehaviour>[] { () => NotificationManager.Instance, () => WaveManager.Instance, () => StartLevelStateManager.Instance,
