@@ -68,13 +68,13 @@ public class UIControllerManager : MonoBehaviour{
 	public Color ShowButtonBaseColor; 
 	
 	[HideInInspector]
-	public bool stickLeftIsOn; 
+	public bool[] stickLeftIsOn = new bool[2]; 
 	[HideInInspector]
-	public bool stickRightIsOn; 
+	public bool[] stickRightIsOn = new bool[2]; 
 	[HideInInspector]
-	public bool stickDownIsOn; 
+	public bool[] stickDownIsOn = new bool[2]; 
 	[HideInInspector]
-	public bool stickUpIsOn;
+	public bool[] stickUpIsOn = new bool[2];
 	
 	private InputDevice inputDevice; 
 	private InputDevice inputDeviceOne; 
@@ -206,11 +206,10 @@ public class UIControllerManager : MonoBehaviour{
 			}
 			
 			//STICK 
-			if (inputDevice.LeftStick.Left.Value > stickSensitivity && stickLeftIsOn == false)
+			if (inputDevice.LeftStick.Left.Value > stickSensitivity && stickLeftIsOn[playerIndex] == false)
 			{
-				// The stick latch flags are shared by both players, so one player's held stick
-				// also blocks the other's stick moves.
-				stickLeftIsOn = true; 
+				// Each player has their own stick latch flags.
+				stickLeftIsOn[playerIndex] = true; 
 				
 				if (sourceSelScript.leftSelScript != null)
 					{setSelectorTo(sourceSelScript.leftSelScript, playerIndex);}
@@ -220,7 +219,7 @@ public class UIControllerManager : MonoBehaviour{
 			}
 			
 			if (inputDevice.LeftStick.Left.WasReleased)
-			{stickLeftIsOn = false;}
+			{stickLeftIsOn[playerIndex] = false;}
 			
 			
 			
@@ -235,9 +234,9 @@ public class UIControllerManager : MonoBehaviour{
 			
 			
 			//STICK 
-			if (inputDevice.LeftStick.Right.Value > stickSensitivity && stickRightIsOn == false)
+			if (inputDevice.LeftStick.Right.Value > stickSensitivity && stickRightIsOn[playerIndex] == false)
 			{
-				stickRightIsOn = true; 
+				stickRightIsOn[playerIndex] = true; 
 				
 				if (sourceSelScript.rightSelScript != null)
 					{setSelectorTo(sourceSelScript.rightSelScript, playerIndex); }
@@ -246,7 +245,7 @@ public class UIControllerManager : MonoBehaviour{
 			}
 			
 			if (inputDevice.LeftStick.Right.WasReleased)
-			{stickRightIsOn = false;}	
+			{stickRightIsOn[playerIndex] = false;}	
 			
 			
 			//KEYBOARD 
@@ -261,9 +260,9 @@ public class UIControllerManager : MonoBehaviour{
 			//STICK 
 			if (inputDevice.Name == NoodleControlsManager.siriRemoteName)
 			{
-				if (inputDevice.LeftStick.Down.Value > stickSensitivity && stickUpIsOn == false)
+				if (inputDevice.LeftStick.Down.Value > stickSensitivity && stickUpIsOn[playerIndex] == false)
 				{
-					stickUpIsOn = true; 
+					stickUpIsOn[playerIndex] = true; 
 					
 					if (sourceSelScript.topSelScript != null)
 						{setSelectorTo(sourceSelScript.topSelScript, playerIndex);}
@@ -272,14 +271,14 @@ public class UIControllerManager : MonoBehaviour{
 				}
 				
 				if (inputDevice.LeftStick.Down.WasReleased)
-				{stickUpIsOn = false;}
+				{stickUpIsOn[playerIndex] = false;}
 			}
 			
 			else 
 			{
-				if (inputDevice.LeftStick.Down.Value > stickSensitivity && stickDownIsOn == false)
+				if (inputDevice.LeftStick.Down.Value > stickSensitivity && stickDownIsOn[playerIndex] == false)
 				{
-					stickDownIsOn = true; 
+					stickDownIsOn[playerIndex] = true; 
 					
 					if (sourceSelScript.bottomSelScript != null)
 						{setSelectorTo(sourceSelScript.bottomSelScript, playerIndex);}
@@ -288,7 +287,7 @@ public class UIControllerManager : MonoBehaviour{
 				}
 				
 				if (inputDevice.LeftStick.Down.WasReleased)
-				{stickDownIsOn = false;}
+				{stickDownIsOn[playerIndex] = false;}
 			}
 			
 			
@@ -305,10 +304,10 @@ public class UIControllerManager : MonoBehaviour{
 			//STICK 
 			if (inputDevice.Name == NoodleControlsManager.siriRemoteName)
 			{
-				if (inputDevice.LeftStick.Up.Value > stickSensitivity && stickDownIsOn == false)
+				if (inputDevice.LeftStick.Up.Value > stickSensitivity && stickDownIsOn[playerIndex] == false)
 				{
 					
-					stickDownIsOn = true; 
+					stickDownIsOn[playerIndex] = true; 
 					
 					if (sourceSelScript.bottomSelScript != null)
 						{setSelectorTo(sourceSelScript.bottomSelScript, playerIndex); }
@@ -317,14 +316,14 @@ public class UIControllerManager : MonoBehaviour{
 				}
 				
 				if (inputDevice.LeftStick.Up.WasReleased)
-				{stickDownIsOn = false;}
+				{stickDownIsOn[playerIndex] = false;}
 			}
 			
 			else 
 			{
-				if (inputDevice.LeftStick.Up.Value > stickSensitivity && stickUpIsOn == false)
+				if (inputDevice.LeftStick.Up.Value > stickSensitivity && stickUpIsOn[playerIndex] == false)
 				{
-					stickUpIsOn = true; 
+					stickUpIsOn[playerIndex] = true; 
 					
 					if (sourceSelScript.topSelScript != null)
 						{setSelectorTo(sourceSelScript.topSelScript, playerIndex); }
@@ -333,7 +332,7 @@ public class UIControllerManager : MonoBehaviour{
 				}
 				
 				if (inputDevice.LeftStick.Up.WasReleased)
-				{stickUpIsOn = false;}
+				{stickUpIsOn[playerIndex] = false;}
 			}
 			
 			

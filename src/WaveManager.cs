@@ -145,6 +145,8 @@ public class WaveManager : MonoBehaviour
 		StartCoroutine( setWaveTextActiveFor(waveTextStayingTime) );
 		
 		XmlNodeList tmpPortalsList = timedWavesList[currentTimedWaveIndex].ChildNodes;
+		// Only timed waves record their index, so an extra wave leaves the next one callable.
+		allWaveIndexesSpawned.Add(currentTimedWaveIndex);
 		
 		// The final wave marks lastWaveTriggered and tells its portals, which blocks later early
 		// calls.
@@ -199,10 +201,6 @@ public class WaveManager : MonoBehaviour
 	}
 	
 	public void callPortalSpawner(XmlNodeList inputPortalsList, bool isLastWave) {
-		// Records the current timed index even for extra waves, which then block that index in
-		// callNextTimedWave.
-		allWaveIndexesSpawned.Add(currentTimedWaveIndex);
-		
 		// Each child of the wave node is one portal, and each needs all attributes read below or
 		// parsing throws.
 		foreach (XmlNode inputPortalXMLNode in inputPortalsList) {
