@@ -1180,9 +1180,9 @@ public class GameManager : MonoBehaviour
 
         if (Instance.currentPlayers == players.singlePlayer)
         {
-            // The enum value 0 is easy, so easy shares the regular board with medium. Any other
+            // Easy shares the regular board with medium. Any other
             // difficulty leaves the name empty.
-            if (currentLevelDifficulty == levelDifficulties.medium || (int)currentLevelDifficulty == 0)
+            if (currentLevelDifficulty == levelDifficulties.medium || currentLevelDifficulty == levelDifficulties.easy)
             {
                 toReturn = "map_" + Instance.currentMapNumber.ToString("00") + "_regular_single";
             }
@@ -1195,7 +1195,7 @@ public class GameManager : MonoBehaviour
 
         if (Instance.currentPlayers == players.twoPlayer)
         {
-            if (currentLevelDifficulty == levelDifficulties.medium || (int)currentLevelDifficulty == 0)
+            if (currentLevelDifficulty == levelDifficulties.medium || currentLevelDifficulty == levelDifficulties.easy)
             {
                 toReturn = "map_" + Instance.currentMapNumber.ToString("00") + "_regular_multi";
             }

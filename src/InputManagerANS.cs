@@ -128,7 +128,7 @@ public class InputManagerANS : MonoBehaviour
 				// Single player follows whichever device InControl reports as active. In
 				// two-player mode player 1 is pinned to Devices[0] and player 2 to Devices[1].
 				// With too few devices, inputDevice keeps its previous value.
-				if ((int)GameManager.Instance.currentPlayers == 0) {
+				if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 					inputDevice = InputManager.ActiveDevice;
 					if (inputDevice != null){	
 						if (inputDevice.Name == NoodleControlsManager.siriRemoteName){
@@ -252,7 +252,7 @@ public class InputManagerANS : MonoBehaviour
 						if (!harryCtrlScript.harryIsGameOver) {
 							// Only single player (0) and two-player call callPowerup. Other player
 							// modes just set the flag.
-							if ((int)GameManager.Instance.currentPlayers == 0) {
+							if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 								UIManager.Instance.callPowerup (harryCtrlScript);
 							}
 
@@ -274,7 +274,7 @@ public class InputManagerANS : MonoBehaviour
 					}
 
 					if (inputDevice.Action3.WasPressed && !harryCtrlScript.harryIsGameOver) {
-						if ((int)GameManager.Instance.currentPlayers == 0) {
+						if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 							UIManager.Instance.callPowerup (harryCtrlScript);
 						}
 

@@ -53,7 +53,7 @@ public class State_Level_init : FSM_GameState {
 
 		// Suit perks apply only to single player outside the tutorial.
 		if (LevelManager.Instance.currentLevelMode != LevelManager.levelModes.tutorialLevel) {
-			if ((int)GameManager.Instance.currentPlayers == 0) {
+			if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer) {
 				switch (GameManager.Instance.currentHarrySuit) {
 				case GameManager.harrySuits.suit_01_speed:
 					GameManager.Instance.currentComboTime = GameManager.Instance.comboTime;
