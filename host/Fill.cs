@@ -131,7 +131,7 @@ namespace Host
 				if (found.Count > 0 && (singleton || (found.Count == 1 && (type.Assembly == game || type == typeof(Camera)) && !typeof(UIControllerSelector).IsAssignableFrom(type))))
 					return found[0];
 				if (!singleton) return null;
-				object inst = (object)type.GetProperty("Instance", BindingFlags.Static | BindingFlags.Public)?.GetValue(null) ?? type.GetField("Instance", BindingFlags.Static | BindingFlags.Public)?.GetValue(null);
+				object inst = type.GetProperty("Instance", BindingFlags.Static | BindingFlags.Public)?.GetValue(null) ?? type.GetField("Instance", BindingFlags.Static | BindingFlags.Public)?.GetValue(null);
 				return inst is Object o && o != null ? o : null;
 			}
 		}

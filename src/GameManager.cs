@@ -982,7 +982,7 @@ public class GameManager : MonoBehaviour
     {
         // The total is taken before this level's stars are updated, so stars earned on this run
         // only count toward unlocking the next level on a later call.
-        int totalStars = (int)getTotalStarsEarned();
+        int totalStars = getTotalStarsEarned();
 
         // At level 30 this reads allLevelSettings[31] and allLevelAchievements[31], so both arrays
         // must be at least that long, or the index check must hold for the last level.

@@ -60,7 +60,7 @@ public class LevelButtonBehavoiur : MonoBehaviour {
 			// spawned off-screen at x -1500 and slides in to x -400.
 			if(_GameCenterManager.Instance.isPlayerAuthenticated()){
 				UIControllerManager.Instance.saveOldSelectors();
-				GameObject perfMenu=(GameObject)Instantiate(MainMenuBehaviour.Instance.performanceMenuPrefab);
+				GameObject perfMenu=Instantiate(MainMenuBehaviour.Instance.performanceMenuPrefab);
 				perfMenu.transform.position=new Vector3(-1500,22,Camera.main.transform.position.z+120);
 				MainMenuBehaviour.Instance.moveMenu(perfMenu,
 				                                    new Vector3(-400,22,perfMenu.transform.position.z),

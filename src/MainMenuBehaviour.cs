@@ -210,7 +210,7 @@ public class MainMenuBehaviour : MonoBehaviour {
 	#region Menus
 	public void showMessageMenu(string headline, string info, MessageMenu.messageType type) {
 		// The prefab is kept inactive, so the copy's OnEnable sees the type set here.
-		GameObject menuObj = (GameObject)Instantiate(messageMenuPrefab);
+		GameObject menuObj = Instantiate(messageMenuPrefab);
 		MessageMenu menuScript = menuObj.GetComponent<MessageMenu>();
 		menuScript.headlineText.text = headline;
 		menuScript.infoText.text = info;

@@ -456,7 +456,7 @@ public class State_GUI_endless_showingWinEndScreen : FSM_GameState
 
     void createLeaderboard()
     {
-        GameObject thisLeaderboard = (GameObject)Instantiate(uiScript.endlessLeaderboardPrefab);
+        GameObject thisLeaderboard = Instantiate(uiScript.endlessLeaderboardPrefab);
         leaderBoardScript = thisLeaderboard.GetComponent<LeaderBoardScores_endless>();
 
         leaderBoardScript.updateLeaderboards(GameManager.Instance.getEndlessLeaderboardMapName());

@@ -375,7 +375,7 @@ public class State_GUI_showingWinEndScreen : FSM_GameState
     
     void createLeaderboard()
     {
-        newLeaderboard = GameObject.Instantiate(UIManager.Instance.leaderBoardMenuObj) as GameObject;
+        newLeaderboard = GameObject.Instantiate(UIManager.Instance.leaderBoardMenuObj);
         boardScript = newLeaderboard.GetComponent<PerformanceMenu>();
         boardScript.currentAnimState = PerformanceMenu.animState.isStatic;
         boardScript.closeButton.gameObject.SetActive(false);

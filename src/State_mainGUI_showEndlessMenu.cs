@@ -345,7 +345,7 @@ public class State_mainGUI_showEndlessMenu : FSM_GameState {
 	private void createLeaderboard() {
 		if (this.leaderBoardScript != null)
 			Destroy(this.leaderBoardScript.gameObject);
-		GameObject leaderboard = Instantiate(this.baseScript.endlessLeaderboardPrefab) as GameObject;
+		GameObject leaderboard = Instantiate(this.baseScript.endlessLeaderboardPrefab);
 		
 		this.leaderBoardScript = leaderboard.GetComponent<LeaderBoardScores_endless>();
 		this.leaderBoardScript.updateLeaderboards(GameManager.Instance.getEndlessLeaderboardMapName());

@@ -480,7 +480,7 @@ public class UIManager : MonoBehaviour
 
 	public void showMessageMenu(string headline, string info, MessageMenu.messageType inputMessageType)
 	{
-		GameObject newMessageMenu = Instantiate(messageMenuPrefab) as GameObject;
+		GameObject newMessageMenu = Instantiate(messageMenuPrefab);
 		MessageMenu messageScript = newMessageMenu.GetComponent<MessageMenu>();
 		messageScript.headlineText.text = headline;
 		messageScript.infoText.text = info;
@@ -495,7 +495,7 @@ public class UIManager : MonoBehaviour
 
 	public void showDemoMessageMenu()
 	{
-		GameObject newMessageMenu = Instantiate(messageMenuDemoPrefab) as GameObject;
+		GameObject newMessageMenu = Instantiate(messageMenuDemoPrefab);
 		unhideAndScale(newMessageMenu, Vector3.zero, Vector3.one, 0.2f, iTween.EaseType.easeOutBack, string.Empty, gameObject);
 	}
 	#endregion

@@ -196,8 +196,8 @@ namespace Game.Tests
 
 			new GameRun(run.DataPath);
 			LevelAchievements level1 = GameManager.Instance.allLevelAchievements[1];
-			Assert.Equal(score + bonus, (int)level1.Highscore);
-			Assert.Equal(stars, (int)level1.StarsAchieved);
+			Assert.Equal(score + bonus, level1.Highscore);
+			Assert.Equal(stars, level1.StarsAchieved);
 			Assert.True(GameManager.Instance.allLevelAchievements[2].Unlocked);
 			Assert.Equal(coins, (int)GameManager.Instance.totalCoinsCollected);
 		}
@@ -346,8 +346,8 @@ namespace Game.Tests
 
 			new GameRun(run.DataPath);
 			EndlessAchievements records = GameManager.Instance.allEndlessAchievements[0];
-			Assert.Equal(harry.currentLevelScore, (int)records.HighestScore);
-			Assert.Equal(1, (int)records.HighestWave);
+			Assert.Equal(harry.currentLevelScore, records.HighestScore);
+			Assert.Equal(1, records.HighestWave);
 			Assert.True(records.BestTime >= 30f);
 		}
 
