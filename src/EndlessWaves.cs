@@ -590,11 +590,11 @@ public class EndlessWaves : MonoBehaviour
 		
 		List<PortalSpawner> allPortalScriptsFound = new List<PortalSpawner>();
 		
-		foreach (string portalstring2 in allportalstrings)
+		foreach (string portalId in allportalstrings)
 		{
 			foreach (PortalSpawner portalSpawnerScript in allPortalSpawners)
 			{
-				if(portalSpawnerScript.gameObject.name == "portal_" + portalstring2)
+				if(portalSpawnerScript.gameObject.name == "portal_" + portalId)
 				{
 					allPortalScriptsFound.Add(portalSpawnerScript);
 				}
@@ -660,8 +660,8 @@ public class EndlessWaves : MonoBehaviour
 		
 		foreach (XmlNode xmlOption in xmlOptionList)
 		{
-			XmlNode difficultyChild = xmlOption.ParentNode;
-			int valueXML = getIntXMLAttr("value", difficultyChild);
+			XmlNode difficultyNode = xmlOption.ParentNode;
+			int valueXML = getIntXMLAttr("value", difficultyNode);
 			
 			if(valueXML == inputDifficulty)
 			{

@@ -563,49 +563,49 @@ public class InputManagerANS : MonoBehaviour
 	/// </summary>
 	bool canDash ()
 	{
-		bool isPlaying = true;
+		bool shouldDash = true;
 		if (fireIsDown) {
-			isPlaying = false;
+			shouldDash = false;
 		}
 
 		if (harryCtrlScript.dashIsCoolingDown) {
-			isPlaying = false;
+			shouldDash = false;
 		}
 
 		if (LevelManager.Instance.currentLevelMode == LevelManager.levelModes.tutorialLevel && !StartLevelStateManager.Instance.dashWasPressed) {
-			isPlaying = false;			
+			shouldDash = false;			
 		}
 		if (UIManager.Instance.fsmManager.currentState.GetType () == typeof(State_GUI_showingStartLevel)) {
-			isPlaying = false;
+			shouldDash = false;
 		}
 		if (UIManager.Instance.fsmManager.currentState.GetType () == typeof(State_GUI_showingDialogue)) {
-			isPlaying = false;
+			shouldDash = false;
 		}
 		if (UIManager.Instance.fsmManager.currentState.GetType () == typeof(State_GUI_showingWinEndScreen)) {
-			isPlaying = false;
+			shouldDash = false;
 		}
 		if (UIManager.Instance.fsmManager.currentState.GetType () == typeof(State_GUI_showingPausedScreen)) {
-			isPlaying = false;
+			shouldDash = false;
 		}
 		if (harryCtrlScript.fsmManager.currentState != null) {
 			if (harryCtrlScript.fsmManager.currentState.GetType () == typeof(State_Harry_isDashing)) {
-				isPlaying = false;
+				shouldDash = false;
 			}
 			if (harryCtrlScript.harryIsGameOver) {
-				isPlaying = false;
+				shouldDash = false;
 			}
 			if (harryCtrlScript.fsmManager.currentState.GetType () == typeof(State_Harry_isListeningToMusic)) {
-				isPlaying = false;
+				shouldDash = false;
 			}
 			if (LevelManager.Instance.currentLevelMode == LevelManager.levelModes.tutorialLevel && harryCtrlScript.fsmManager.currentState.GetType () == typeof(State_Harry_isIdleWithGunDown)) {
-				isPlaying = false;
+				shouldDash = false;
 			}
 		}
 		if (GameManager.Instance.currentGameMode == GameManager.gameMode.endless && UIManager.Instance.fsmManager.currentState.GetType () == typeof(State_GUI_endless_showingPausedScreen)) {
-			isPlaying = false;			
+			shouldDash = false;			
 		}
 
-		return isPlaying;
+		return shouldDash;
 	}
 
 	/// <summary>

@@ -91,12 +91,12 @@ public class NotificationManager : MonoBehaviour
 	public IEnumerator fadeOutText (float duration) {
 		isFadedOut = false;
 		notificationTextObjMesh.color = new Color(1,1,1,1);
-		// This is the number of steps, not a step size. For example, duration 1 and fixedDeltaTime
+		// This is the number of steps. For example, duration 1 and fixedDeltaTime
 		// 0.02 give 50 steps of 0.02 alpha each, one per frame, so the real length depends on the
 		// frame rate.
-		float stepSize = 1f / (Time.fixedDeltaTime / duration);
+		float stepCount = 1f / (Time.fixedDeltaTime / duration);
 		float counter = 0;
-		while (counter < stepSize) {
+		while (counter < stepCount) {
 			float currentAlpha = notificationTextObjMesh.color.a;
 			notificationTextObjMesh.color = new Color(1,1,1,currentAlpha - Time.fixedDeltaTime / duration);
 			counter ++;

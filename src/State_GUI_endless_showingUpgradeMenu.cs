@@ -76,9 +76,9 @@ public class State_GUI_endless_showingUpgradeMenu : FSM_GameState
 		Time.timeScale = 1f;
 		if (GameManager.Instance.currentPlayers == GameManager.players.singlePlayer)
 		{
-			GameObject gameObject = this.uiScript.upgradeMenuPlayer1.gameObject;
+			GameObject player1Menu = this.uiScript.upgradeMenuPlayer1.gameObject;
 			// Slides the panel 1500 units down, out of view, keeping its x and z.
-			this.uiScript.moveMenu(gameObject, new Vector3(0f, -1500f, gameObject.transform.localPosition.z), 0.3f, iTween.EaseType.easeInBack, string.Empty, gameObject);
+			this.uiScript.moveMenu(player1Menu, new Vector3(0f, -1500f, player1Menu.transform.localPosition.z), 0.3f, iTween.EaseType.easeInBack, string.Empty, player1Menu);
 		}
 		if (GameManager.Instance.currentPlayers == GameManager.players.twoPlayer)
 		{
@@ -87,12 +87,12 @@ public class State_GUI_endless_showingUpgradeMenu : FSM_GameState
 		}
 		// Every character leaves the menu idle, vulnerable, at walking speed and falling under
 		// gravity.
-		foreach (HarryController current in LevelManager.Instance.allHarryCtrlScripts)
+		foreach (HarryController harry in LevelManager.Instance.allHarryCtrlScripts)
 		{
-			current.harryIsInvincible = false;
-			current.moveScript.currentXSpeed = current.moveScript.getCurrentWalkingSpeed();
-			current.moveScript.currentYSpeed = current.moveScript.gravity;
-			current.fsmManager.changeState<State_Harry_isIdleWithAim>();
+			harry.harryIsInvincible = false;
+			harry.moveScript.currentXSpeed = harry.moveScript.getCurrentWalkingSpeed();
+			harry.moveScript.currentYSpeed = harry.moveScript.gravity;
+			harry.fsmManager.changeState<State_Harry_isIdleWithAim>();
 		}
 		LevelManager.Instance.activateDialogueAdvancer(false);
 		LevelManager.Instance.activateTouchControls(true);

@@ -25,8 +25,8 @@ public class State_GUI_endless_updateGUI : FSM_GameState
 
     void Update()
     {
-        var currentInputPollingScript = InControl.InputManager.ActiveDevice;
-        if (Input.GetKeyUp(KeyCode.Escape) || currentInputPollingScript.MenuWasPressed)
+        var activeDevice = InControl.InputManager.ActiveDevice;
+        if (Input.GetKeyUp(KeyCode.Escape) || activeDevice.MenuWasPressed)
         {
             // Touch controls are turned off before pause opens, so touches go to the menu instead.
             LevelManager.Instance.activateTouchControls(false);

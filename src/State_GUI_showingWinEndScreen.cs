@@ -21,7 +21,7 @@ public class State_GUI_showingWinEndScreen : FSM_GameState
     int bonusScore = 0;
     int highScoreTotal;
     int originalHighscore;
-    int coinsCollected;
+    int newCoinTotal;
     GameManager.upgradeables currentUnLock;
     int previousCoinTotal = 0;
     #endregion
@@ -358,13 +358,13 @@ public class State_GUI_showingWinEndScreen : FSM_GameState
     void saveCoins()
     {
         previousCoinTotal = GameManager.Instance.totalCoinsCollected;
-        coinsCollected = GameManager.Instance.totalCoinsCollected + int.Parse(UIManager.Instance.levelScoreMenuCoinText.text, System.Globalization.NumberStyles.AllowThousands);
+        newCoinTotal = GameManager.Instance.totalCoinsCollected + int.Parse(UIManager.Instance.levelScoreMenuCoinText.text, System.Globalization.NumberStyles.AllowThousands);
             
-        GameManager.Instance.totalCoinsCollected = (ObscuredInt)coinsCollected;
+        GameManager.Instance.totalCoinsCollected = (ObscuredInt)newCoinTotal;
         GameManager.Instance.saveSettings(1);
 
         UIManager.Instance.unhideAndScale(UIManager.Instance.totalCoinObj.gameObject, new Vector3(2.0f, 2.0f, 2.0f), Vector3.one, 0.15f, iTween.EaseType.linear, string.Empty, gameObject);
-        StartCoroutine(countDownCoins(previousCoinTotal, coinsCollected, UIManager.Instance.totalCoinsText));
+        StartCoroutine(countDownCoins(previousCoinTotal, newCoinTotal, UIManager.Instance.totalCoinsText));
 
         //Set number
         UIManager.Instance.unhideAndScale(UIManager.Instance.levelScoreMenuCoinText.gameObject, new Vector3(2.0f, 2.0f, 2.0f), Vector3.one, 0.15f, iTween.EaseType.linear, string.Empty, gameObject);

@@ -122,10 +122,10 @@ public class State_Harry_initialize : FSM_GameState {
 		if(harryMoveScript.targetPos != null) {
 			harryMoveScript.hasTouchedTargetPos = false;
 			
-			Vector3 tmpVec = (harryMoveScript.targetPos.position-harryMoveScript.spawningPos.position).normalized;
+			Vector3 directionToTarget = (harryMoveScript.targetPos.position-harryMoveScript.spawningPos.position).normalized;
 			// Only the x part of the direction to the target is used, so the entry walk stays
 			// horizontal.
-			harryMoveScript.moveDirection = new Vector3(tmpVec.x, harryMoveScript.moveDirection.y, harryMoveScript.moveDirection.z).normalized;
+			harryMoveScript.moveDirection = new Vector3(directionToTarget.x, harryMoveScript.moveDirection.y, harryMoveScript.moveDirection.z).normalized;
 			
 			fsmManager.changeState<State_Harry_isComingIn>();	
 		} else {

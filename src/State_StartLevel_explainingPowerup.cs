@@ -12,7 +12,7 @@ public class State_StartLevel_explainingPowerup : State_StartLevel_dialogueBase
 	bool canHideMessageBox = false;
 	float origPerHitAddSetting;
 	InControl.InputDevice inputDevice;
-	bool fingerIsActive;
+	bool powerupWasUsed;
 	bool powerupIsFinishedCalled = false;
 	bool controllsShown = false;
 
@@ -35,10 +35,10 @@ public class State_StartLevel_explainingPowerup : State_StartLevel_dialogueBase
 			}
 		}
 
-		// fingerIsActive records that the power-up was triggered at least once, so the finish
+		// powerupWasUsed records that the power-up was triggered at least once, so the finish
 		// check below cannot fire before use.
-		if(UIManager.Instance.allPowerupButtons[0].powerupIsActivated && !fingerIsActive){
-			fingerIsActive = true;
+		if(UIManager.Instance.allPowerupButtons[0].powerupIsActivated && !powerupWasUsed){
+			powerupWasUsed = true;
 			SoundManager.Instance.playSoundSFX(baseScript.tutorialFinishedSFX, false, 0f, Vector3.zero);
 		}
 
@@ -48,7 +48,7 @@ public class State_StartLevel_explainingPowerup : State_StartLevel_dialogueBase
 
 		// Finish only after use, with the speed-up off and the meter at or below 0.01;
 		// powerupIsFinishedCalled makes it run once.
-		if(!LevelManager.Instance.harryCtrlScript.speedUpPowerupIsOn && UIManager.Instance.allPowerupButtons[0].currentMultiMeterValue <= 0.01f && fingerIsActive && !powerupIsFinishedCalled){
+		if(!LevelManager.Instance.harryCtrlScript.speedUpPowerupIsOn && UIManager.Instance.allPowerupButtons[0].currentMultiMeterValue <= 0.01f && powerupWasUsed && !powerupIsFinishedCalled){
 			powerupIsFinishedCalled = true;
 			powerupFinished();
 		}

@@ -154,15 +154,15 @@ public class State_mainGUI_showEndlessMenu : FSM_GameState {
 	}
 	
 	private void updateDifficultyGroup() {
-		tk2dUIToggleButtonGroup playerCountGroup = this.baseScript.endlessMenuHardBtn.transform.parent.GetComponent<tk2dUIToggleButtonGroup>();
+		tk2dUIToggleButtonGroup difficultyGroup = this.baseScript.endlessMenuHardBtn.transform.parent.GetComponent<tk2dUIToggleButtonGroup>();
 		if (GameManager.Instance.currentLevelDifficulty == GameManager.levelDifficulties.hard) {
-			playerCountGroup.SelectedIndex = 1;
+			difficultyGroup.SelectedIndex = 1;
 		} 
 		if (GameManager.Instance.currentLevelDifficulty == GameManager.levelDifficulties.medium) {
-			playerCountGroup.SelectedIndex = 0;
+			difficultyGroup.SelectedIndex = 0;
 		} 
 		if (GameManager.Instance.currentLevelDifficulty == GameManager.levelDifficulties.easy) {
-			playerCountGroup.SelectedIndex = 0;
+			difficultyGroup.SelectedIndex = 0;
 		}
 	}
 	

@@ -23,10 +23,10 @@ public class State_mainGUI_showLanguageMenu : FSM_GameState {
 		UIControllerManager.Instance.setUIContainer(MainMenuBehaviour.Instance.allLanguageMenuUIContainer);
 
 		// The close button is both the starting selection and the exit target for the controller.
-		UIControllerSelector listSelScript = baseScript.languageCloseBtn.gameObject.GetComponent<UIControllerSelector>();
+		UIControllerSelector closeSelScript = baseScript.languageCloseBtn.gameObject.GetComponent<UIControllerSelector>();
 
-		UIControllerManager.Instance.currentSelScript = listSelScript;
-		UIControllerManager.Instance.currentExitScript = listSelScript;
+		UIControllerManager.Instance.currentSelScript = closeSelScript;
+		UIControllerManager.Instance.currentExitScript = closeSelScript;
 		UIControllerManager.Instance.activate();
 		
 		baseScript.languageCloseBtn.OnRelease += saveSettings;

@@ -25,8 +25,8 @@ public class TextMessageLayout : MonoBehaviour {
 		float totalWidth = 0;
 		foreach(tk2dTextMesh t in allTexts){
 			t.transform.localPosition = new Vector3(totalWidth, t.transform.localPosition.y, 0);
-			float padding = t.GetEstimatedMeshBoundsForString(t.text).size.x;
-			totalWidth += padding + spacing;
+			float textWidth = t.GetEstimatedMeshBoundsForString(t.text).size.x;
+			totalWidth += textWidth + spacing;
 		}		
 		foreach(tk2dTextMesh t in allTexts){
 			// Shift by half the total width; for two texts of width 100 with spacing 20, total is

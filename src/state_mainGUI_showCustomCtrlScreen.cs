@@ -12,10 +12,9 @@ public class state_mainGUI_showCustomCtrlScreen : FSM_GameState {
 	
 	public override void onActivate(){
 		UIControllerManager.Instance.setUIContainer(MainMenuBehaviour.Instance.allCustomCtrlUIContainer);
-		UIControllerSelector newSelY=(UIControllerSelector)baseScript.customCtrlBackBtn.gameObject.GetComponent("UIControllerSelector");
-		UIControllerSelector currentSelY=(UIControllerSelector)baseScript.customCtrlSaveBtn.gameObject.GetComponent("UIControllerSelector");
-		UIControllerManager.Instance.currentExitScript=currentSelY;
-		UIControllerManager.Instance.setSelectorTo(currentSelY,0);
+		UIControllerSelector saveSelScript=(UIControllerSelector)baseScript.customCtrlSaveBtn.gameObject.GetComponent("UIControllerSelector");
+		UIControllerManager.Instance.currentExitScript=saveSelScript;
+		UIControllerManager.Instance.setSelectorTo(saveSelScript,0);
 		// Handlers are added on every activation and removed in onDeactivate, so each pair must
 		// stay balanced or a button fires its handler more than once.
 		baseScript.customCtrlBackBtn.OnRelease+=resetKeys;
