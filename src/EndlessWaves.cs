@@ -270,7 +270,6 @@ public class EndlessWaves : MonoBehaviour
 
 	IEnumerator waitBeforeNextWave()
 	{
-		var pausetotalTime = Time.time;
 		pauseIsOn = true;
 		
 		yield return new WaitForSeconds(pauseTime);
@@ -564,8 +563,6 @@ public class EndlessWaves : MonoBehaviour
 
 	public bool isAnyPortalOpen()
 	{
-		bool isOpen = false;
-
 		foreach (PortalSpawner portalSpawnerScript in allPortalSpawners)
 		{
 			// A portal holding a chest never counts as open; the portals after it are still checked.
@@ -578,7 +575,7 @@ public class EndlessWaves : MonoBehaviour
 			}
 		}
 		
-		return isOpen;
+		return false;
 	}
 
 	public List<PortalSpawner> getPortals(XmlNode enemyXMLNode)

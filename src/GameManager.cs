@@ -138,9 +138,6 @@ public class GameManager : MonoBehaviour
 
     void Start()
     {
-        var hoursElapsed = (float)System.DateTime.Now.TimeOfDay.TotalHours;
-        float startTimeSecs = hoursElapsed;
-
         startedGameTime = Time.timeSinceLevelLoad;
         loadSettings((int)currentActivatedSaveSlot);
 
@@ -294,7 +291,6 @@ public class GameManager : MonoBehaviour
 
         // The slot only sets currentActivatedSaveSlot. The file path and the prefs suffix "_1" do
         // not depend on it.
-        string slotFile = "_" + slot;
         currentActivatedSaveSlot = slot;
 
         // Reset variables first
@@ -741,8 +737,6 @@ public class GameManager : MonoBehaviour
 
     public bool friendExists(string friendName)
     {
-        bool toReturn = false;
-
         // Uses exact, case-sensitive string matching, which addFriend relies on to avoid
         // duplicates.
         foreach (string x in allFriends)
@@ -753,7 +747,7 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        return toReturn;
+        return false;
     }
 
     public void removeFriend(string friendName)
@@ -870,9 +864,7 @@ public class GameManager : MonoBehaviour
         // Progress is a fraction, earned over available. With 27 available and 9 earned it gives
         // 0.333. If only one level entry exists, the divisor is 0 and the result is NaN or
         // infinity, not an exception, because the dividend is a float.
-        float starsEarned = totalStarsEarned / totalStarsAvaiable;
-
-        return starsEarned;
+        return totalStarsEarned / totalStarsAvaiable;
     }
 
     // Gets Total Stars Avaiable
@@ -1107,8 +1099,7 @@ public class GameManager : MonoBehaviour
 
     public string getCurrentLevelName()
     {
-        string lvlName = "level_" + currentLevelNumber.ToString("00");
-        return lvlName;
+        return "level_" + currentLevelNumber.ToString("00");
     }
 
     public string getCurrentLevelAndroidLeaderboardID()
@@ -1170,8 +1161,7 @@ public class GameManager : MonoBehaviour
     // Gets Map Name
     public string getMapName(int mapNumber)
     {
-        string toReturn = allMapSettings[mapNumber].mapName;
-        return toReturn;
+        return allMapSettings[mapNumber].mapName;
     }
 
     public string getEndlessLeaderboardMapName()

@@ -9,9 +9,8 @@ public class GenHelper : MonoBehaviour {
 	/// </summary>
 	public static T GetRandomEnum<T>()
 	{
-        Array A = Enum.GetValues(typeof(T));
-		T V = (T)A.GetValue(Random.Range(0,A.Length));
-		return V;
+        Array values = Enum.GetValues(typeof(T));
+		return (T)values.GetValue(Random.Range(0,values.Length));
 	}
 
     /// <summary>

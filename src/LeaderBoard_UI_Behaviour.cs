@@ -88,8 +88,7 @@ public class LeaderBoard_UI_Behaviour : MonoBehaviour {
 		}
 
 		// Refresh recomputes the scroll content size from the rows left.
-		tk2dUILayoutContainerSizer tempSizer = currentScrollbar.contentContainer.GetComponent<tk2dUILayoutContainerSizer>();
-		tempSizer.Refresh();
+		currentScrollbar.contentContainer.GetComponent<tk2dUILayoutContainerSizer>().Refresh();
 		
 	}
 

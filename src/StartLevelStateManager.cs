@@ -288,10 +288,6 @@ public class StartLevelStateManager : MonoBehaviour {
 	}
 
 	public void callBBFadeIn() {
-		// These two values are read but never used.
-		float temp_bottomLogoY = bbLogoBottom.transform.localPosition.y;
-		float temp_topLogoY = bbLogoTop.transform.localPosition.y;
-
 		// Starts the two logo halves 500 units above and below centre so they slam together at the
 		// local origin.
 		bbLogoTop.transform.localPosition = new Vector3(bbLogoTop.transform.localPosition.x, 500f, bbLogoTop.transform.localPosition.z);

@@ -189,9 +189,7 @@ public class State_GUI_showingWinEndScreen : FSM_GameState
 
         #region --------------ANIMATE COMBO================
 
-        var lvl = GameManager.Instance.currentLevelNumber;
-
-        if (LevelManager.Instance.harryCtrlScript.currentHighestCombo >= GameManager.Instance.getComboTarget(lvl))
+        if (LevelManager.Instance.harryCtrlScript.currentHighestCombo >= GameManager.Instance.getComboTarget(GameManager.Instance.currentLevelNumber))
         {
             if (GameManager.Instance.allLevelAchievements[GameManager.Instance.currentLevelNumber].CombosAchieved != 0)
             {
@@ -411,8 +409,7 @@ public class State_GUI_showingWinEndScreen : FSM_GameState
             createLeaderboard();
 
         UIManager.Instance.moveMenu(newLeaderboard, new Vector3(440.0f, -15.0f, 0.0f), 0.3f, iTween.EaseType.easeOutBack, "setLeaderboardToVisible", gameObject);
-        var highestComboInt = GameManager.Instance.allLevelAchievements[GameManager.Instance.currentLevelNumber].HighestCombo;
-        boardScript.highestComboText.text = highestComboInt.ToString("D3");
+        boardScript.highestComboText.text = GameManager.Instance.allLevelAchievements[GameManager.Instance.currentLevelNumber].HighestCombo.ToString("D3");
         boardScript.bestTimeText.text = UIManager.Instance.getFormatedTimer(GameManager.Instance.allLevelAchievements[GameManager.Instance.currentLevelNumber].BestTime);
         UIManager.Instance.inGameUIContainer.Add(boardScript.leaderBoardButtonSel);
 

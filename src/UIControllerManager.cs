@@ -742,9 +742,7 @@ public class UIControllerManager : MonoBehaviour{
 					
 					// currentMapNumber must be a valid index into allMissionButtons, and that
 					// button needs a UIControllerSelector component.
-					UIControllerSelector newSel = MainMenuBehaviour.Instance.allMissionButtons[GameManager.Instance.currentMapNumber].GetComponent<UIControllerSelector>(); 
-					
-					currentSelScript = newSel;
+					currentSelScript = MainMenuBehaviour.Instance.allMissionButtons[GameManager.Instance.currentMapNumber].GetComponent<UIControllerSelector>();
 					currentSelScript.activate();
 				}
 				else 

@@ -10,8 +10,7 @@ public class UIControllerSelectorEndlessUpgradeIcons : UIControllerSelector {
 		base.activate(); 
 		
 		//Show InfoBox when Icon is hovered 
-			UpgradeIconEndless curIcon = GetComponent<UpgradeIconEndless>(); 
-		curIcon.showInfoBox();
+		GetComponent<UpgradeIconEndless>().showInfoBox();
 		
 	}
 }

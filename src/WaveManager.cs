@@ -220,8 +220,6 @@ public class WaveManager : MonoBehaviour
 	}
 	
 	public bool isAnyPortalOpen() {
-		bool tmpResult = false;
-		
 		foreach (PortalSpawner tmpSpawner in LevelManager.Instance.allPortalScripts) {
             if (tmpSpawner.alertCircle.activeSelf)
             {
@@ -230,7 +228,7 @@ public class WaveManager : MonoBehaviour
             }
 		}
 		
-		return tmpResult;
+		return false;
 	}
 	
 	/// <summary>

@@ -91,8 +91,7 @@ public class _GameCenterManager : MonoBehaviour
 
 	public string getPlayerUsername()
 	{
-		GPGPlayerInfo playerInfo = PlayGameServices.getLocalPlayerInfo();
-		return playerInfo.name;
+		return PlayGameServices.getLocalPlayerInfo().name;
 	}
 	#endregion
 	

@@ -24,10 +24,8 @@ public class infoPanelShaker : MonoBehaviour
 
 	IEnumerator startShaking()
 	{
-		float randTime = Random.Range(0.02f, 0.035f);
-		yield return new WaitForSeconds(randTime);
-		float rand = Random.Range(shakeMin, shakeMax);
-		transform.localPosition = new Vector3(0, rand, 0);
+		yield return new WaitForSeconds(Random.Range(0.02f, 0.035f));
+		transform.localPosition = new Vector3(0, Random.Range(shakeMin, shakeMax), 0);
 		// Restarts itself instead of looping, so each step begins a new coroutine.
 		StartCoroutine(startShaking());
 	}

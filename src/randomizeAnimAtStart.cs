@@ -14,8 +14,6 @@ public class randomizeAnimAtStart : MonoBehaviour {
 		
 		// Integer Random.Range excludes the top, so the start frame is 0 up to offsetRange-1; 1
 		// always gives frame 0.
-		int offsetInt = Random.Range(0, offsetRange);
-		
-		anim.PlayFromFrame(offsetInt);
+		anim.PlayFromFrame(Random.Range(0, offsetRange));
 	}
 }

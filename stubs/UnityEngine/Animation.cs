@@ -55,8 +55,7 @@ namespace UnityEngine
 		{
 			if (clip == null) return false;
 			if (State(clip.name) == null && states.Find(s => s.clip == clip) == null) AddClip(clip, clip.name);
-			AnimationState st = states.Find(s => s.clip == clip);
-			return Play(st.name);
+			return Play(states.Find(s => s.clip == clip).name);
 		}
 		public bool Play(string animation)
 		{
