@@ -1,4 +1,4 @@
-// The main menu's jobs, played through the host's mainMenu scene: start, save and load,
+// The main menu, played through the host's mainMenu scene: start, save and load,
 // navigation, portal, game type, arcade and endless menus, language, controls, difficulty.
 using System;
 using System.IO;

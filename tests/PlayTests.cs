@@ -72,7 +72,7 @@ namespace Game.Tests
 			return lines;
 		}
 
-		// ---------------------------------------------------------------- 11 tutorial
+		// ---------------------------------------------------------------- tutorial
 
 		[Fact]
 		public void Tutorial_FromTheLandingThroughEveryLessonToTheOpenDoor()
@@ -106,7 +106,7 @@ namespace Game.Tests
 			Assert.Empty(run.Errors);
 		}
 
-		// ---------------------------------------------------------------- 12 arcade play
+		// ---------------------------------------------------------------- arcade play
 
 		[Fact]
 		public void ArcadePlay_MoveDashPauseFireAtFireballAndEnemies_WavesFromTheLevelFile()
@@ -171,7 +171,7 @@ namespace Game.Tests
 			return pool.Spawn(template.transform, new Vector3(x, 0f, 0f), Quaternion.identity).gameObject;
 		}
 
-		// ---------------------------------------------------------------- 13 arcade end
+		// ---------------------------------------------------------------- arcade end
 
 		[Fact]
 		public void ArcadeEnd_ScoreTimeBonusStarsUnlockAndCoinsSaved_NextLevelLoads()
@@ -267,7 +267,7 @@ namespace Game.Tests
 			Assert.Empty(run.Errors);
 		}
 
-		// ---------------------------------------------------------------- 14 endless play
+		// ---------------------------------------------------------------- endless play
 
 		[Fact]
 		public void EndlessPlay_SubwavesFromThePortals_WaveCleared_UpgradeBoughtWithTheRunsCoins()
@@ -329,7 +329,7 @@ namespace Game.Tests
 			Assert.Empty(run.Errors);
 		}
 
-		// ---------------------------------------------------------------- 15 endless end
+		// ---------------------------------------------------------------- endless end
 
 		[Fact]
 		public void EndlessEnd_OutOfTime_ShowsItAndSavesTheRecords()
