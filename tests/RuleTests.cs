@@ -1,4 +1,4 @@
-// The game's rules, through the game's own classes in the host's scenes: stars and
+// The game's rules, through its own classes in the host's scenes: stars and
 // unlocks, leaderboard names, the menu's choice of the next selector, the endless subwaves, and
 // the state machine's exact-type switch.
 using System.Collections.Generic;
